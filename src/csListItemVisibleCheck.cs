@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Per-entry toggle that shows or hides its content child without deactivating the entry itself.
+/// </summary>
+public class csListItemVisibleCheck : MonoBehaviour
+{
+	[SerializeField] GameObject _objContent;
+
+	public void setActive(bool flag)
+	{
+		NGUITools.SetActive (_objContent, flag);
+	}
+}
