@@ -1,0 +1,39 @@
+// Stand-in for Unity's asset types: textures (blank placeholders for missing art), text assets, materials, shaders.
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+
+        public int height { get; protected set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        private Color[] _pixels;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+        {
+            this.width = width;
+            this.height = height;
+            _pixels = new Color[width * height];
+        }
+    }
+
+    public class TextAsset : Object
+    {
+        private readonly byte[] _bytes;
+
+        public TextAsset(byte[] bytes) { _bytes = bytes; }
+
+        public string text { get { return Encoding.UTF8.GetString(_bytes); } }
+
+        public byte[] bytes { get { return _bytes; } }
+    }
+}

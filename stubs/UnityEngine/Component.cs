@@ -1,0 +1,100 @@
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour: the game's scripts run on these.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject _gameObject;
+        internal bool _awoken;
+        internal bool _enabledCalled;
+        internal bool _started;
+
+        public GameObject gameObject { get { return _gameObject; } }
+
+        public Transform transform { get { return _gameObject == null ? null : _gameObject.transform; } }
+
+        public override string name
+        {
+            get { return _gameObject == null ? base.name : _gameObject.name; }
+            set { if (_gameObject != null) _gameObject.name = value; }
+        }
+
+        public string tag
+        {
+            get { return _gameObject.tag; }
+            set { _gameObject.tag = value; }
+        }
+
+        public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
+
+        public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
+
+        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
+
+        public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
+
+        public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool _enabled = true;
+
+        public bool enabled
+        {
+            get { return _enabled; }
+            set
+            {
+                if (_enabled == value)
+                    return;
+                _enabled = value;
+                Host.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return _enabled && _gameObject != null && _gameObject.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+
+        public Coroutine StartCoroutine(string methodName)
+        {
+            object r = Messages.Invoke(this, methodName, Array.Empty<object>());
+            return r is IEnumerator e ? StartCoroutine(e) : null;
+        }
+
+        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine); }
+
+        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
+
+        public void StopCoroutine(string methodName) { Host.StopCoroutine(this, methodName); }
+
+        public void StopAllCoroutines() { Host.StopAllCoroutines(this); }
+
+        public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time, -1f); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
+
+        public void CancelInvoke() { Host.CancelInvoke(this, null); }
+
+        public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
+
+        public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for Unity's immediate-mode GUI: nothing is drawn; a button returns true only when the host clicks its text.
+namespace UnityEngine
+{
+    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+
+    public class GUIStyleState
+    {
+        public Texture2D background;
+        public Color textColor;
+    }
+
+    public class GUIStyle
+    {
+        public GUIStyleState normal = new GUIStyleState();
+        public int fontSize;
+        public TextAnchor alignment;
+    }
+
+    public class GUISkin
+    {
+        public GUIStyle label = new GUIStyle();
+    }
+
+    public static class GUI
+    {
+        public static Color color = Color.white;
+        public static Color backgroundColor = Color.white;
+        public static GUISkin skin = new GUISkin();
+
+        public static bool Button(Rect position, string text)
+        {
+            if (!Host.InGuiPass || Host.ClickText != text)
+                return false;
+            Host.ButtonHit(text);
+            return true;
+        }
+
+        public static void Label(Rect position, string text) { }
+
+        public static void Label(Rect position, string text, GUIStyle style) { }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.Input: no keys or touches arrive headless.
+namespace UnityEngine
+{
+    public enum KeyCode { None, Escape }
+
+    public static class Input
+    {
+        public static bool multiTouchEnabled { get; set; }
+
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+
+        public static bool GetKey(KeyCode key) { return false; }
+
+        public static bool GetKeyUp(string name) { return false; }
+
+        public static bool GetKeyDown(KeyCode key) { return false; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get { return 640; } }
+
+        public static int height { get { return 1136; } }
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for UnityEngine.Resources: a prefab is a view file (Resources/<path>.prefab, one component type a
+// line for its root object), a TextAsset is Resources/<path>.xml or .txt, and missing art is a blank texture.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public static class Resources
+    {
+        private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
+
+        /// <summary>The folder holding the game's Resources, copied beside the built program.</summary>
+        public static string RootPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        internal static void ClearCache() { _prefabs.Clear(); }
+
+        public static Object Load(string path)
+        {
+            return LoadPrefab(path) ?? (Object)LoadText(path) ?? new Texture2D(1, 1) { name = Path.GetFileName(path) };
+        }
+
+        public static Object Load(string path, Type type)
+        {
+            if (type == typeof(GameObject))
+                return LoadPrefab(path);
+            if (type == typeof(TextAsset))
+                return LoadText(path);
+            if (typeof(Texture).IsAssignableFrom(type))
+                return new Texture2D(1, 1) { name = Path.GetFileName(path) };
+            Object found = Load(path);
+            return type.IsInstanceOfType(found) ? found : null;
+        }
+
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
+
+        private static TextAsset LoadText(string path)
+        {
+            foreach (string ext in new[] { ".xml", ".txt", ".json", ".bytes" })
+            {
+                string file = Path.Combine(RootPath, path + ext);
+                if (File.Exists(file))
+                    return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+            }
+            return null;
+        }
+
+        private static GameObject LoadPrefab(string path)
+        {
+            GameObject cached;
+            if (_prefabs.TryGetValue(path, out cached) && cached != null)
+                return cached;
+            string file = Path.Combine(RootPath, path + ".prefab");
+            if (!File.Exists(file))
+                return null;
+            Host.BuildingAsset = true;
+            try
+            {
+                var go = new GameObject(Path.GetFileName(path));
+                foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
+                {
+                    Type type = FindType(line);
+                    if (type == null)
+                        throw new InvalidOperationException("View " + path + " names an unknown component " + line);
+                    go.AddComponent(type);
+                }
+                Wiring.Wire(go);
+                _prefabs[path] = go;
+                return go;
+            }
+            finally
+            {
+                Host.BuildingAsset = false;
+            }
+        }
+
+        internal static Type FindType(string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies()
+                .Select(a => a.GetType(name, false))
+                .FirstOrDefault(t => t != null && typeof(Component).IsAssignableFrom(t));
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Time: a fixed 1/30 s step that the host advances once a frame.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+
+        public static float deltaTime { get { return Host.FrameTime; } }
+
+        public static float realtimeSinceStartup { get { return time; } }
+
+        public static int frameCount { get { return Host.Frame; } }
+
+        internal static void Reset() { time = 0f; }
+
+        internal static void Advance(float dt) { time += dt; }
+    }
+}

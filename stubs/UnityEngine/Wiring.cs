@@ -1,0 +1,170 @@
+// Stand-in for the references a Unity scene or prefab holds: every serialized field of a component or
+// GameObject type left null gets a blank child object named after the field, carrying that component.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    internal static class Wiring
+    {
+        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        internal static bool IsEngineType(Type t) { return t.Assembly == typeof(Host).Assembly; }
+
+        internal static bool IsSerialized(FieldInfo f)
+        {
+            return !f.IsStatic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute))
+                && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+        }
+
+        /// <summary>The instance fields a script declares, from its own class up to (not into) the engine's classes.</summary>
+        internal static IEnumerable<FieldInfo> ScriptFields(Type type)
+        {
+            for (Type t = type; t != null && !IsEngineType(t); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(Flags))
+                    yield return f;
+        }
+
+        internal static void Wire(GameObject root)
+        {
+            Wire(root, new HashSet<Type>(root._components.Select(c => c.GetType())));
+        }
+
+        private static void Wire(GameObject go, HashSet<Type> path)
+        {
+            foreach (Component c in go._components.ToArray())
+            {
+                foreach (FieldInfo f in ScriptFields(c.GetType()).Where(IsSerialized))
+                {
+                    Type ft = f.FieldType;
+                    object v = f.GetValue(c);
+                    if (v != null && !(v is Object o && o == null))
+                        continue;
+                    if (ft == typeof(string))
+                        f.SetValue(c, string.Empty);
+                    else if (ft.IsArray)
+                        f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft == typeof(GameObject))
+                        f.SetValue(c, NewChild(go, f.Name));
+                    else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !path.Contains(ft)
+                        && ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour))
+                    {
+                        GameObject child = NewChild(go, f.Name);
+                        f.SetValue(c, ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
+                        Wire(child, new HashSet<Type>(path) { ft });
+                    }
+                }
+            }
+        }
+
+        private static GameObject NewChild(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.layer = parent.layer;
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+    }
+
+    internal static class Instantiation
+    {
+        private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+        /// <summary>Deep-copies a hierarchy with its components, pointing references inside it at the copies, then wakes it.</summary>
+        internal static GameObject Clone(GameObject source)
+        {
+            var map = new Dictionary<Object, Object>();
+            GameObject clone;
+            bool asset = Host.BuildingAsset;
+            Host.BuildingAsset = false;
+            Host.Suspend();
+            try
+            {
+                clone = CloneTree(source, null, map);
+                clone.name = source.name + "(Clone)";
+                foreach (var pair in map.ToArray())
+                    if (pair.Key is Component c)
+                        CopyFields(c, (Component)pair.Value, map);
+            }
+            finally
+            {
+                Host.Resume();
+                Host.BuildingAsset = asset;
+            }
+            Host.AwakeTree(clone);
+            return clone;
+        }
+
+        private static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(source.name);
+            go.tag = source.tag;
+            go.layer = source.layer;
+            go._activeSelf = source._activeSelf;
+            go.transform.localPosition = source.transform.localPosition;
+            go.transform.localRotation = source.transform.localRotation;
+            go.transform.localScale = source.transform.localScale;
+            if (parent != null)
+                go.transform.SetParent(parent, false);
+            map[source] = go;
+            map[source.transform] = go.transform;
+            foreach (Component c in source._components)
+            {
+                if (c is Transform || c == null)
+                    continue;
+                var copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy._gameObject = go;
+                go._components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (Transform child in source.transform)
+                CloneTree(child.gameObject, go.transform, map);
+            return go;
+        }
+
+        private static void CopyFields(Component source, Component target, Dictionary<Object, Object> map)
+        {
+            if (source is Behaviour b)
+                ((Behaviour)target).enabled = b.enabled;
+            for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                bool engine = Wiring.IsEngineType(t);
+                foreach (FieldInfo f in t.GetFields(Flags))
+                {
+                    if (f.IsStatic || f.IsLiteral || (!engine && !Wiring.IsSerialized(f)))
+                        continue;
+                    f.SetValue(target, Map(f.GetValue(source), map));
+                }
+            }
+        }
+
+        private static object Map(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object o)
+            {
+                Object mapped;
+                return map.TryGetValue(o, out mapped) ? mapped : value;
+            }
+            if (value is Array array)
+            {
+                var copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++)
+                    copy.SetValue(Map(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list)
+                    copy.Add(Map(item, map));
+                return copy;
+            }
+            return value;
+        }
+    }
+}
