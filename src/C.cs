@@ -18,4 +18,11 @@ public class C
 	public static readonly Color kCOLOR_LABEL_BUTTON_NORMAL = new Color(1f, 1f, 1f, 1f);
 	public static readonly Color kCOLOR_LABEL_BUTTON_OFF = new Color(0.5f, 0.5f, 0.5f, 1f);
 	#endregion
+
+	#region Phone
+	public enum PROJECT { THIEF, MONEY, DETECT, DETECT2, SUMATORI }
+
+	// The game this build is; the other variants' code stays in and is reached only by their tests.
+	public const PROJECT kPROJECT = PROJECT.SUMATORI;
+	#endregion
 }

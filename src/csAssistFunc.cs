@@ -43,4 +43,27 @@ public class csAssistFunc
 		trans.localPosition = pos;
 	}
 	#endregion
+
+	#region Phone
+	// Saved keys and values are kept unreadable: the UTF-8 bytes mixed with a fixed key, then Base64.
+	// The same text always gives the same result, so an encrypted key finds its value again.
+	private static readonly byte[] kCRYPT_KEY = System.Text.Encoding.UTF8.GetBytes("csAssistFunc");
+
+	public static string EncriptString(string str)
+	{
+		return Convert.ToBase64String(Crypt(System.Text.Encoding.UTF8.GetBytes(str)));
+	}
+
+	public static string DecriptString(string str)
+	{
+		return System.Text.Encoding.UTF8.GetString(Crypt(Convert.FromBase64String(str)));
+	}
+
+	private static byte[] Crypt(byte[] data)
+	{
+		for (int i = 0; i < data.Length; i++)
+			data[i] ^= kCRYPT_KEY[i % kCRYPT_KEY.Length];
+		return data;
+	}
+	#endregion
 }

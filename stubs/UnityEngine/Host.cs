@@ -22,6 +22,7 @@ namespace UnityEngine
         private static AsyncOperation _pendingOp;
         private static int _suspend;
         private static string _pendingClick;
+        private static readonly List<Action> _posted = new List<Action>();
 
         /// <summary>Exceptions thrown by the game's messages and coroutines, logged and survived as Unity does.</summary>
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -58,6 +59,7 @@ namespace UnityEngine
             _pendingOp = null;
             _suspend = 0;
             _pendingClick = null;
+            _posted.Clear();
             ClickedButton = null;
             Exceptions.Clear();
             Logs.Clear();
@@ -67,6 +69,7 @@ namespace UnityEngine
             Resources.ClearCache();
             Application.Reset(persistentDataPath ?? Path.Combine(Path.GetTempPath(), "game-data"));
             PlayerPrefs.Reload();
+            AndroidJavaClass.Reset();
         }
 
         public static void RegisterScene(string name, Action build) { _scenes[name] = build; }
@@ -100,9 +103,13 @@ namespace UnityEngine
                 AwakeTree(root);
         }
 
-        /// <summary>One frame: Start, Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame, destroys, scene load.</summary>
+        /// <summary>One frame: the phone's messages, Start, Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame, destroys, scene load.</summary>
         public static void Step()
         {
+            Action[] posted = _posted.ToArray();
+            _posted.Clear();
+            foreach (Action message in posted)
+                message();
             foreach (MonoBehaviour b in LiveBehaviours())
             {
                 if (!b._started && b._awoken && b.isActiveAndEnabled && b != null)
@@ -188,6 +195,9 @@ namespace UnityEngine
         public static IEnumerable<GameObject> AllObjects() { return _objects.Where(g => !g._destroyed).ToArray(); }
 
         internal static void Register(GameObject go) { _objects.Add(go); }
+
+        /// <summary>A message from the phone's side (UnitySendMessage), delivered at the start of the next frame.</summary>
+        internal static void Post(Action message) { _posted.Add(message); }
 
         internal static void ReportException(Exception e)
         {
