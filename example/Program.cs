@@ -121,6 +121,9 @@ public static class Program
     {
         if (isRoot)
             Console.WriteLine(path + " [" + string.Join(", ", go.GetComponents<Component>().Skip(1).Select(c => c.GetType().Name)) + "]");
+        UILabel label = go.GetComponent<UILabel>();
+        if (label != null && !string.IsNullOrEmpty(label.text))
+            Console.WriteLine(path + ": \"" + label.text + "\"");
         foreach (Transform child in go.transform)
             if (child.gameObject.activeSelf)
                 Print(child.gameObject, path + "/" + child.name, false);

@@ -24,6 +24,17 @@ namespace UnityEngine
             this.height = height;
             _pixels = new Color[width * height];
         }
+
+        public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
+
+        public void SetPixels(Color[] colors) { colors.CopyTo(_pixels, 0); }
+
+        public void Apply() { }
+    }
+
+    public class Material : Object
+    {
+        public Color color = Color.white;
     }
 
     public class TextAsset : Object

@@ -1,4 +1,4 @@
-// Stand-in for Unity's math and colour value types: Vector2, Vector3, Quaternion, Color, Rect, Bounds, Mathf, Random.
+// Stand-in for Unity's math and colour value types: Vector2, Vector3, Vector4, Quaternion, Color, Rect, Bounds, Mathf, Random.
 using System;
 
 namespace UnityEngine
@@ -67,6 +67,16 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
         public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
+    }
+
+    public struct Vector4
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
     }
 
     public struct Quaternion

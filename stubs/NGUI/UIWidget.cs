@@ -1,0 +1,38 @@
+// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIInput): plain components holding their values.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+    public Color color = Color.white;
+    public int width = 100;
+    public int height = 100;
+
+    public float alpha
+    {
+        get { return color.a; }
+        set { color.a = value; }
+    }
+}
+
+public class UILabel : UIWidget
+{
+    public string text = string.Empty;
+    public int fontSize = 16;
+    public int spacingX;
+    public int spacingY;
+}
+
+public class UISprite : UIWidget
+{
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
+
+public class UIInput : MonoBehaviour
+{
+    public UILabel label;
+    public Color activeTextColor = Color.white;
+}
