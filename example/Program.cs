@@ -12,6 +12,7 @@ public static class Program
     public static int Main(string[] args)
     {
         Host.Reset(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-example"));
+        new GameServer.Server(C.URL_CURRENT).Start();
         Scenes.Register();
         Host.LoadScene(Scenes.First);
 

@@ -18,4 +18,24 @@ public class C
 	public static readonly Color kCOLOR_LABEL_BUTTON_NORMAL = new Color(1f, 1f, 1f, 1f);
 	public static readonly Color kCOLOR_LABEL_BUTTON_OFF = new Color(0.5f, 0.5f, 0.5f, 1f);
 	#endregion
+
+	#region Network
+	// The server's base address: the GAME_SERVER_URL setting, else the server stand-in's own address.
+	public static string URL_CURRENT
+	{
+		get
+		{
+			string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			return string.IsNullOrEmpty(url) ? "http://127.0.0.1:8760" : url;
+		}
+	}
+
+	// Debug log switches, one per area.
+	public const bool IsShowNetworkDebugLog = false;
+	public const bool IsShowEventDebugLog = false;
+	public const bool IsShowGMProcessDebugLog = false;
+	public const bool IsShowSceneStackDebugLog = false;
+	public const bool IsShowStoryDataManagerDebugLog = false;
+	public const bool IsShowStoryDebugLog = false;
+	#endregion
 }

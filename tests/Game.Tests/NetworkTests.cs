@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class NetworkTests : ServerTest
+{
+    private readonly csNetManager _net;
+    private readonly GameObject _caller;
+    private readonly List<string> _replies = new List<string>();
+    private readonly List<string> _errors = new List<string>();
+
+    public NetworkTests()
+    {
+        _net = new GameObject("GameManager").AddComponent<csNetManager>();
+        _caller = new GameObject("Caller");
+    }
+
+    private bool OnData(csNetManager.Url_Type type, string json) { _replies.Add(type + " " + json); return true; }
+
+    private bool OnError(csNetManager.Url_Type type, string error) { _errors.Add(type + " " + error); return true; }
+
+    private JSONObject Reply(int i) { return new JSONObject(_replies[i].Substring(_replies[i].IndexOf(' ') + 1)); }
+
+    [Fact]
+    public void ForegroundRequestReachesTheServerAndHandsTheReplyToTheCaller()
+    {
+        _net.SendPacket(new string[0], csNetManager.Url_Type.ResourceLastResId, _caller, OnData);
+        Assert.True(_net.isConnect);
+
+        Assert.True(Host.RunUntil(() => _replies.Count == 1, 5f));
+        Assert.False(_net.isConnect);
+        Assert.StartsWith("ResourceLastResId ", _replies[0]);
+        Assert.True(jsoUtil.jsoResultCheck(Reply(0)));
+        Assert.Equal("1", jsoUtil.jsoStringRead(Reply(0), "res_data", "last_resource_res_id"));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void UserValuesSentInTheBackgroundAreKeptByTheServer()
+    {
+        _net.SendBackgroundPacket(new[] { "key", "bgm", "value", "0.5" }, csNetManager.Url_Type.UserValueSet, _caller, null, OnError);
+        _net.SendBackgroundPacket(new[] { "key", "se", "value", "1" }, csNetManager.Url_Type.UserValueSet, _caller, null, OnError);
+        Host.Run(0.2f);
+        _net.SendBackgroundPacket(new[] { "key", "bgm" }, csNetManager.Url_Type.UserValueRemoveKey, _caller, null, OnError);
+        Host.Run(0.2f);
+        _net.SendBackgroundPacket(new string[0], csNetManager.Url_Type.UserValueGetAll, _caller, OnData, OnError);
+
+        Assert.True(Host.RunUntil(() => _replies.Count == 1, 5f));
+        Assert.False(_net.isConnect);
+        Assert.Empty(_errors);
+        Assert.Equal(1, jsoUtil.jsoIntRead(Reply(0), "res_data", "value_cnt"));
+        Assert.Equal("se", jsoUtil.jsoStringRead(Reply(0), "res_data", "values", 0, "key"));
+        Assert.Equal(1, jsoUtil.jsoIntRead(Reply(0), "res_data", "values", 0, "value"));
+    }
+
+    [Fact]
+    public void ServerDownCallsTheErrorHandlerOnly()
+    {
+        Server.Stop();
+        _net.SendPacket(new[] { "token_id", "abc" }, csNetManager.Url_Type.PushAddUser, _caller, OnData, OnError);
+
+        Assert.True(Host.RunUntil(() => _errors.Count == 1, 5f));
+        Assert.StartsWith("PushAddUser ", _errors[0]);
+        Assert.Empty(_replies);
+        Assert.False(_net.isConnect);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void CallerDestroyedBeforeTheReplyGetsNothing()
+    {
+        _net.SendPacket(new[] { "data", "log" }, csNetManager.Url_Type.PushStartUpType, _caller, OnData, OnError);
+        Object.Destroy(_caller);
+
+        Host.Run(0.5f);
+        Assert.Empty(_replies);
+        Assert.Empty(_errors);
+        Assert.False(_net.isConnect);
+    }
+
+    [Fact]
+    public void ReadsGivePresentValuesAndBlankForMissingKeys()
+    {
+        var jso = new JSONObject("{\"result\":\"S\",\"res_data\":{\"hp\":\"12\",\"rate\":1.5,\"cnt\":2," +
+            "\"info\":{\"x\":7,\"title\":\"T\"},\"list\":[{\"id\":\"a\",\"b\":30},{\"id\":\"b\"}],\"scenarios\":[1,2]}}");
+
+        Assert.True(jsoUtil.jsoResultCheck(jso));
+        Assert.Equal(12, jsoUtil.jsoIntRead(jso, "res_data", "hp"));
+        Assert.Equal("2", jsoUtil.jsoStringRead(jso, "res_data", "cnt"));
+        Assert.Equal(1.5f, jsoUtil.jsoFloatRead(jso, "res_data", "rate"));
+        Assert.Equal("T", jsoUtil.jsoStringRead(jso, "res_data", "info", "title"));
+        Assert.Equal(7, jsoUtil.jsoIntRead(jso, "res_data", "info", "x"));
+        Assert.Equal("b", jsoUtil.jsoStringRead(jso, "res_data", "list", 1, "id"));
+        Assert.Equal((byte)30, jsoUtil.jsoByteRead(jso, "res_data", "list", 0, "b"));
+        Assert.Equal("[1,2]", jsoUtil.jsoStringRead(jso, "res_data", "scenarios"));
+
+        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "none"));
+        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "info", "none"));
+        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "list", 2, "id"));
+        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "list", 0, string.Empty));
+        Assert.Equal(0, jsoUtil.jsoIntRead(jso, "res_data", "none"));
+        Assert.Equal(0, jsoUtil.jsoIntRead(jso, "none", "list", 0, "id"));
+        Assert.Equal(0f, jsoUtil.jsoFloatRead(jso, "res_data", "none"));
+    }
+
+    [Fact]
+    public void ResultCheckFailsOnAFailedOrBrokenReply()
+    {
+        Assert.False(jsoUtil.jsoResultCheck(new JSONObject("{\"result\":\"F\",\"res_data\":{\"result\":\"S\"}}")));
+        Assert.False(jsoUtil.jsoResultCheck(new JSONObject("{\"res_data\":{}}")));
+        Assert.False(jsoUtil.jsoResultCheck(new JSONObject("<html>502</html>")));
+    }
+
+    private class Probe : SingletonMonoBehaviour<Probe> { }
+
+    [Fact]
+    public void SingletonIsSharedAndASecondOneRemovesItself()
+    {
+        Probe made = Probe.ShareInstance<Probe>();
+        Assert.NotNull(made);
+        Assert.Same(made, Probe.getInstance);
+
+        Probe second = new GameObject("Second").AddComponent<Probe>();
+        Host.Step();
+        Assert.True(second == null);
+        Assert.Same(made, Probe.ShareInstance<Probe>());
+    }
+
+    [Fact]
+    public void LogFormatFillsEachMarkInOrder()
+    {
+        MyDebug.LogFotmat("a = @@, b = @@", 1, "x");
+        Assert.Contains("a = 1, b = x", Host.Logs);
+    }
+}
