@@ -25,4 +25,24 @@ public class C
 	// The game this build is; the other variants' code stays in and is reached only by their tests.
 	public const PROJECT kPROJECT = PROJECT.SUMATORI;
 	#endregion
+
+	#region Network
+	// The server's base address: the GAME_SERVER_URL setting, else the server stand-in's own address.
+	public static string URL_CURRENT
+	{
+		get
+		{
+			string url = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+			return string.IsNullOrEmpty(url) ? "http://127.0.0.1:8760" : url;
+		}
+	}
+
+	// Debug log switches, one per area.
+	public const bool IsShowNetworkDebugLog = false;
+	public const bool IsShowEventDebugLog = false;
+	public const bool IsShowGMProcessDebugLog = false;
+	public const bool IsShowSceneStackDebugLog = false;
+	public const bool IsShowStoryDataManagerDebugLog = false;
+	public const bool IsShowStoryDebugLog = false;
+	#endregion
 }
