@@ -15,6 +15,7 @@ public static class Program
         new GameServer.Server(C.URL_CURRENT).Start();
         Scenes.Register();
         Host.LoadScene(Scenes.First);
+        Scenes.StartGame();
 
         var lines = new BlockingCollection<string>();
         var reader = new Thread(() =>

@@ -6,13 +6,28 @@ public static class Scenes
 {
     public const string First = "Start";
 
+    // The other scenes the game moves to, each with its MainRoot (their screens join with their issues).
+    private static readonly string[] Others = { "Login", "Opening", "StoryMap" };
+
     public static void Register()
     {
         Host.RegisterScene(First, () =>
         {
-            new GameObject("GameManager") { tag = "GameManager" };
-            new GameObject("Loading") { tag = "Loading" };
+            new GameObject("GameManager", typeof(csGameManager), typeof(csGameInfo), typeof(csNetManager),
+                typeof(csSoundManager), typeof(csAdjustManager)) { tag = "GameManager" };
+            new GameObject("Loading", typeof(csLoading)) { tag = "Loading" };
             new GameObject("MainRoot") { tag = "MainRoot" };
         });
+        Host.RegisterScene("Toppage", () => new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" });
+        foreach (string name in Others)
+            Host.RegisterScene(name, () => new GameObject("MainRoot") { tag = "MainRoot" });
+    }
+
+    /// <summary>What the first screen does once the game manager is up: the strings, then the top page.</summary>
+    public static void StartGame()
+    {
+        csGameManager gm = C.GM();
+        gm.loadStrings();
+        gm.MoveSceneTop();
     }
 }

@@ -45,4 +45,48 @@ public class C
 	public const bool IsShowStoryDataManagerDebugLog = false;
 	public const bool IsShowStoryDebugLog = false;
 	#endregion
+
+	#region Game manager
+	public static csGameManager GM()
+	{
+		return csGameManager.getInstance;
+	}
+
+	// The device type the push server files a token under.
+	public static string getDevice()
+	{
+		return Application.platform == RuntimePlatform.IPhonePlayer ? "ios" : "android";
+	}
+
+	// Files that live for one launch only; the game manager empties the folder at start.
+	public static string GetTempFolderPath()
+	{
+		return Application.persistentDataPath + "/temp";
+	}
+
+	// The root object of the current scene's screens (tagged MainRoot).
+	public static GameObject MAINROOT()
+	{
+		return GameObject.FindGameObjectWithTag("MainRoot");
+	}
+
+	// The build's modes: this is the release build (release server, no debug overlay).
+	public const bool isDEBUGMODE = false;
+	public const bool isDEVELOP_MODE = false;
+	public const bool isQA_MODE = false;
+	public const bool isReleaseModeForDebug = false;
+
+	// The game starts from its first scene, not from whichever scene is open.
+	public const bool IsStartCurrentScene = false;
+
+	// Play-test tracking sent to the test API; off in the release.
+	public const bool IsTestDoubtsTracking = false;
+	public const bool IsTestPlayTimeTracking = false;
+
+	// Adjust tokens (Android): the app, the start-app event, screen and tap events, coin purchases.
+	public const string kAdjustAppid_and = "YOUR_ADJUST_APP_TOKEN";
+	public const string kAdjustApp_StartApp_and = "YOUR_ADJUST_START_APP_TOKEN";
+	public const string kAdjustApp_Event_and = "YOUR_ADJUST_EVENT_TOKEN";
+	public const string kAdjustApp_Coin_and = "YOUR_ADJUST_COIN_TOKEN";
+	#endregion
 }

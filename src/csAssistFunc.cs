@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -64,6 +65,27 @@ public class csAssistFunc
 		for (int i = 0; i < data.Length; i++)
 			data[i] ^= kCRYPT_KEY[i % kCRYPT_KEY.Length];
 		return data;
+	}
+	#endregion
+
+	#region Game manager
+	private static readonly DateTime kUNIX_EPOCH = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+	public static double ConvertToUnixTimestamp(DateTime date)
+	{
+		return (date.ToUniversalTime() - kUNIX_EPOCH).TotalSeconds;
+	}
+
+	// Deletes the folder with everything in it.
+	public static void DeleteDirectory(string path)
+	{
+		Directory.Delete(path, true);
+	}
+
+	// A prefab from Resources, made as a child of the parent.
+	public static GameObject LoadResObj(GameObject parent, string path)
+	{
+		return NGUITools.AddChild(parent, Resources.Load(path, typeof(GameObject)) as GameObject);
 	}
 	#endregion
 }

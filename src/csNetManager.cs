@@ -36,6 +36,7 @@ public class csNetManager : MonoBehaviour
 		UserValueGetAll,
 		UserValueRemoveKey,
 		UserValueRemoveAll,
+		ActiveLog,
 	}
 
 	private static readonly Dictionary<Url_Type, string> kURL_PATH = new Dictionary<Url_Type, string>
@@ -64,6 +65,7 @@ public class csNetManager : MonoBehaviour
 		{ Url_Type.UserValueGetAll, "/apiUserValue/getAll" },
 		{ Url_Type.UserValueRemoveKey, "/apiUserValue/removeKey" },
 		{ Url_Type.UserValueRemoveAll, "/apiUserValue/removeAll" },
+		{ Url_Type.ActiveLog, "/apiActive/log" },
 	};
 
 	private int _connectCount;

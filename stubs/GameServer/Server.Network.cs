@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the resource id, the user values and the push calls.
+// Stand-in for the game's server: the resource id, the user values and the push calls (kept in Logs).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -43,17 +43,17 @@ namespace GameServer
         }
 
         // Posted as token_id by the push script, or as path segments (device, version, user key,
-        // token, user id) by the game manager. The stand-in sends no push, so it only accepts.
+        // token, user id) by the game manager. The stand-in sends no push: it keeps what came.
         [Route("/apiPush/addUser")]
         private string PushAddUser(Request r)
         {
-            return Ok(new Dictionary<string, object>());
+            return Logged("addUser " + (r.Segments.Length > 0 ? string.Join("/", r.Segments) : r.Field("token_id")));
         }
 
         [Route("/apiPush/startUpType")]
         private string PushStartUpType(Request r)
         {
-            return Ok(new Dictionary<string, object>());
+            return Logged("startUpType " + r.Field("data"));
         }
     }
 }

@@ -1,4 +1,5 @@
 // Stand-in for NGUI's UICamera (touches and the fall-through receiver) and NGUITools helpers.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
@@ -15,11 +16,26 @@ public class UICamera : MonoBehaviour
 
     public static Touch currentTouch = new Touch();
 
+    /// <summary>The live NGUI cameras, each taking the input it is allowed.</summary>
+    public static readonly List<UICamera> list = new List<UICamera>();
+
+    public bool useMouse = true;
+    public bool useTouch = true;
+    public bool useKeyboard = true;
+    public bool useController = true;
+
+    void Awake() { list.Add(this); }
+
+    void OnDestroy() { list.Remove(this); }
+
     public static bool IsPressed(GameObject go) { return go != null && currentTouch.pressed == go; }
 }
 
 public static class NGUITools
 {
+    /// <summary>The volume of NGUI's interface sounds.</summary>
+    public static float soundVolume = 1f;
+
     public static T FindInParents<T>(GameObject go) where T : Component
     {
         return go == null ? null : go.GetComponentInParent<T>();

@@ -58,6 +58,7 @@ namespace UnityEngine
         {
             com.lannelia.localpush.LocalNotification.Reset();
             com.lannelia.remotepush.RemoteNotification.Reset();
+            global::Store.Reset();
         }
     }
 }

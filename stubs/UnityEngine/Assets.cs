@@ -1,4 +1,5 @@
 // Stand-in for Unity's asset types: textures (blank placeholders for missing art), text assets, materials, shaders.
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -23,6 +24,21 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
             _pixels = new Color[width * height];
+        }
+
+        private static Texture2D _white;
+
+        public static Texture2D whiteTexture
+        {
+            get
+            {
+                if (_white == null)
+                {
+                    _white = new Texture2D(4, 4);
+                    _white.SetPixels(Enumerable.Repeat(Color.white, 16).ToArray());
+                }
+                return _white;
+            }
         }
 
         public Color[] GetPixels() { return (Color[])_pixels.Clone(); }

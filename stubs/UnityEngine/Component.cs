@@ -97,4 +97,14 @@ namespace UnityEngine
 
         public static void print(object message) { Debug.Log(message); }
     }
+
+    /// <summary>A legacy animation: nothing moves headless; Play is logged.</summary>
+    public class Animation : Behaviour
+    {
+        public bool Play()
+        {
+            Debug.Log("Animation Play " + name);
+            return true;
+        }
+    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI: nothing is drawn; a button returns true only when the host clicks its text.
+// Stand-in for Unity's immediate-mode GUI: nothing is drawn; a label's text is kept for the pass; a button returns true only when the host clicks its text.
 namespace UnityEngine
 {
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
@@ -21,6 +21,12 @@ namespace UnityEngine
         public GUIStyle label = new GUIStyle();
     }
 
+    /// <summary>A legacy on-screen text.</summary>
+    public class GUIText : Behaviour
+    {
+        public string text;
+    }
+
     public static class GUI
     {
         public static Color color = Color.white;
@@ -35,8 +41,8 @@ namespace UnityEngine
             return true;
         }
 
-        public static void Label(Rect position, string text) { }
+        public static void Label(Rect position, string text) { Host.GuiLabels.Add(text); }
 
-        public static void Label(Rect position, string text, GUIStyle style) { }
+        public static void Label(Rect position, string text, GUIStyle style) { Host.GuiLabels.Add(text); }
     }
 }

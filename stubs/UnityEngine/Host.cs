@@ -30,6 +30,9 @@ namespace UnityEngine
         /// <summary>Every line the game wrote through Debug.Log*, newest last.</summary>
         public static readonly List<string> Logs = new List<string>();
 
+        /// <summary>The texts the OnGUI labels drew in the last pass.</summary>
+        public static readonly List<string> GuiLabels = new List<string>();
+
         /// <summary>The text of the last OnGUI button the host clicked, once it was hit.</summary>
         public static string ClickedButton { get; private set; }
 
@@ -63,6 +66,7 @@ namespace UnityEngine
             ClickedButton = null;
             Exceptions.Clear();
             Logs.Clear();
+            GuiLabels.Clear();
             Frame = 0;
             Time.Reset();
             Random.Reset();
@@ -123,6 +127,7 @@ namespace UnityEngine
             RunInvokes();
             Broadcast("LateUpdate", true);
             InGuiPass = true;
+            GuiLabels.Clear();
             Broadcast("OnGUI", true);
             InGuiPass = false;
             _pendingClick = null;

@@ -109,4 +109,10 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
     }
+
+    /// <summary>A UI transform; its rectangle is whatever the scene (or a test) sets.</summary>
+    public class RectTransform : Transform
+    {
+        public Rect rect { get; set; }
+    }
 }

@@ -1,0 +1,19 @@
+/// <summary>
+/// The player's status from the server: HP and its recovery times, coins, points and level.
+/// </summary>
+public class StatusInfo
+{
+	public int HP { get; set; }
+	public string NextHPRecoveryDateTime { get; set; }
+	public string FullHPRecoveryDateTime { get; set; }
+	public int FavoCharNo { get; set; }
+
+	public int ChargeCoin { get; set; }
+	public int FreeCoin { get; set; }
+	public string FreeCoinExpireDate { get; set; }
+	// The one coin total of the variants that do not keep charged and free coins apart.
+	public int Coin { get; set; }
+
+	public int KitaPoint { get; set; }
+	public int Level { get; set; }
+}
