@@ -16,7 +16,11 @@ public class GameManagerTests : ServerTest
         return go != null && go.GetComponentsInChildren<UILabel>().Any(l => l.text == text);
     }
 
-    private bool ServerGot(string line) { return Host.RunUntil(() => Server.Logs.Contains(line), 10f); }
+    // Frames with real time between them: a request polled by isDone needs the server's time to answer.
+    private bool ServerGot(string line)
+    {
+        return Host.RunUntil(() => { System.Threading.Thread.Sleep(5); return Server.Logs.Contains(line); }, 10f);
+    }
 
     [Fact]
     public void StartWakesTheManagerAndReachesTheTopPageAfterTheResourceCheck()
