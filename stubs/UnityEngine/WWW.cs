@@ -21,7 +21,8 @@ namespace UnityEngine
             _request = Fetch(url, form);
         }
 
-        public bool isDone { get { return _request.IsCompleted; } }
+        // Frames take no real time headless, so a frame that asks waits for the reply: the answer is the same on every run.
+        public bool isDone { get { _request.Wait(TimeSpan.FromSeconds(10)); return _request.IsCompleted; } }
 
         /// <summary>The reply body; empty until the request is done.</summary>
         public byte[] bytes { get { return isDone ? _bytes : Array.Empty<byte>(); } }

@@ -19,7 +19,7 @@ public class GameManagerTests : ServerTest
     // Frames with real time between them: a request polled by isDone needs the server's time to answer.
     private bool ServerGot(string line)
     {
-        return Host.RunUntil(() => { System.Threading.Thread.Sleep(5); return Server.Logs.Contains(line); }, 10f);
+        return Host.RunUntil(() => Server.Logs.Contains(line), 10f);
     }
 
     [Fact]
