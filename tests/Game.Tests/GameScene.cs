@@ -8,20 +8,10 @@ public static class GameScene
 {
     public static csGameManager Start()
     {
-        Host.RegisterScene("Start", () =>
-        {
-            new GameObject("GameManager", typeof(csGameManager), typeof(csGameInfo), typeof(csNetManager),
-                typeof(csSoundManager), typeof(csAdjustManager)) { tag = "GameManager" };
-            new GameObject("Loading", typeof(csLoading)) { tag = "Loading" };
-            new GameObject("MainRoot") { tag = "MainRoot" };
-        });
-        foreach (string name in new[] { "Toppage", "Login", "Opening", "StoryMap" })
-            Host.RegisterScene(name, () => new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" });
-        Host.LoadScene("Start");
-        csGameManager gm = C.GM();
-        gm.loadStrings();
-        gm.MoveSceneTop();
-        return gm;
+        Scenes.Register();
+        Host.LoadScene(Scenes.First);
+        Scenes.StartGame();
+        return C.GM();
     }
 
     /// <summary>Runs frames until the scene is loaded and the move is over.</summary>
