@@ -7,7 +7,7 @@ public static class Scenes
     public const string First = "Start";
 
     // The other scenes the game moves to, each with its MainRoot (their screens join with their issues).
-    private static readonly string[] Others = { "Login", "Opening", "StoryMap" };
+    private static readonly string[] Others = { "Login", "Opening", "StoryMap", "Shop", "LoadStory", "ReadyStory", "StoryResult" };
 
     public static void Register()
     {
@@ -18,9 +18,20 @@ public static class Scenes
             new GameObject("Loading", typeof(csLoading)) { tag = "Loading" };
             new GameObject("MainRoot") { tag = "MainRoot" };
         });
-        Host.RegisterScene("Toppage", () => new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" });
+        Host.RegisterScene("Title", Page(typeof(csTitlePage), "TitlePage"));
+        Host.RegisterScene("Toppage", Page(typeof(csSumatoriTopPage), "TopPage"));
         foreach (string name in Others)
             Host.RegisterScene(name, () => new GameObject("MainRoot") { tag = "MainRoot" });
+    }
+
+    /// <summary>A screen's scene: the tagged MainRoot with the screen's page under it.</summary>
+    public static System.Action Page(System.Type page, string name)
+    {
+        return () =>
+        {
+            var root = new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" };
+            new GameObject(name, page).transform.parent = root.transform;
+        };
     }
 
     /// <summary>What the first screen does once the game manager is up: the strings, then the top page.</summary>

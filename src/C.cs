@@ -70,8 +70,9 @@ public class C
 		return GameObject.FindGameObjectWithTag("MainRoot");
 	}
 
-	// The build's modes: this is the release build (release server, no debug overlay).
-	public const bool isDEBUGMODE = false;
+	// The build's modes: this is the release build (release server, no debug overlay). A test may switch
+	// the debug mode on to reach the pages' debug buttons.
+	public static bool isDEBUGMODE = false;
 	public const bool isDEVELOP_MODE = false;
 	public const bool isQA_MODE = false;
 	public const bool isReleaseModeForDebug = false;

@@ -10,4 +10,10 @@ public class GameHandlerMoney
 			return;
 		C.GM().MovePrevScene();
 	}
+
+	// On to a story: its ready screen, which the data tells what to show and what it costs.
+	public static void moveNextStory(csGameManager.SceneState prevScene, StoryType storyType, string sceMasterId, csReadyStorySwapData data, int needHPTicket)
+	{
+		C.GM().MoveScene(csGameManager.SceneState.READY_STORY, data);
+	}
 }

@@ -9,7 +9,10 @@ public class UserInfo
 	public string Uuid { get; set; }
 	public string Age { get; set; }
 	public int PayPossibleLimit { get; set; }
-	public string RegistName { get; set; }
+	// "N" until the player has registered a name (the server's status tells it after login).
+	public string RegistName { get; set; } = "N";
 	public string FirstName { get; set; }
 	public string LastName { get; set; }
+	// A new player's first play (the tutorial and first-time screens) until it is over.
+	public bool IsFirstTimePlay { get; set; } = true;
 }

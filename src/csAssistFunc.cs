@@ -88,4 +88,25 @@ public class csAssistFunc
 		return NGUITools.AddChild(parent, Resources.Load(path, typeof(GameObject)) as GameObject);
 	}
 	#endregion
+
+	#region Pages
+	// The build's own prefabs are Prefabs/<folder>/<name> (Prefabs/<name> without a folder).
+	private static string ProjectPrefabPath(string folder, string name)
+	{
+		return string.IsNullOrEmpty(folder) ? "Prefabs/" + name : "Prefabs/" + folder + "/" + name;
+	}
+
+	// The prefab made as a child of the target, by the component the caller wants of it.
+	public static T LoadTargetProjectPrefab<T>(GameObject target, string folder, string name) where T : Component
+	{
+		return LoadResObj(target, ProjectPrefabPath(folder, name)).GetComponent<T>();
+	}
+
+	// The prefab made on its own (the caller places it); null when there is no such prefab.
+	public static T LoadProjectPrefab<T>(string folder, string name) where T : Component
+	{
+		GameObject prefab = Resources.Load(ProjectPrefabPath(folder, name), typeof(GameObject)) as GameObject;
+		return prefab == null ? null : ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<T>();
+	}
+	#endregion
 }

@@ -18,6 +18,9 @@ public class csGameInfo : MonoBehaviour
 	public ItemInfo ItemInfo { get { return _itemInfo; } }
 	public StoryInfo CurrentStoryInfo { get { return _currentStoryInfo; } }
 
+	// The scenario the debug buttons last started.
+	public string _debugLastPlayIdx;
+
 	#region Settings
 	public float Bgm { get; set; }
 	public float Se { get; set; }

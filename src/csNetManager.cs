@@ -37,6 +37,7 @@ public class csNetManager : MonoBehaviour
 		UserValueRemoveKey,
 		UserValueRemoveAll,
 		ActiveLog,
+		MyRegistName,
 	}
 
 	private static readonly Dictionary<Url_Type, string> kURL_PATH = new Dictionary<Url_Type, string>
@@ -66,6 +67,7 @@ public class csNetManager : MonoBehaviour
 		{ Url_Type.UserValueRemoveKey, "/apiUserValue/removeKey" },
 		{ Url_Type.UserValueRemoveAll, "/apiUserValue/removeAll" },
 		{ Url_Type.ActiveLog, "/apiActive/log" },
+		{ Url_Type.MyRegistName, "/apiMy/registName" },
 	};
 
 	private int _connectCount;

@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Thrift.Protocol;
-using ClientServerCommon;
-using ClientCommon;
 
 public class csTopDetect2TopPage : csTopProjectTopPage
 {

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the player's own status (HP and coins) from memory.
+// Stand-in for the game's server: the player's own status (HP, coins, registered name) from memory.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -8,6 +8,8 @@ namespace GameServer
         private int _hp = 5;
         private int _coin;
         private int _freeCoin = 100;
+        private string _firstName;
+        private string _lastName;
 
         [Route("/apiMy/getUserState")]
         private string MyGetUserState(Request r)
@@ -22,7 +24,18 @@ namespace GameServer
                 { "pt", 0 },
                 { "unfinished_tutorial_cnt", 1 },
                 { "unfinished_tutorial", "1" },
+                { "regist_name", _firstName == null ? "N" : "Y" },
+                { "first_name", _firstName ?? string.Empty },
+                { "last_name", _lastName ?? string.Empty },
             });
+        }
+
+        [Route("/apiMy/registName")]
+        private string MyRegistName(Request r)
+        {
+            _firstName = r.Field("first_name");
+            _lastName = r.Field("last_name");
+            return Ok(new Dictionary<string, object> { { "regist_name", "Y" }, { "first_name", _firstName }, { "last_name", _lastName } });
         }
     }
 }

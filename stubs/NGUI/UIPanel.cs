@@ -11,6 +11,8 @@ public class UIPanel : MonoBehaviour
     public delegate void OnClippingMoved(UIPanel panel);
 
     public float alpha = 1f;
+    /// <summary>Panels draw in depth order, the highest on top.</summary>
+    public int depth;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     public Vector4 baseClipRegion;
     public OnClippingMoved onClipMove;

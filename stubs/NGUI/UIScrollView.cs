@@ -1,4 +1,4 @@
-// Stand-in for NGUI's scrolling lists (UIScrollView, UIGrid, UIWidgetContainer, BetterList): plain components holding their values.
+// Stand-in for NGUI's scrolling lists (UIScrollView, UIGrid, UICenterOnChild, UIWidgetContainer, BetterList): plain components holding their values.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,12 +18,29 @@ public class UIScrollView : MonoBehaviour
     public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
 
     public bool canMoveVertically { get { return movement == Movement.Vertical; } }
+
+    /// <summary>Back to the start of the content; nothing is dragged headless, so it is there already.</summary>
+    public void ResetPosition() { }
 }
 
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
     public float cellHeight = 200f;
+
+    public void AddChild(Transform child)
+    {
+        child.parent = transform;
+        Reposition();
+    }
+
+    /// <summary>Lays the children out in a row, one cell apart.</summary>
+    public void Reposition()
+    {
+        int i = 0;
+        foreach (Transform child in transform)
+            child.localPosition = new Vector3(cellWidth * i++, 0f, 0f);
+    }
 
     public BetterList<Transform> GetChildList()
     {
@@ -32,6 +49,12 @@ public class UIGrid : MonoBehaviour
             list.Add(child);
         return list;
     }
+}
+
+/// <summary>Centres the scroll on one of its children; nothing scrolls headless, so the first stays centred.</summary>
+public class UICenterOnChild : MonoBehaviour
+{
+    public GameObject centeredObject { get { return transform.childCount > 0 ? transform.GetChild(0).gameObject : null; } }
 }
 
 public class BetterList<T>

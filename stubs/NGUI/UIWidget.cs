@@ -1,4 +1,4 @@
-// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIInput): plain components holding their values.
+// Stand-in for NGUI's widgets (UIWidget, UILabel, UISprite, UITexture, UIInput, UIButton): plain components holding their values.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -33,6 +33,13 @@ public class UITexture : UIWidget
 
 public class UIInput : MonoBehaviour
 {
+    /// <summary>The text typed in.</summary>
+    public string value = string.Empty;
     public UILabel label;
     public Color activeTextColor = Color.white;
+}
+
+/// <summary>A tappable button; disabled, it takes no taps.</summary>
+public class UIButton : UIWidgetContainer
+{
 }

@@ -96,8 +96,8 @@ namespace UnityEngine
             {
                 build();
                 Application.loadedLevelName = name;
-                foreach (GameObject root in _objects.Where(g => !before.Contains(g) && g.transform.parent == null).ToArray())
-                    Wiring.Wire(root);
+                foreach (GameObject go in _objects.Where(g => !before.Contains(g)).ToArray())
+                    Wiring.Wire(go);
             }
             finally
             {

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: a prefab is a view file (Resources/<path>.prefab, one component type a
-// line for its root object), a TextAsset is Resources/<path>.xml or .txt, and missing art is a blank texture.
+// line for its root object, or "field = path" for a script field holding another prefab), a TextAsset is
+// Resources/<path>.xml or .txt, and missing art is a blank texture.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,25 +57,49 @@ namespace UnityEngine
             string file = Path.Combine(RootPath, path + ".prefab");
             if (!File.Exists(file))
                 return null;
+            bool building = Host.BuildingAsset;
             Host.BuildingAsset = true;
             try
             {
                 var go = new GameObject(Path.GetFileName(path));
+                var references = new List<string[]>();
                 foreach (string line in File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
                 {
+                    if (line.Contains("="))
+                    {
+                        references.Add(line.Split('=').Select(p => p.Trim()).ToArray());
+                        continue;
+                    }
                     Type type = FindType(line);
                     if (type == null)
                         throw new InvalidOperationException("View " + path + " names an unknown component " + line);
                     go.AddComponent(type);
                 }
                 Wiring.Wire(go);
+                foreach (string[] r in references)
+                    SetReference(go, r[0], LoadPrefab(r[1]), path);
                 _prefabs[path] = go;
                 return go;
             }
             finally
             {
-                Host.BuildingAsset = false;
+                Host.BuildingAsset = building;
             }
+        }
+
+        // A "field = path" line: the root's script field that holds another prefab.
+        private static void SetReference(GameObject go, string field, GameObject prefab, string path)
+        {
+            foreach (Component c in go._components)
+            {
+                System.Reflection.FieldInfo f = Wiring.ScriptFields(c.GetType()).FirstOrDefault(x => x.Name == field);
+                if (f != null && prefab != null)
+                {
+                    f.SetValue(c, prefab);
+                    return;
+                }
+            }
+            throw new InvalidOperationException("View " + path + " cannot set " + field);
         }
 
         internal static Type FindType(string name)

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// The story result screen (it comes with its own issue); StoryResultType says which result it shows.
+/// </summary>
+public class csStoryResult : MonoBehaviour
+{
+	public enum StoryResultType
+	{
+		DetectLiars,
+		DetectReinvestigation,
+	}
+}
