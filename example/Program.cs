@@ -28,7 +28,7 @@ public static class Program
         reader.Start();
 
         Host.Run(1f);
-        Console.WriteLine("> ready: send <object> <method> [arg] | gui <text> | wait <seconds> | pause | resume | screen | quit");
+        Console.WriteLine("> ready: send <object> <method> [arg] | gui <text> | wait <seconds> | pause | resume | screen | story <id> | quit");
         while (true)
         {
             string line;
@@ -84,6 +84,11 @@ public static class Program
                 break;
             case "screen":
                 Screen();
+                break;
+            case "story":
+                // What the story map's play does (until the map joins): the scenario to LOAD_STORY.
+                C.GM().MoveScene(csGameManager.SceneState.LOAD_STORY, new csLoadStorySwapData(csGameManager.SceneState.STORY_MAP, 0, 0, rest));
+                Host.Run(0.5f);
                 break;
             default:
                 Console.WriteLine("unknown command: " + parts[0]);

@@ -19,6 +19,13 @@ public static class Scenes
             new GameObject("MainRoot") { tag = "MainRoot" };
         });
         Host.RegisterScene("Toppage", () => new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" });
+        Host.RegisterScene("LoadStory", () =>
+        {
+            new GameObject("MainRoot") { tag = "MainRoot" };
+            new GameObject("LoadStory", typeof(csLoadStoryManager), typeof(csReloadStoryManager));
+        });
+        // The story's screen (csStory) comes in as the story contents csStoryInitilize adds.
+        Host.RegisterScene("Story", () => new GameObject("MainRoot", typeof(csStoryInitilize)) { tag = "MainRoot" });
         foreach (string name in Others)
             Host.RegisterScene(name, () => new GameObject("MainRoot") { tag = "MainRoot" });
     }

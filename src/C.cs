@@ -89,4 +89,14 @@ public class C
 	public const string kAdjustApp_Event_and = "YOUR_ADJUST_EVENT_TOKEN";
 	public const string kAdjustApp_Coin_and = "YOUR_ADJUST_COIN_TOKEN";
 	#endregion
+
+	#region Load story
+	// The story's screen, which csStoryInitilize adds under the Story scene's MainRoot.
+	public const string STR_PATH_PREFABS_STORY_CONTENTS = "Prefabs/Story/StoryContents";
+
+	// The next scenario's images are downloaded while a scenario loads.
+	public const bool IsBGDownloadEveryTime = true;
+	// The last scenario is kept to compare with the next one: a changed scenario deletes the story save.
+	public const bool IsCompareStoryJSon = true;
+	#endregion
 }

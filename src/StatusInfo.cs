@@ -13,6 +13,8 @@ public class StatusInfo
 	public string FreeCoinExpireDate { get; set; }
 	// The one coin total of the variants that do not keep charged and free coins apart.
 	public int Coin { get; set; }
+	// How many coins the player may still buy (a purchase limit the server keeps).
+	public int canBillingCoin { get; set; }
 
 	public int KitaPoint { get; set; }
 	public int Level { get; set; }

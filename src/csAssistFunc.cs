@@ -88,4 +88,26 @@ public class csAssistFunc
 		return NGUITools.AddChild(parent, Resources.Load(path, typeof(GameObject)) as GameObject);
 	}
 	#endregion
+
+	#region Load story
+	// One of the game's own views (Resources/Prefabs/<folder>/<name>), made with no parent; null when missing.
+	public static T LoadProjectPrefab<T>(string folder, string name) where T : Component
+	{
+		string path = string.IsNullOrEmpty(folder) ? "Prefabs/" + name : "Prefabs/" + folder + "/" + name;
+		GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+		return prefab == null ? null : ((GameObject)GameObject.Instantiate(prefab)).GetComponent<T>();
+	}
+
+	// A story image's name may carry a folder ("chara/ch01"); its file is kept under STORY/ in the
+	// documents folder: the folder ("STORY/chara/") and the file name ("ch01").
+	public static string ConvertAssetBundleImageToPath(string name)
+	{
+		return "STORY/" + name.Substring(0, name.LastIndexOf('/') + 1);
+	}
+
+	public static string ConvertAssetBundleImageToFilename(string name)
+	{
+		return name.Substring(name.LastIndexOf('/') + 1);
+	}
+	#endregion
 }

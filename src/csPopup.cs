@@ -38,6 +38,11 @@ public class csPopup : MonoBehaviour
 			showPopupOK(title, string.Empty, message, null, null, null);
 	}
 
+	public static void showPopupOK(string title, string subTitle, string message, PopupEvent evOk, PopupEvent evClose)
+	{
+		showPopupOK(title, subTitle, message, evOk, evClose, null);
+	}
+
 	public static void showPopupOK(string title, string subTitle, string message, PopupEvent evOk, PopupEvent evClose, string okText)
 	{
 		showOK(kPREFAB, title, subTitle, message, evOk, evClose, okText);
@@ -56,6 +61,19 @@ public class csPopup : MonoBehaviour
 		popup._evNo = evNo;
 		popup.showButton(popup._yesLabel, yesText, "YES");
 		popup.showButton(popup._noLabel, noText, "NO");
+	}
+
+	// The depth of the frontmost open popup's panel (0 with none), for a screen that must show above it.
+	public static int getForegroundDepth()
+	{
+		int depth = 0;
+		foreach (csPopup popup in FindObjectsOfType(typeof(csPopup)))
+		{
+			UIPanel panel = popup.GetComponent<UIPanel>();
+			if (panel != null && panel.depth > depth)
+				depth = panel.depth;
+		}
+		return depth;
 	}
 
 	private static void showOK(string prefab, string title, string subTitle, string message, PopupEvent evOk, PopupEvent evClose, string okText)

@@ -4,12 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
-/// key, the key items, the local push reminders and the tutorials.
+/// key, the key items, the local push reminders, the tutorials and the story loading pictures.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
-	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData" };
+	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "StoryLoadingImg" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -18,6 +18,7 @@ public class csStringManager : MonoBehaviour
 	public csLocalPushParser LocalPush { get; private set; }
 	public csTutorialMasterParser TutorialMaster { get; private set; }
 	public csTutorialDataParser TutorialData { get; private set; }
+	public csStoryLoadingImgParser StoryLoadingImgParser { get; private set; }
 
 	void Awake()
 	{
@@ -28,6 +29,7 @@ public class csStringManager : MonoBehaviour
 		LocalPush = new csLocalPushParser(ReadRows(kXML_PATH + "LocalPush"));
 		TutorialMaster = new csTutorialMasterParser(ReadRows(kXML_PATH + "TutorialMaster"));
 		TutorialData = new csTutorialDataParser(ReadRows(kXML_PATH + "TutorialData"));
+		StoryLoadingImgParser = new csStoryLoadingImgParser(ReadRows(kXML_PATH + "StoryLoadingImg"));
 		_isLoaded = true;
 	}
 

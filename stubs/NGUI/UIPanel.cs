@@ -11,6 +11,7 @@ public class UIPanel : MonoBehaviour
     public delegate void OnClippingMoved(UIPanel panel);
 
     public float alpha = 1f;
+    public int depth;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     public Vector4 baseClipRegion;
     public OnClippingMoved onClipMove;

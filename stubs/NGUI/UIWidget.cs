@@ -29,6 +29,16 @@ public class UISprite : UIWidget
 public class UITexture : UIWidget
 {
     public Texture mainTexture;
+
+    /// <summary>Sizes the widget to its texture.</summary>
+    public void MakePixelPerfect()
+    {
+        if (mainTexture != null)
+        {
+            width = mainTexture.width;
+            height = mainTexture.height;
+        }
+    }
 }
 
 public class UIInput : MonoBehaviour

@@ -30,5 +30,8 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(string name) { return Host.RequestLoad(name); }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+
+        /// <summary>The player would close; headless it is only logged.</summary>
+        public static void Quit() { Debug.Log("Application.Quit"); }
     }
 }

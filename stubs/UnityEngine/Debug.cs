@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Debug: writes to the console and keeps each line in Host.Logs.
+// Stand-in for UnityEngine.Debug (writes to the console and keeps each line in Host.Logs) and Profiler (the managed heap).
 using System;
 
 namespace UnityEngine
@@ -19,5 +19,10 @@ namespace UnityEngine
         public static void LogError(object message) { Write("Error: ", message); }
 
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
+    }
+
+    public static class Profiler
+    {
+        public static uint usedHeapSize { get { return (uint)GC.GetTotalMemory(false); } }
     }
 }

@@ -1,0 +1,5 @@
+// How a story is entered (the Story scene's SceneInitType).
+public enum StoryType
+{
+	MAINSTORY,
+}
