@@ -7,7 +7,7 @@ public static class Scenes
     public const string First = "Start";
 
     // The other scenes the game moves to, each with its MainRoot (their screens join with their issues).
-    private static readonly string[] Others = { "Login", "Opening", "StoryMap", "Shop", "LoadStory", "ReadyStory", "StoryResult" };
+    private static readonly string[] Others = { "Login", "Opening", "StoryMap", "Shop", "ReadyStory", "StoryResult" };
 
     public static void Register()
     {
@@ -20,6 +20,13 @@ public static class Scenes
         });
         Host.RegisterScene("Title", Page(typeof(csTitlePage), "TitlePage"));
         Host.RegisterScene("Toppage", Page(typeof(csSumatoriTopPage), "TopPage"));
+        Host.RegisterScene("LoadStory", () =>
+        {
+            new GameObject("MainRoot") { tag = "MainRoot" };
+            new GameObject("LoadStory", typeof(csLoadStoryManager), typeof(csReloadStoryManager));
+        });
+        // The story's screen (csStory) comes in as the story contents csStoryInitilize adds.
+        Host.RegisterScene("Story", () => new GameObject("MainRoot", typeof(csStoryInitilize)) { tag = "MainRoot" });
         foreach (string name in Others)
             Host.RegisterScene(name, () => new GameObject("MainRoot") { tag = "MainRoot" });
     }

@@ -22,8 +22,8 @@ public class C
 	#region Phone
 	public enum PROJECT { THIEF, MONEY, DETECT, DETECT2, SUMATORI }
 
-	// The game this build is; the other variants' code stays in and is reached only by their tests.
-	public const PROJECT kPROJECT = PROJECT.SUMATORI;
+	// The game this build is. The other variants' code stays in; their tests set this to reach it.
+	public static PROJECT kPROJECT = PROJECT.SUMATORI;
 	#endregion
 
 	#region Network
@@ -89,5 +89,15 @@ public class C
 	public const string kAdjustApp_StartApp_and = "YOUR_ADJUST_START_APP_TOKEN";
 	public const string kAdjustApp_Event_and = "YOUR_ADJUST_EVENT_TOKEN";
 	public const string kAdjustApp_Coin_and = "YOUR_ADJUST_COIN_TOKEN";
+	#endregion
+
+	#region Load story
+	// The story's screen, which csStoryInitilize adds under the Story scene's MainRoot.
+	public const string STR_PATH_PREFABS_STORY_CONTENTS = "Prefabs/Story/StoryContents";
+
+	// The next scenario's images are downloaded while a scenario loads.
+	public const bool IsBGDownloadEveryTime = true;
+	// The last scenario is kept to compare with the next one: a changed scenario deletes the story save.
+	public const bool IsCompareStoryJSon = true;
 	#endregion
 }

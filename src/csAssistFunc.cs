@@ -109,4 +109,18 @@ public class csAssistFunc
 		return prefab == null ? null : ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<T>();
 	}
 	#endregion
+
+	#region Load story
+	// A story image's name may carry a folder ("chara/ch01"); its file is kept under STORY/ in the
+	// documents folder: the folder ("STORY/chara/") and the file name ("ch01").
+	public static string ConvertAssetBundleImageToPath(string name)
+	{
+		return "STORY/" + name.Substring(0, name.LastIndexOf('/') + 1);
+	}
+
+	public static string ConvertAssetBundleImageToFilename(string name)
+	{
+		return name.Substring(name.LastIndexOf('/') + 1);
+	}
+	#endregion
 }

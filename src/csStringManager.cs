@@ -4,12 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
-/// key, the key items, the local push reminders, the tutorials and the category popup's entries.
+/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
-	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup" };
+	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -19,6 +19,7 @@ public class csStringManager : MonoBehaviour
 	public csTutorialMasterParser TutorialMaster { get; private set; }
 	public csTutorialDataParser TutorialData { get; private set; }
 	public csCategoryPopupParser CategoryPopup { get; private set; }
+	public csStoryLoadingImgParser StoryLoadingImgParser { get; private set; }
 
 	void Awake()
 	{
@@ -30,6 +31,7 @@ public class csStringManager : MonoBehaviour
 		TutorialMaster = new csTutorialMasterParser(ReadRows(kXML_PATH + "TutorialMaster"));
 		TutorialData = new csTutorialDataParser(ReadRows(kXML_PATH + "TutorialData"));
 		CategoryPopup = new csCategoryPopupParser(ReadRows(kXML_PATH + "CategoryPopup"));
+		StoryLoadingImgParser = new csStoryLoadingImgParser(ReadRows(kXML_PATH + "StoryLoadingImg"));
 		_isLoaded = true;
 	}
 

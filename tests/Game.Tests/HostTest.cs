@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts the engine stand-in afresh with its own data folder.</summary>
+/// <summary>Each test starts the engine stand-in afresh with its own data folder, and ends as the SUMATORI release.</summary>
 public abstract class HostTest : IDisposable
 {
     protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -17,6 +17,8 @@ public abstract class HostTest : IDisposable
 
     public virtual void Dispose()
     {
+        C.kPROJECT = C.PROJECT.SUMATORI;
+        C.isDEBUGMODE = false;
         Host.Reset(Path.Combine(Path.GetTempPath(), "game-tests", "idle"));
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }

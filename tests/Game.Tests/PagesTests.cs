@@ -6,12 +6,6 @@ using State = csGameManager.SceneState;
 
 public class PagesTests : ServerTest
 {
-    public override void Dispose()
-    {
-        C.isDEBUGMODE = false;
-        base.Dispose();
-    }
-
     // The game up to its top page; a test of another variant's page builds Toppage with that page.
     private static csGameManager Top(Type page = null)
     {
