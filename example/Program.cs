@@ -28,7 +28,7 @@ public static class Program
         reader.Start();
 
         Host.Run(1f);
-        Console.WriteLine("> ready: send <object> <method> [arg] | gui <text> | wait <seconds> | pause | resume | screen | story <id> | quit");
+        Console.WriteLine("> ready: send <object> <method> [arg] | gui <text> | wait <seconds> | pause | resume | screen | type <object> <text> | quit");
         while (true)
         {
             string line;
@@ -85,10 +85,8 @@ public static class Program
             case "screen":
                 Screen();
                 break;
-            case "story":
-                // What the story map's play does (until the map joins): the scenario to LOAD_STORY.
-                C.GM().MoveScene(csGameManager.SceneState.LOAD_STORY, new csLoadStorySwapData(csGameManager.SceneState.STORY_MAP, 0, 0, rest));
-                Host.Run(0.5f);
+            case "type":
+                Type(rest);
                 break;
             default:
                 Console.WriteLine("unknown command: " + parts[0]);
@@ -115,6 +113,20 @@ public static class Program
             target.SendMessage(p[1], p[2], SendMessageOptions.RequireReceiver);
         else
             target.SendMessage(p[1], SendMessageOptions.RequireReceiver);
+    }
+
+    // What the phone's keyboard does: the text into the named input field.
+    private static void Type(string rest)
+    {
+        string[] p = rest.Split(new[] { ' ' }, 2);
+        GameObject target = GameObject.Find(p[0]);
+        UIInput input = target == null ? null : target.GetComponent<UIInput>();
+        if (input == null)
+        {
+            Console.WriteLine("no input " + p[0]);
+            return;
+        }
+        input.value = p.Length > 1 ? p[1] : string.Empty;
     }
 
     private static void Screen()

@@ -7,7 +7,7 @@ public static class Scenes
     public const string First = "Start";
 
     // The other scenes the game moves to, each with its MainRoot (their screens join with their issues).
-    private static readonly string[] Others = { "Login", "Opening", "StoryMap", "Shop", "ReadyStory", "StoryResult" };
+    private static readonly string[] Others = { "Login", "Opening", "Shop", "ReadyStory", "StoryResult", "Help" };
 
     public static void Register()
     {
@@ -20,6 +20,7 @@ public static class Scenes
         });
         Host.RegisterScene("Title", Page(typeof(csTitlePage), "TitlePage"));
         Host.RegisterScene("Toppage", Page(typeof(csSumatoriTopPage), "TopPage"));
+        Host.RegisterScene("StoryMap", StoryMap);
         Host.RegisterScene("LoadStory", () =>
         {
             new GameObject("MainRoot") { tag = "MainRoot" };
@@ -39,6 +40,21 @@ public static class Scenes
             var root = new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" };
             new GameObject(name, page).transform.parent = root.transform;
         };
+    }
+
+    /// <summary>
+    /// The story map: its page (a widget) with the scroll view and the centring grid in it, and the
+    /// swap data the map was entered with handed to the page, as the scene does.
+    /// </summary>
+    private static void StoryMap()
+    {
+        var root = new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" };
+        var page = new GameObject("MapPage", typeof(UIWidget), typeof(csSumatoriMapPage));
+        page.transform.parent = root.transform;
+        var scroll = new GameObject("_scrollView", typeof(UIScrollView), typeof(UIPanel));
+        scroll.transform.parent = page.transform;
+        new GameObject("_grid", typeof(UIGrid), typeof(csCenterOnChild)).transform.parent = scroll.transform;
+        page.GetComponent<csSumatoriMapPage>().setData(C.GM().CheckSwapData<csStoryMapDetectSwapData>());
     }
 
     /// <summary>What the first screen does once the game manager is up: the strings, then the top page.</summary>

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The player's status from the server: HP and its recovery times, coins, points and level.
 /// </summary>
@@ -18,4 +20,19 @@ public class StatusInfo
 
 	public int KitaPoint { get; set; }
 	public int Level { get; set; }
+
+	#region Story map
+	// When each file was last played, by its stage id, as the file list gives it.
+	private Dictionary<string, string> _lastPlayDates = new Dictionary<string, string>();
+
+	public void ClearLastPlayDates()
+	{
+		_lastPlayDates.Clear();
+	}
+
+	public void AddLastPlayDate(string stageId, string lastPlayDate)
+	{
+		_lastPlayDates[stageId] = lastPlayDate;
+	}
+	#endregion
 }

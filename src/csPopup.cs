@@ -63,6 +63,22 @@ public class csPopup : MonoBehaviour
 		popup.showButton(popup._noLabel, noText, "NO");
 	}
 
+	public static void showPopupYESNO(string title, string subTitle, string message, PopupEvent evYes, PopupEvent evNo, string yesText, string noText)
+	{
+		showPopupYESNO(title, subTitle, message, evYes, evNo, null, yesText, noText);
+	}
+
+	// The popups sized to their message: headless, the same popups.
+	public static void showFitPopupOK(string title, string subTitle, string message, PopupEvent evOk, PopupEvent evClose)
+	{
+		showPopupOK(title, subTitle, message, evOk, evClose);
+	}
+
+	public static void showFitPopupYESNO(string title, string subTitle, string message, PopupEvent evYes, PopupEvent evNo, string yesText, string noText)
+	{
+		showPopupYESNO(title, subTitle, message, evYes, evNo, yesText, noText);
+	}
+
 	// The depth of the frontmost open popup's panel (0 with none), for a screen that must show above it.
 	public static int getForegroundDepth()
 	{

@@ -9,7 +9,7 @@ using UnityEngine;
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
-	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg" };
+	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg", "SceStage" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -20,6 +20,7 @@ public class csStringManager : MonoBehaviour
 	public csTutorialDataParser TutorialData { get; private set; }
 	public csCategoryPopupParser CategoryPopup { get; private set; }
 	public csStoryLoadingImgParser StoryLoadingImgParser { get; private set; }
+	public csSceStageParser SceStage { get; private set; }
 
 	void Awake()
 	{
@@ -32,6 +33,7 @@ public class csStringManager : MonoBehaviour
 		TutorialData = new csTutorialDataParser(ReadRows(kXML_PATH + "TutorialData"));
 		CategoryPopup = new csCategoryPopupParser(ReadRows(kXML_PATH + "CategoryPopup"));
 		StoryLoadingImgParser = new csStoryLoadingImgParser(ReadRows(kXML_PATH + "StoryLoadingImg"));
+		SceStage = new csSceStageParser(ReadRows(kXML_PATH + "SceStage"));
 		_isLoaded = true;
 	}
 

@@ -437,8 +437,8 @@ public class csSumatoriMapPage : csFullSCComponentBase
                             }
                         }
                     }
-                    // The shared master list is cleared and refilled in place. Any other holder of
-                    // the list returned by getDetectStageList sees the filtered, sorted content.
+                    // The list from getDetectStageList is the page's own copy, cleared and refilled
+                    // in place; the stages in it are the master's, so setNextType above shows there.
                     sortedList.Sort(new Comparison<DetectStageData>( csSceStageParser.SortBySortNumber ));
                     _stageDataList.Clear();
                     _stageDataList.AddRange(sortedList);

@@ -25,7 +25,7 @@ namespace GameServer
         {
             var story = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(ReadData("scenario.json"));
             var res = story["header"].Deserialize<Dictionary<string, object>>();
-            res["sce_master_id"] = r.Field("sce_master_id");
+            res["sce_master_id"] = ScenarioOf(r.Field("sce_master_id"));
             res["hp"] = _hp;
             foreach (string list in new[] { "scenarios", "selects", "suspect" })
                 res[list] = story[list];

@@ -15,6 +15,9 @@ public class UIPanel : MonoBehaviour
     public int depth;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     public Vector4 baseClipRegion;
+
+    /// <summary>The clip area's width.</summary>
+    public float width { get { return baseClipRegion.z; } }
     public OnClippingMoved onClipMove;
 
     private Vector2 _clipOffset = Vector2.zero;

@@ -15,6 +15,9 @@ public class UIScrollView : MonoBehaviour
     /// <summary>The bounds of the content, in the panel's space.</summary>
     public Bounds bounds;
 
+    /// <summary>The panel that clips the scroll view, on the same object.</summary>
+    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
     public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
 
     public bool canMoveVertically { get { return movement == Movement.Vertical; } }
@@ -34,12 +37,16 @@ public class UIGrid : MonoBehaviour
         Reposition();
     }
 
-    /// <summary>Lays the children out in a row, one cell apart.</summary>
+    /// <summary>The same; the grid keeps the children in the order they come.</summary>
+    public void AddChild(Transform child, bool sort) { AddChild(child); }
+
+    /// <summary>Lays the active children out in a row, one cell apart.</summary>
     public void Reposition()
     {
         int i = 0;
         foreach (Transform child in transform)
-            child.localPosition = new Vector3(cellWidth * i++, 0f, 0f);
+            if (child.gameObject.activeSelf)
+                child.localPosition = new Vector3(cellWidth * i++, 0f, 0f);
     }
 
     public BetterList<Transform> GetChildList()

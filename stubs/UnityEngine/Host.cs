@@ -96,8 +96,9 @@ namespace UnityEngine
             {
                 build();
                 Application.loadedLevelName = name;
-                foreach (GameObject go in _objects.Where(g => !before.Contains(g)).ToArray())
-                    Wiring.Wire(go);
+                GameObject[] made = _objects.Where(g => !before.Contains(g)).ToArray();
+                foreach (GameObject go in made)
+                    Wiring.Wire(go, made);
             }
             finally
             {

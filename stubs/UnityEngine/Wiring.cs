@@ -1,5 +1,6 @@
 // Stand-in for the references a Unity scene or prefab holds: every serialized field of a component or
-// GameObject type left null gets a blank child object named after the field, carrying that component.
+// GameObject type left null gets a blank child object named after the field, carrying that component
+// (or the object a scene made itself below it under that name, carrying it).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -30,10 +31,16 @@ namespace UnityEngine
 
         internal static void Wire(GameObject root)
         {
-            Wire(root, new HashSet<Type>(root._components.Select(c => c.GetType())));
+            Wire(root, null);
         }
 
-        private static void Wire(GameObject go, HashSet<Type> path)
+        /// <summary>Wires a root; the objects a scene made itself (or null) are used before new ones.</summary>
+        internal static void Wire(GameObject root, ICollection<GameObject> made)
+        {
+            Wire(root, new HashSet<Type>(root._components.Select(c => c.GetType())), made);
+        }
+
+        private static void Wire(GameObject go, HashSet<Type> path, ICollection<GameObject> made)
         {
             foreach (Component c in go._components.ToArray())
             {
@@ -50,16 +57,35 @@ namespace UnityEngine
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
                         f.SetValue(c, Activator.CreateInstance(ft));
                     else if (ft == typeof(GameObject))
-                        f.SetValue(c, NewChild(go, f.Name));
+                        f.SetValue(c, Made(made, go, f.Name, ft) ?? NewChild(go, f.Name));
+                    else if (typeof(Component).IsAssignableFrom(ft) && Made(made, go, f.Name, ft) != null)
+                        f.SetValue(c, Made(made, go, f.Name, ft).GetComponent(ft));
                     else if (typeof(Component).IsAssignableFrom(ft) && !ft.IsAbstract && !path.Contains(ft)
                         && ft != typeof(Component) && ft != typeof(Behaviour) && ft != typeof(MonoBehaviour))
                     {
                         GameObject child = NewChild(go, f.Name);
                         f.SetValue(c, ft == typeof(Transform) ? child.transform : child.AddComponent(ft));
-                        Wire(child, new HashSet<Type>(path) { ft });
+                        Wire(child, new HashSet<Type>(path) { ft }, made);
                     }
                 }
             }
+        }
+
+        // An object the scene made below go, named after the field and carrying its component.
+        private static GameObject Made(ICollection<GameObject> made, GameObject go, string name, Type type)
+        {
+            if (made == null)
+                return null;
+            return made.FirstOrDefault(g => g != go && g.name == name && Below(g.transform, go.transform)
+                && (type == typeof(GameObject) || g.GetComponent(type) != null));
+        }
+
+        private static bool Below(Transform t, Transform parent)
+        {
+            for (; t != null; t = t.parent)
+                if (t == parent)
+                    return true;
+            return false;
         }
 
         private static GameObject NewChild(GameObject parent, string name)
