@@ -16,6 +16,10 @@ public class StatusInfo
 	// How many coins the player may still buy (a purchase limit the server keeps).
 	public int canBillingCoin { get; set; }
 
+	// Whether the player has ever bought coins, and today: the coin recommended to them depends on it.
+	public bool isHavepurchaseHistory { get; set; }
+	public bool isHavePurchaseHistoryToday { get; set; }
+
 	public int KitaPoint { get; set; }
 	public int Level { get; set; }
 }

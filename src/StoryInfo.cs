@@ -25,4 +25,15 @@ public class StoryInfo
 	public int SceneThumbnailVer { get; set; }
 
 	public int NeedHPTicket { get; set; }
+	public bool IsNeedHPTicket { get { return NeedHPTicket > 0; } }
+
+	// The parts of the id the scenario belongs to: its season ("01" of "01_02_03_04_05") and its
+	// season, route and stage ("01_02_03"), which the server also takes to give the stage's next scenario.
+	public string SeasonId { get { return idHead("00"); } }
+	public string SeasonRouteStageNo { get { return idHead("00_00_00"); } }
+
+	private string idHead(string form)
+	{
+		return _sceMasterId != null && _sceMasterId.Length > form.Length ? _sceMasterId.Substring(0, form.Length) : _sceMasterId;
+	}
 }

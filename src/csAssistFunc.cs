@@ -123,4 +123,13 @@ public class csAssistFunc
 		return name.Substring(name.LastIndexOf('/') + 1);
 	}
 	#endregion
+
+	#region Story flow
+	// A prefab from Resources, made on its own at the root; null when there is no such prefab.
+	public static GameObject LoadResObj(string path)
+	{
+		GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+		return prefab == null ? null : (GameObject)UnityEngine.Object.Instantiate(prefab);
+	}
+	#endregion
 }

@@ -18,6 +18,9 @@ public class csGameInfo : MonoBehaviour
 	public ItemInfo ItemInfo { get { return _itemInfo; } }
 	public StoryInfo CurrentStoryInfo { get { return _currentStoryInfo; } }
 
+	// How many more reward movies the player may watch (the server's moviereward_view_limit).
+	public int MovieRewardLimitCount { get; set; }
+
 	// The scenario the debug buttons last started.
 	public string _debugLastPlayIdx;
 
@@ -28,6 +31,8 @@ public class csGameInfo : MonoBehaviour
 	public bool PlaySpeed { get; set; }
 	public bool AutoPlay { get; set; }
 	public bool SkipON { get; set; }
+	// HP is spent on a scenario without asking each time.
+	public bool AutoUseTicket { get; set; }
 	// Pushes are on until the player turns them off.
 	public bool Push { get; set; } = true;
 	#endregion

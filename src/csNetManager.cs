@@ -38,6 +38,11 @@ public class csNetManager : MonoBehaviour
 		UserValueRemoveAll,
 		ActiveLog,
 		MyRegistName,
+		STBuyFile,
+		STBuyEnding,
+		STUseCoin,
+		MyChargeHp,
+		MyChargeFree,
 	}
 
 	private static readonly Dictionary<Url_Type, string> kURL_PATH = new Dictionary<Url_Type, string>
@@ -68,6 +73,11 @@ public class csNetManager : MonoBehaviour
 		{ Url_Type.UserValueRemoveAll, "/apiUserValue/removeAll" },
 		{ Url_Type.ActiveLog, "/apiActive/log" },
 		{ Url_Type.MyRegistName, "/apiMy/registName" },
+		{ Url_Type.STBuyFile, "/apiStory/buyFile" },
+		{ Url_Type.STBuyEnding, "/apiStory/buyEnding" },
+		{ Url_Type.STUseCoin, "/apiStory/useCoin" },
+		{ Url_Type.MyChargeHp, "/apiMy/chargeHp" },
+		{ Url_Type.MyChargeFree, "/apiMy/chargeFree" },
 	};
 
 	private int _connectCount;

@@ -69,7 +69,8 @@ public class csReloadStoryManager : MonoBehaviour
 		if (isReleaseResourceData)
 			_dataManager.clearData();
 		_loadManager.Init(_dataManager, _storyDatas);
-		_loadManager.LoadScenario(new string[] { "sce_master_id", _nextSceId }, csNetManager.Url_Type.STGetScenario, gameObject, "evCompleteLoad", isDifferenceLoad);
+		csNetManager.Url_Type type = _storyType == StoryType.SIDESTORY ? csNetManager.Url_Type.STGetSideScenario : csNetManager.Url_Type.STGetScenario;
+		_loadManager.LoadScenario(new string[] { "sce_master_id", _nextSceId }, type, gameObject, "evCompleteLoad", isDifferenceLoad);
 	}
 
 	private void evCompleteLoad()

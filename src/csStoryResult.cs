@@ -7,7 +7,12 @@ public class csStoryResult : MonoBehaviour
 {
 	public enum StoryResultType
 	{
+		None,
+		DetectPerfect,
+		DetectFail,
 		DetectLiars,
 		DetectReinvestigation,
+		MoneyPage,
+		ThiefSeason,
 	}
 }

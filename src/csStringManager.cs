@@ -4,12 +4,14 @@ using UnityEngine;
 
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
-/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures.
+/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures,
+/// and the story masters: scenarios, coin recommendations and popups, items, coins, images and frame positions.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
-	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg" };
+	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg",
+		"SceMaster", "SceSubAttribute", "SetPopup", "SetPopupCoins", "Items", "Coin", "CoinRelation", "Imgs", "ScenePosition" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -20,6 +22,14 @@ public class csStringManager : MonoBehaviour
 	public csTutorialDataParser TutorialData { get; private set; }
 	public csCategoryPopupParser CategoryPopup { get; private set; }
 	public csStoryLoadingImgParser StoryLoadingImgParser { get; private set; }
+	public csSceMasterParser SceMaster { get; private set; }
+	public csSceSubAttributeParser SceSubAttribute { get; private set; }
+	public csSetPopupParser SetPopup { get; private set; }
+	public csItemsParser Items { get; private set; }
+	public csKeyedRowsParser Coin { get; private set; }
+	public csCoinRelationParser CoinRelation { get; private set; }
+	public csKeyedRowsParser Imgs { get; private set; }
+	public csScenePositionParser ScenePosition { get; private set; }
 
 	void Awake()
 	{
@@ -32,6 +42,14 @@ public class csStringManager : MonoBehaviour
 		TutorialData = new csTutorialDataParser(ReadRows(kXML_PATH + "TutorialData"));
 		CategoryPopup = new csCategoryPopupParser(ReadRows(kXML_PATH + "CategoryPopup"));
 		StoryLoadingImgParser = new csStoryLoadingImgParser(ReadRows(kXML_PATH + "StoryLoadingImg"));
+		SceMaster = new csSceMasterParser(ReadRows(kXML_PATH + "SceMaster"));
+		SceSubAttribute = new csSceSubAttributeParser(ReadRows(kXML_PATH + "SceSubAttribute"));
+		SetPopup = new csSetPopupParser(ReadRows(kXML_PATH + "SetPopup"), new csSetPopupCoinsParser(ReadRows(kXML_PATH + "SetPopupCoins")));
+		Items = new csItemsParser(ReadRows(kXML_PATH + "Items"));
+		Coin = new csKeyedRowsParser(ReadRows(kXML_PATH + "Coin"), "coin_id");
+		CoinRelation = new csCoinRelationParser(ReadRows(kXML_PATH + "CoinRelation"));
+		Imgs = new csKeyedRowsParser(ReadRows(kXML_PATH + "Imgs"), "img_key");
+		ScenePosition = new csScenePositionParser(ReadRows(kXML_PATH + "ScenePosition"));
 		_isLoaded = true;
 	}
 

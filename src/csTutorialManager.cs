@@ -12,4 +12,10 @@ public class csTutorialManager : MonoBehaviour
 	{
 		_tutorials = tutorials;
 	}
+
+	// True while a tutorial is shown over the screen: the story waits for it.
+	public static bool IsTutorial()
+	{
+		return FindObjectOfType<csTutorial>() != null;
+	}
 }
