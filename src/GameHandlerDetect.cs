@@ -1,7 +1,7 @@
 /// <summary>
-/// The DETECT variant's game rules that several screens share.
+/// The DETECT variant's rules: on to a story, and the HP a scenario costs.
 /// </summary>
-public class GameHandlerDetect
+public class GameHandlerDetect : GameHandler
 {
 	// On to a story: the scenario (or a file's stage id) becomes the current story with the HP it
 	// costs, and the LoadStory scene loads it; isUsedHPTicket goes on to the story. isSuspect,
@@ -16,5 +16,11 @@ public class GameHandlerDetect
 		csLoadStorySwapData data = new csLoadStorySwapData(csGameManager.SceneState.STORY_MAP, (byte)StoryType.MAINSTORY, 0, sceMasterId);
 		data.setData(false, isUsedHPTicket);
 		C.GM().MoveScene(csGameManager.SceneState.LOAD_STORY, data);
+	}
+
+	// coin and isCoinLack are the caller's: on false it offers the charge or the coin popup with them.
+	public static bool useTicket(int needHPTicket, int hp, bool autoUseTicket, int coin, bool isCoinLack, Proc notUsed, Proc used, Proc cancel)
+	{
+		return spendHp(needHPTicket, hp, autoUseTicket, notUsed, used, cancel);
 	}
 }

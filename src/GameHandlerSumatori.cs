@@ -1,7 +1,7 @@
 /// <summary>
-/// The SUMATORI variant's game rules that several screens share.
+/// The SUMATORI variant's rules: on to a story, and a file or an ending bought with coins, which the server records.
 /// </summary>
-public class GameHandlerSumatori
+public class GameHandlerSumatori : GameHandler
 {
 	// On to a story: the scenario (or a file's stage id, for its request) becomes the current story
 	// and the LoadStory scene loads it; isUsedHPTicket goes on to the story. isReinvestigation and
@@ -14,5 +14,15 @@ public class GameHandlerSumatori
 		csLoadStorySwapData data = new csLoadStorySwapData(csGameManager.SceneState.STORY_MAP, (byte)StoryType.MAINSTORY, 0, sceMasterId);
 		data.setData(false, isUsedHPTicket);
 		C.GM().MoveScene(csGameManager.SceneState.LOAD_STORY, data);
+	}
+
+	public static void buyFile(string coinId, string sceStageId, Proc bought, Proc cancel)
+	{
+		buyStoryItem(csNetManager.Url_Type.STBuyFile, "GH000002", coinId, "sce_stage_id", sceStageId, bought, cancel);
+	}
+
+	public static void buyEnding(string endCoinId, string sceMasterId, Proc bought, Proc cancel)
+	{
+		buyStoryItem(csNetManager.Url_Type.STBuyEnding, "GH000003", endCoinId, "sce_master_id", sceMasterId, bought, cancel);
 	}
 }

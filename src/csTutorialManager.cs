@@ -40,4 +40,10 @@ public class csTutorialManager : MonoBehaviour
 		csTutorial.Show(info, callback);
 		return true;
 	}
+
+	// True while a tutorial is shown over the screen: the story waits for it.
+	public static bool IsTutorial()
+	{
+		return FindObjectOfType<csTutorial>() != null;
+	}
 }
