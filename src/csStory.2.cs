@@ -26,7 +26,7 @@ public partial class csStory : csSceneBase
 			{
 				return false;
 			}
-			if (this._cameraWork.IsAnimating && this._cameraWork.CamInfo.LoopType == csStoryCameraWork.CamLoopType.all_loop)
+			if (this._cameraWork.IsAnimating && this._cameraWork.CamInfo.LoopType == CameraInfo.CamLoopType.all_loop)
 			{
 				return false;
 			}

@@ -22,6 +22,13 @@ public class csStoryDataManager
 		return _texDatas.ContainsKey(name);
 	}
 
+	// A loaded image by its name; null when it is not loaded.
+	public Texture getTexData(string name)
+	{
+		Texture tex;
+		return name != null && _texDatas.TryGetValue(name, out tex) ? tex : null;
+	}
+
 	// An animation's frames are the textures named after it with a suffix ("ch01_eye_1", "ch01_eye_2"…),
 	// in name order; null when none is loaded.
 	public List<Texture> getAnimDatas(string name)

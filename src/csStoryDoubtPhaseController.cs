@@ -97,6 +97,7 @@ public class csStoryDoubtPhaseController : MonoBehaviour {
 	{
 		// アニメーションフェーズをアニメーション中に変更.
 		_phase = DoubtPhase.Animating;
+		_doubtType = doubtType;
 		
 		
 		// 疑問アニメーションプレハブを読み込む.

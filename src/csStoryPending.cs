@@ -1,5 +1,46 @@
-// Temporary: csStory's own files (csStory.cs, csStory.2-6.cs) join the build in issue 12; until then this holds the one type of csStory that csGameManager names.
-public partial class csStory
+// Temporary: csStory's own files (csStory.cs, csStory.2-6.cs) join the build in issue 12; until then this holds the types and members of csStory that compiled code names (copies of theirs).
+using UnityEngine;
+
+public partial class csStory : csSceneBase
 {
 	public enum DoubtResult { Success, Neutral, Failed }
+
+	// csStoryDraw's setText and isAnimaationingSsSprite take these (csStory.6.cs).
+	public enum FrameType
+	{
+		NORMAL = 0x0, TWIN01, TWIN02, NOTARGET_TWIN01_ICON, NOTARGET_TWIN02_ICON, NOTARGET_ICON, NOTARGET, MIND1, MIND2, SURPRISE, NARRATION,
+		OPACITY_NORMAL = 0x0B, OPACITY_BIG, OPACITY_TWIN01, OPACITY_TWIN02, OPACITY_NOTARGET_TWIN01_ICON, OPACITY_NOTARGET_TWIN02_ICON, OPACITY_NOTARGET_ICON,
+		OPACITY_BIG_NOTARGET_ICON, OPACITY_NOTARGET, OPACITY_BIG_NOTARGET, OPACITY_MIND1, OPACITY_MIND2, OPACITY_SURPRISE, OPACITY_PHONE,
+		OPACITY_LONG_ARROW_UP, OPACITY_LONG_ARROW_DOWN, OPACITY_PHONE_ICON, OPACITY_IMITATIVE,
+		OLD_STYLE = 0x1E, OLD_STYLE_CENTER, OLD_STYLE_CENTER_LEFT,
+		MIND3 = 0x23, MIND4, PHONE, PHONE_ICON, MIND5, OPACITY_MIND5, MIND6, OPACITY_MIND6,
+		H_NORMAL = 0x33, ONLYLABEL, H_ONLYLABEL, H_ONLYLABEL_CENTER, H_ONLYLABEL_CENTER_LEFT, H_ONLYLABEL_CENTER_CENTER_LEFT,
+		TUTO_DETECT = 0x65
+	}
+
+	public enum ControllType
+	{
+		NORMAL = 0, AUTOPLAY = 1, AUTOPLAY_DISABLE_TOUCH = 2, WAIT_CAM = 3, WAIT_CAM_AUTOPLAY = 4,
+		WAIT_IMG1_AUTOPLAY = 5, WAIT_IMG2_AUTOPLAY = 6, WAIT_IMG3_AUTOPLAY = 7, WAIT_IMG4_AUTOPLAY = 8, WAIT_IMG5_AUTOPLAY = 9, WAIT_IMG6_AUTOPLAY = 10, WAIT_IMG7_AUTOPLAY = 11,
+		WAIT_EF_BG1_AUTOPLAY = 20, WAIT_EF_BG2_AUTOPLAY = 21, WAIT_BG1_AUTOPLAY = 30, WAIT_BG2_AUTOPLAY = 31,
+		WAIT_EF_CG1_AUTOPLAY = 40, WAIT_EF_CG2_AUTOPLAY = 41, WAIT_EF_CG3_AUTOPLAY = 42, WAIT_EF_CG4_AUTOPLAY = 43,
+		WAIT_EF_F1_AUTOPLAY = 50, WAIT_EF_F2_AUTOPLAY = 51, WAIT_EF_F3_AUTOPLAY = 52,
+		SET_DATA = 60, ADD_MESSAGE = 70, ADD_SKIP_MESSAGE_START = 71, ADD_SKIP_MESSAGE_END = 72, DELETE_PREV_MESSAGE = 73, ADD_MESSAGE_DOUBT_FAIL = 74,
+		WAIT_EF_F1 = 80, WAIT_EF_F2 = 81, WAIT_EF_F3 = 82, WAIT_EF_CG1 = 90, WAIT_EF_CG2 = 91, WAIT_EF_CG3 = 92, WAIT_EF_CG4 = 93,
+		WAIT_IMG1 = 100, WAIT_IMG2 = 101, WAIT_IMG3 = 102, WAIT_IMG4 = 103, WAIT_IMG5 = 104, WAIT_IMG6 = 105, WAIT_IMG7 = 106,
+		WAIT_EF_BG1 = 110, WAIT_EF_BG2 = 111, WAIT_BG1 = 120, WAIT_BG2 = 121, WAIT_BTN1 = 130,
+		WAIT_CAM_AUTOPLAY_NODELAY = 204,
+	}
+
+	public enum PageType
+	{
+		NONE = 0x0, SELECT, SELECT_DOUBT, SELECT_ROUTE, SPECIAL_SELECT, OLD_SELECT, DOUBT_GROUP_RESULT, LINK_JUMP, DOUBT, NEUTRAL_DOUBT,
+		VIBE, QUIT, PLAY, PART_SELECT, LAST_SELECT, RETURN_TEXT, SECRET_START, SECRET_END,
+	}
+
+	// csStoryDoubtPhaseController reads these (csStory.cs).
+	[SerializeField] csStoryCameraWork _cameraWork;
+	private csStoryDataManager _storyDataManager;
+	public csStoryDataManager DataManager { get{ return _storyDataManager; } }
+	public csStoryCameraWork CameraWork{ get { return _cameraWork; } }
 }

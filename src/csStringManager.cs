@@ -4,12 +4,13 @@ using UnityEngine;
 
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
-/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures.
+/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures,
+/// the story text's emotion tags and the doubt actions' pictures.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
-	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg" };
+	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg", "Emotion", "DoubtAction" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -20,6 +21,8 @@ public class csStringManager : MonoBehaviour
 	public csTutorialDataParser TutorialData { get; private set; }
 	public csCategoryPopupParser CategoryPopup { get; private set; }
 	public csStoryLoadingImgParser StoryLoadingImgParser { get; private set; }
+	public csEmotionParser Emotion { get; private set; }
+	public csDoubtActionParser DoubtAction { get; private set; }
 
 	void Awake()
 	{
@@ -32,6 +35,8 @@ public class csStringManager : MonoBehaviour
 		TutorialData = new csTutorialDataParser(ReadRows(kXML_PATH + "TutorialData"));
 		CategoryPopup = new csCategoryPopupParser(ReadRows(kXML_PATH + "CategoryPopup"));
 		StoryLoadingImgParser = new csStoryLoadingImgParser(ReadRows(kXML_PATH + "StoryLoadingImg"));
+		Emotion = new csEmotionParser(ReadRows(kXML_PATH + "Emotion"));
+		DoubtAction = new csDoubtActionParser(ReadRows(kXML_PATH + "DoubtAction"));
 		_isLoaded = true;
 	}
 

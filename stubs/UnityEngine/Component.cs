@@ -106,5 +106,35 @@ namespace UnityEngine
             Debug.Log("Animation Play " + name);
             return true;
         }
+
+        public bool Play(string clip)
+        {
+            Debug.Log("Animation Play " + name + " " + clip);
+            return true;
+        }
+    }
+
+    /// <summary>A camera: nothing is rendered headless; the game only moves it.</summary>
+    public class Camera : Behaviour
+    {
+    }
+
+    public class Light : Behaviour
+    {
+        public float intensity = 1f;
+    }
+
+    /// <summary>Particles: nothing is emitted headless.</summary>
+    public class ParticleSystem : Component
+    {
+        public void Play(bool withChildren) { }
+
+        public void Stop(bool withChildren) { }
+    }
+
+    /// <summary>A physics body: there is no physics headless, so a force moves nothing.</summary>
+    public class Rigidbody : Component
+    {
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
     }
 }

@@ -16,6 +16,12 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return false; }
     }
 
+    /// <summary>The phone itself: a vibration is logged.</summary>
+    public static class Handheld
+    {
+        public static void Vibrate() { Debug.Log("Vibrate"); }
+    }
+
     public static class Screen
     {
         public static int width { get { return 640; } }
