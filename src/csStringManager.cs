@@ -5,13 +5,16 @@ using UnityEngine;
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
 /// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures,
-/// and the story masters: scenarios, coin recommendations and popups, items, coins, images and frame positions.
+/// and the story masters: scenarios, coin recommendations and popups, items, coins, images frame positions,
+
+/// the story text's emotion tags and the doubt actions' pictures.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
 	private const string kXML_PATH = "XML/";
 	private static readonly string[] kXML_FILES = { "String", "KeyItems", "LocalPush", "TutorialMaster", "TutorialData", "CategoryPopup", "StoryLoadingImg",
-		"SceMaster", "SceSubAttribute", "SetPopup", "SetPopupCoins", "Items", "Coin", "CoinRelation", "Imgs", "ScenePosition", "SceStage" };
+		"SceMaster", "SceSubAttribute", "SetPopup", "SetPopupCoins", "Items", "Coin", "CoinRelation", "Imgs", "ScenePosition", "SceStage",
+		"Emotion", "DoubtAction" };
 
 	private Dictionary<string, string> _strings = new Dictionary<string, string>();
 	private bool _isLoaded;
@@ -31,6 +34,8 @@ public class csStringManager : MonoBehaviour
 	public csCoinRelationParser CoinRelation { get; private set; }
 	public csKeyedRowsParser Imgs { get; private set; }
 	public csScenePositionParser ScenePosition { get; private set; }
+	public csEmotionParser Emotion { get; private set; }
+	public csDoubtActionParser DoubtAction { get; private set; }
 
 	void Awake()
 	{
@@ -52,6 +57,8 @@ public class csStringManager : MonoBehaviour
 		CoinRelation = new csCoinRelationParser(ReadRows(kXML_PATH + "CoinRelation"));
 		Imgs = new csKeyedRowsParser(ReadRows(kXML_PATH + "Imgs"), "img_key");
 		ScenePosition = new csScenePositionParser(ReadRows(kXML_PATH + "ScenePosition"));
+		Emotion = new csEmotionParser(ReadRows(kXML_PATH + "Emotion"));
+		DoubtAction = new csDoubtActionParser(ReadRows(kXML_PATH + "DoubtAction"));
 		_isLoaded = true;
 	}
 
