@@ -4,10 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The game's text and master tables, read from the XML files under Resources/XML: the strings by
-/// key, the key items, the local push reminders, the tutorials and the category popup's entries and the story loading pictures,
-/// and the story masters: scenarios, coin recommendations and popups, items, coins, images frame positions,
-
-/// the story text's emotion tags and the doubt actions' pictures.
+/// key, the key items, the local push reminders, the tutorials, the category popup's entries, the story
+/// loading pictures, the story masters (stages, scenarios, coin recommendations and popups, items, coins,
+/// images, frame positions), the story text's emotion tags and the doubt actions' pictures.
 /// </summary>
 public class csStringManager : MonoBehaviour
 {
