@@ -39,4 +39,14 @@ public class StatusInfo
 		_lastPlayDates[stageId] = lastPlayDate;
 	}
 	#endregion
+
+	#region Thief
+	// Coins a THIEF story took, taken off here as the server did: free coins first, then charged ones.
+	public void subCoinForThief(int coin)
+	{
+		int free = System.Math.Min(coin, FreeCoin);
+		FreeCoin -= free;
+		ChargeCoin -= coin - free;
+	}
+	#endregion
 }

@@ -43,6 +43,7 @@ public class csNetManager : MonoBehaviour
 		STUseCoin,
 		MyChargeHp,
 		MyChargeFree,
+		CoinBuy,
 	}
 
 	private static readonly Dictionary<Url_Type, string> kURL_PATH = new Dictionary<Url_Type, string>
@@ -78,6 +79,7 @@ public class csNetManager : MonoBehaviour
 		{ Url_Type.STUseCoin, "/apiStory/useCoin" },
 		{ Url_Type.MyChargeHp, "/apiMy/chargeHp" },
 		{ Url_Type.MyChargeFree, "/apiMy/chargeFree" },
+		{ Url_Type.CoinBuy, "/apiCoin/buy" },
 	};
 
 	private int _connectCount;

@@ -24,11 +24,17 @@ public class UILabel : UIWidget
 
 public class UISprite : UIWidget
 {
+    public string spriteName = string.Empty;
+    public float fillAmount = 1f;
+
+    /// <summary>Sizes the widget to its sprite; sprites have no size headless.</summary>
+    public void MakePixelPerfect() { }
 }
 
 public class UITexture : UIWidget
 {
     public Texture mainTexture;
+    public Shader shader;
 
     /// <summary>Sizes the widget to its texture.</summary>
     public void MakePixelPerfect()

@@ -53,6 +53,17 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
+    /// <summary>A shader by name; nothing is drawn headless, so it is only its name.</summary>
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float frameRate = 60f;
+    }
+
     public class TextAsset : Object
     {
         private readonly byte[] _bytes;

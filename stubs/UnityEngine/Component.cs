@@ -101,10 +101,19 @@ namespace UnityEngine
     /// <summary>A legacy animation: nothing moves headless; Play is logged.</summary>
     public class Animation : Behaviour
     {
+        public AnimationClip clip = new AnimationClip();
+
         public bool Play()
         {
             Debug.Log("Animation Play " + name);
             return true;
         }
+
+        public void Stop() { }
+    }
+
+    /// <summary>A box that takes taps; disabled, it takes none.</summary>
+    public class BoxCollider : Behaviour
+    {
     }
 }

@@ -344,23 +344,47 @@ namespace UnityEngine
             }
         }
 
+        // A tree goes as one: each OnDestroy (children's first) still reaches the rest of the tree.
         private static void DestroyTree(GameObject go)
         {
+            var tree = new List<GameObject>();
+            CollectTree(go, tree);
+            Component[] components = tree.SelectMany(g => g._components).Where(c => !c._destroyed).ToArray();
+            foreach (Component c in components)
+                SendDestroy(c);
+            foreach (Component c in components)
+                Forget(c);
+            foreach (GameObject g in tree)
+            {
+                g._destroyed = true;
+                _objects.Remove(g);
+            }
+        }
+
+        private static void CollectTree(GameObject go, List<GameObject> tree)
+        {
             foreach (Transform child in go.transform)
-                DestroyTree(child.gameObject);
-            foreach (Component c in go._components.ToArray())
-                DestroyComponent(c);
-            go._destroyed = true;
-            _objects.Remove(go);
+                CollectTree(child.gameObject, tree);
+            tree.Add(go);
         }
 
         private static void DestroyComponent(Component c)
         {
             if (c._destroyed)
                 return;
+            SendDestroy(c);
+            Forget(c);
+        }
+
+        private static void SendDestroy(Component c)
+        {
             Disable(c);
             if (c._awoken)
                 Messages.Invoke(c, "OnDestroy", Array.Empty<object>());
+        }
+
+        private static void Forget(Component c)
+        {
             c._destroyed = true;
             _coroutines.RemoveAll(co => ReferenceEquals(co._owner, c));
             _invokes.RemoveAll(i => ReferenceEquals(i.owner, c));

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Resources: a prefab is a view file (Resources/<path>.prefab, one component type a
-// line for its root object, or "field = path" for a script field holding another prefab), a TextAsset is
+// line for its root object, "field = path" for a script field holding another prefab, or "[child/]field = N
+// [Type...]" for an array field of N blank objects carrying its element type and those types), a TextAsset is
 // Resources/<path>.xml or .txt, and missing art is a blank texture.
 using System;
 using System.Collections.Generic;
@@ -77,7 +78,14 @@ namespace UnityEngine
                 }
                 Wiring.Wire(go);
                 foreach (string[] r in references)
-                    SetReference(go, r[0], LoadPrefab(r[1]), path);
+                {
+                    string[] values = r[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    int count;
+                    if (int.TryParse(values[0], out count))
+                        Wiring.FillArray(go, r[0], count, values.Skip(1).Select(FindType).ToArray());
+                    else
+                        SetReference(go, r[0], LoadPrefab(r[1]), path);
+                }
                 _prefabs[path] = go;
                 return go;
             }

@@ -71,6 +71,36 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// A view's array field ("child/field" below the root, or the root's "field"): count blank objects
+        /// named field[i] carrying the element type and the extra types, each wired.
+        /// </summary>
+        internal static void FillArray(GameObject root, string path, int count, Type[] extras)
+        {
+            int slash = path.LastIndexOf('/');
+            GameObject owner = slash < 0 ? root : root.transform.Find(path.Substring(0, slash)).gameObject;
+            string name = path.Substring(slash + 1);
+            foreach (Component c in owner._components)
+            {
+                FieldInfo f = ScriptFields(c.GetType()).FirstOrDefault(x => x.Name == name && x.FieldType.IsArray);
+                if (f == null)
+                    continue;
+                Type et = f.FieldType.GetElementType();
+                Array items = Array.CreateInstance(et, count);
+                for (int i = 0; i < count; i++)
+                {
+                    GameObject child = NewChild(owner, name + "[" + i + "]");
+                    items.SetValue(et == typeof(GameObject) ? child : et == typeof(Transform) ? child.transform : (object)child.AddComponent(et), i);
+                    foreach (Type extra in extras)
+                        child.AddComponent(extra);
+                    Wire(child, new HashSet<Type> { et }, null);
+                }
+                f.SetValue(c, items);
+                return;
+            }
+            throw new InvalidOperationException("No array field " + path);
+        }
+
         // An object the scene made below go, named after the field and carrying its component.
         private static GameObject Made(ICollection<GameObject> made, GameObject go, string name, Type type)
         {

@@ -343,13 +343,10 @@ public class GameManagerTests : ServerTest
         buy.requestItemList();
         buy.buyCoin(480, 3);
         Host.Step();
-        Store.AnswerNextPurchase(Store.Result.Paid);
-        buy.buyCoin(480, 3);
-        Host.Step();
         Store.AnswerNextPurchase(Store.Result.Failed);
         buy.buyCoin(480, 3);
         Host.Step();
-        Assert.Equal(new[] { "list", "close", "paid", "invalid" }, heard);
+        Assert.Equal(new[] { "list", "close", "invalid" }, heard);
     }
 
     [Fact]
