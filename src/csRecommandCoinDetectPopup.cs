@@ -17,12 +17,16 @@ public class csRecommandCoinDetectPopup : csRecommandCoinPopup
 	/// <summary>
 	/// Call before Start, which logs the open code. The codes end with the scenario and the caller's
 	/// suffix: "01_01_01_01_01" and "" give "PP_OPEN_01_01_01_01_01" and "PP_PURC_01_01_01_01_01".
+	/// With no recommendation (null) there is no coin, and the buy button buys nothing.
 	/// </summary>
 	public void setData(csRecommandCoinDetectInfo info, string sceMasterId, string trackingSuffix)
 	{
-		CoinId = info.CoinId;
 		_trackingCodeOpen = kTRACKING_PP_OPEN + sceMasterId + trackingSuffix;
 		_trackingCodeBuy = kTRACKING_PP_PURC + sceMasterId + trackingSuffix;
-		_labelItemCount.text = info.PrevItemCount + " > " + info.CurItemCount;
+		if (info != null)
+		{
+			CoinId = info.CoinId;
+			_labelItemCount.text = info.PrevItemCount + " > " + info.CurItemCount;
+		}
 	}
 }

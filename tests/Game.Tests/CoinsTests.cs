@@ -44,9 +44,15 @@ public class CoinsTests : ServerTest
 	}
 
 	[Fact]
-	public void ACoinMissingFromTheCoinMasterShowsAnErrorAndBuysNothing()
+	public void ABuyWithNoRecommendedCoinOrOneMissingFromTheCoinMasterBuysNothing()
 	{
 		csGameManager gm = Top();
+		csRecommandCoinDetectPopup none = csRecommandCoinDetectPopup.createInstanceFromPrefab();
+		none.setData(gm.StrMgr.SceSubAttribute.getRecomandCoinNoTicket("01_01_01", "01_01_01_01_01", true, true), "01_01_01_01_01", "");
+		Host.Step();
+		none.OnBuyCoin();
+		Assert.Empty(Host.Exceptions);
+
 		csRecommandCoinMoneyPopup popup = csRecommandCoinMoneyPopup.createInstanceFromPrefab();
 		popup.setData(gm.StrMgr.SetPopup.getSetPopupInfo("1"));
 		Host.Step();
