@@ -101,6 +101,8 @@ namespace UnityEngine
     /// <summary>A legacy animation: nothing moves headless; Play is logged.</summary>
     public class Animation : Behaviour
     {
+        public AnimationClip clip = new AnimationClip();
+
         public bool Play()
         {
             Debug.Log("Animation Play " + name);
@@ -112,6 +114,8 @@ namespace UnityEngine
             Debug.Log("Animation Play " + name + " " + clip);
             return true;
         }
+
+        public void Stop() { }
     }
 
     /// <summary>A camera: nothing is rendered headless; the game only moves it.</summary>
@@ -136,5 +140,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+    }
+
+    /// <summary>A box that takes taps; disabled, it takes none.</summary>
+    public class BoxCollider : Behaviour
+    {
     }
 }
