@@ -80,8 +80,8 @@ public class C
 	// The game starts from its first scene, not from whichever scene is open.
 	public const bool IsStartCurrentScene = false;
 
-	// Play-test tracking sent to the test API; off in the release.
-	public const bool IsTestDoubtsTracking = false;
+	// Play-test tracking sent to the test API; off in the release (a test may switch the doubts' on).
+	public static bool IsTestDoubtsTracking = false;
 	public const bool IsTestPlayTimeTracking = false;
 
 	// Adjust tokens (Android): the app, the start-app event, screen and tap events, coin purchases.
@@ -99,5 +99,10 @@ public class C
 	public const bool IsBGDownloadEveryTime = true;
 	// The last scenario is kept to compare with the next one: a changed scenario deletes the story save.
 	public const bool IsCompareStoryJSon = true;
+	#endregion
+
+	#region Story
+	// The debug rewind keeps a copy of each row read; off in the release.
+	public const bool IsDebugRewind = false;
 	#endregion
 }

@@ -132,4 +132,12 @@ public class csAssistFunc
 		return prefab == null ? null : (GameObject)UnityEngine.Object.Instantiate(prefab);
 	}
 	#endregion
+
+	#region Story
+	// The text with every match of the pattern taken out.
+	public static string strSubRegex(string str, string pattern)
+	{
+		return System.Text.RegularExpressions.Regex.Replace(str, pattern, string.Empty);
+	}
+	#endregion
 }

@@ -54,6 +54,11 @@ public class csPopup : MonoBehaviour
 		showOK(kPREFAB_LSCROLL, title, subTitle, message, evOk, evClose, okText);
 	}
 
+	public static void showPopupLScroll(ePOPUP_TYPE type, string title, string message)
+	{
+		showPopupLScrollOk(title, string.Empty, message, null, null, null);
+	}
+
 	public static void showPopupYESNO(string title, string subTitle, string message, PopupEvent evYes, PopupEvent evNo, PopupEvent evClose, string yesText, string noText)
 	{
 		csPopup popup = create(kPREFAB, title, subTitle, message, evClose);

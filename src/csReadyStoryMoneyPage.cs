@@ -12,8 +12,16 @@ public class csReadyStoryMoneyPage : csFullSCComponentBase
 	[SerializeField] private UILabel _labelNeedHp;
 	[SerializeField] private UITexture _texThumbnail;
 
+	// The page shows once it is given its story; until then (a story's empty reference to it) it is hidden.
+	protected override void Awake()
+	{
+		base.Awake();
+		gameObject.SetActive(false);
+	}
+
 	public void Init(csReadyStorySwapData data)
 	{
+		gameObject.SetActive(true);
 		csReadyStorySwapData.Money money = data.MoneyData;
 		_labelStageTitle.text = money.StageTitle;
 		_labelStageSubTitle.text = money.StageSubTitle;

@@ -21,6 +21,10 @@ public class csReloadStoryManager : MonoBehaviour
 	void Awake()
 	{
 		_loadManager = GetComponent<csLoadStoryManager>();
+		// Without its loader this is no page, only a story's empty reference to one: it goes, and
+		// the story makes its page when it needs it.
+		if (_loadManager == null)
+			DestroyImmediate(this);
 	}
 
 	void Start()

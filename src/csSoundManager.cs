@@ -16,4 +16,11 @@ public class csSoundManager : MonoBehaviour
 		_scene = state;
 		Debug.Log("BGM " + state + " at volume " + C.GM().GameInfo.Bgm);
 	}
+
+	// The music stops (faded out or not, alike headless); the next scene starts its own again.
+	public void StopBGM(bool isFade)
+	{
+		_scene = csGameManager.SceneState.NONE;
+		Debug.Log("BGM stop");
+	}
 }

@@ -246,9 +246,9 @@ public partial class csStory : csSceneBase
 			}
 			return;
 		}
-		// A second call while the first pass is already in STEP_01_PLAY_02 is ignored, so a
+		// A second call while the first pass is already in STEP_03_PLAY_02 is ignored, so a
 		// repeated tap cannot restart the row that is being shown.
-		if (this._isPlayText && this._playPhase == csStory.PLAY_PHASE.STEP_01_PLAY_02)
+		if (this._isPlayText && this._playPhase == csStory.PLAY_PHASE.STEP_03_PLAY_02)
 		{
 			return;
 		}

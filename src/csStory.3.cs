@@ -418,7 +418,7 @@ public partial class csStory : csSceneBase
 				break;
 			}
 		}
-        else if (type == csNetManager.Url_Type.STUnlockStageEnd)
+        if (type == csNetManager.Url_Type.STUnlockStageEnd)
         {
             string result = jsoUtil.jsoStringRead(packet, "res_data", "result");
             if (result.Equals("S"))

@@ -2,7 +2,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ICSharpCode.SharpZipLib.Zip;
 
 public partial class csStory : csSceneBase
 {
@@ -797,4 +796,292 @@ public partial class csStory : csSceneBase
 		}
 	}
 	
+
+	#region play
+	// How long auto play leaves a row whose text is typed before it goes on.
+	private const float kAUTO_PLAY_WAIT = 1.5f;
+	// The doubt animation a doubt row plays.
+	[SerializeField] csStoryDoubtPhaseController _doubtPhase;
+
+	/// <summary>
+	/// One step of the story. An ended story sends its end, and a doubt row plays its doubt;
+	/// otherwise the row the story is at is read and played (drawSetting), going on at once past the
+	/// rows that only say where to go (a jump, a past choice, the end). A story played before goes
+	/// on from its saved row, with the choices made then. A row being set up is not started again
+	/// (a tap can come with the start's own step).
+	/// </summary>
+	private void updateToStory()
+	{
+		if (_isPlayText)
+		{
+			return;
+		}
+		CancelInvoke("autoSkip");
+		_waitAutoDelay = false;
+		if (_playType == PlayType.FINISH)
+		{
+			finishStory();
+			return;
+		}
+		if (_playType == PlayType.DOUBT || _playType == PlayType.NEUTRAL_DOUBT || _playType == PlayType.TEMPDOUBT || _playType == PlayType.TEMPNEUTRAL)
+		{
+			playDoubt();
+			return;
+		}
+		if (_saveManager.Idx == null && _saveManager.load() && _rowData.checkEnableSavedata(_saveManager.Idx))
+		{
+			_rowData.setContinueSceneData(_saveManager);
+		}
+		_rowData.setCurrentDataFromSceneData();
+		PageType page = _rowData.Page;
+		if (_rowData.IsHaveData && (page == PageType.LINK_JUMP || page == PageType.RETURN_TEXT || page == PageType.OLD_SELECT || page == PageType.QUIT))
+		{
+			setPage();
+			updateToStory();
+			return;
+		}
+		playText();
+	}
+
+	/// <summary>
+	/// The row playText started, a phase a frame: its pictures not loaded yet are loaded; its sound
+	/// and vibration play; a camera move is waited for; then its pictures are drawn, where the story
+	/// goes next is set (setPage: the choices show) and its text is set at the player's speed, typed
+	/// out unless skipping, all at once, so the row is drawn when the player can answer it.
+	/// </summary>
+	private void drawSetting()
+	{
+		switch (_playPhase)
+		{
+		case PLAY_PHASE.LOAD_RES:
+			// The load may end at once (evFinishedLoadRes), so the phase is set first.
+			_playPhase = PLAY_PHASE.LOAD_RES_WAIT;
+			_rowData.setNextRowResources(_listCurrentRowSpriteData);
+			_resourceLoadmanager.startLoadFromStory(_listCurrentRowSpriteData, kKEY_RES_LOAD_FIRSTTIME);
+			break;
+		case PLAY_PHASE.STEP_01_PLAY_01:
+			_isFinishedNextResLoad = false;
+			_isDidCam = !_cameraWork.IsAnimating;
+			playSound();
+			playVibe();
+			_playPhase = PLAY_PHASE.STEP_02_WAIT_CAM;
+			break;
+		case PLAY_PHASE.STEP_02_WAIT_CAM:
+			if (_isDidCam)
+			{
+				_playPhase = PLAY_PHASE.STEP_03_PLAY_02;
+			}
+			break;
+		case PLAY_PHASE.STEP_03_PLAY_02:
+			_draw.setSprites(Row.Bg, Row.EfBg, Row.Img, Row.EfCg, Row.Heroine, Row.EfFront);
+			SetOnlyData();
+			setSettingMessageSpeed(GM.GameInfo.PlaySpeed);
+			setText(Row.Content, Row.FontSize, Row.UImgNo, Row.IsChangedContent, Row.CurrentShowImgCount(), Row.ControllType, Row.Page, !IsSkip && !_isSuperSkip, Row.UCharNo, Row.FrameType);
+			_playPhase = PLAY_PHASE.STEP_04_END;
+			_isPlayText = false;
+			_isDrawing = true;
+			_drawTime = _playingTime;
+			break;
+		}
+	}
+
+	// The end of the story: of its stage, its route, a side story or the scene; the reply says what follows.
+	private void finishStory()
+	{
+		_playType = PlayType.NONE;
+		if (_storyDatas.StageEndFlag)
+		{
+			sendEndStage(_rowData.Idx.ToString());
+		}
+		else if (_storyDatas.RouteEndFlag)
+		{
+			sendEndRoute();
+		}
+		else if (_storyType == StoryType.SIDESTORY)
+		{
+			sendEndSideScene(_storyDatas.SceneMasterId);
+		}
+		else
+		{
+			checkEndScene();
+		}
+	}
+
+	// A doubt row's doubt: the animation of its result over the row's character, the result recorded.
+	private void playDoubt()
+	{
+		DoubtResult result = _rowData.CheckDoubt();
+		_isDoubtEffectNow = true;
+		_doubtPhase.evDoubtEnd += evDoubtEnd;
+		_doubtPhase.drawDoubtAnimation(_rowData.IsUImgNoIsIndex ? _draw.TalkChars[_rowData.UImgNoToIndex] : null,
+			result == DoubtResult.Success ? csStoryDoubtPhaseController.DoubtType.DoubtTrue
+			: result == DoubtResult.Neutral ? csStoryDoubtPhaseController.DoubtType.DoubtNeutral : csStoryDoubtPhaseController.DoubtType.DoubtFalse);
+		GM.sendTestRecordDoubts(_storyDatas.SceneMasterId, _rowData.Idx.ToString(), _rowData.Content, _rowData.UCharNo.ToString(), result);
+	}
+
+	// The doubt played: the story goes on with the row after it.
+	private void evDoubtEnd(csStoryDoubtPhaseController.DoubtType doubtType)
+	{
+		_doubtPhase.evDoubtEnd -= evDoubtEnd;
+		_isDoubtEffectNow = false;
+		_playType = PlayType.PLAY;
+		_rowData.setNextDataFromSceneData();
+		updateToStory();
+	}
+
+	/// <summary>
+	/// The player's tap on the story screen: text being typed is shown whole; a row drawn goes on to
+	/// the next.
+	/// </summary>
+	public void OnClick()
+	{
+		if (!checkMessageEnable())
+		{
+			return;
+		}
+		if (!_draw.isTypeEffectDone())
+		{
+			_draw.checkTypeEffect();
+		}
+		else if (!_isDrawing && checkUpdateEnable())
+		{
+			updateToStory();
+		}
+	}
+
+	// The player's pick of a choice (csSelectObj): kept in the save, and the story goes on at its link.
+	private void evSelected(SelectData data)
+	{
+		setSelectData(data.localId, data.masterId, data.link);
+		_isSuperSkip = false;
+		_playType = PlayType.PLAY;
+		setJumpPage(data.link);
+		updateToStory();
+	}
+
+	// Skipping: the row's text is shown whole and the story goes on.
+	private void skipProc()
+	{
+		_draw.checkTypeEffect();
+		updateToStory();
+	}
+
+	// Auto play, the row's text typed: it goes on after the auto play's wait.
+	private void upateAutoToStory()
+	{
+		updateAutoSkip(kAUTO_PLAY_WAIT);
+	}
+
+	/// <summary>
+	/// The story goes on by itself after delay seconds (at once when it is negative). A row with a
+	/// delay of its own waits until that has passed since it was drawn (updateToStoryForWait).
+	/// </summary>
+	private void updateAutoSkip(float delay)
+	{
+		if (!isPassedDelayTime)
+		{
+			_waitAutoDelay = true;
+		}
+		else if (delay < 0f)
+		{
+			updateToStory();
+		}
+		else if (!IsInvoking("autoSkip"))
+		{
+			Invoke("autoSkip", delay);
+		}
+	}
+
+	// The step auto play waited for, unless the story may no longer go on (a popup, the menu).
+	private void autoSkip()
+	{
+		if (!_isDrawing && checkUpdateEnable())
+		{
+			updateToStory();
+		}
+	}
+
+	private void updateToStoryForWait()
+	{
+		if (isPassedDelayTime)
+		{
+			updateToStory();
+		}
+	}
+
+	// The message at the bottom of the screen that the story took an HP ticket, when it did.
+	private void showBottomMessage(bool isUsedTicket)
+	{
+		if (isUsedTicket)
+		{
+			csBottomMessagePop.showMessage(csBottomMessagePop.IconType.None, csGameManager.GetString("ST000001"));
+		}
+	}
+	#endregion // play
+
+	#region event
+	// The story's animations capture the screen, play over it, and may ask for the pictures again.
+	private void evFinishedCapture()
+	{
+		_isCaptureNow = false;
+	}
+
+	private void evFinishedAnimation()
+	{
+		_isFadeNow = false;
+	}
+
+	private void evNeedResetStoryDraw()
+	{
+		_draw.resetDrawObjs();
+	}
+
+	private void evCameraWorkEnd()
+	{
+		_isDidCam = true;
+	}
+
+	// The rows read so far have no history view in this build: the menu's history does nothing.
+	private void evOptionHistory()
+	{
+	}
+
+	// Leaving the story from its menu: the place is kept (the save, and the server's bookmark).
+	private void evOptionAbort()
+	{
+		saveData(false);
+		sendSetSiori(_rowData.Idx.ToString(), string.Empty, _saveManager.SelectInfo, "0", string.Empty, _saveManager.SelectLink, string.Empty);
+		OnMoveToHome(true, null);
+	}
+
+	private void evOptionSliderValueChanged(float value)
+	{
+		setSettingMessageSpeed(GM.GameInfo.PlaySpeed);
+	}
+
+	private void evOptionToggleValueChanged(csStoryMenuBase.ToggleOption option, bool value)
+	{
+		if (option == csStoryMenuBase.ToggleOption.IsPlay)
+		{
+			setSettingAutoPlay(value);
+		}
+	}
+
+	// An option changed: a row waiting to go on by itself waits no more (auto play may be off now).
+	private void evChangedOption(csStoryMenuBase.ToggleOption option)
+	{
+		CancelInvoke("autoSkip");
+		_waitAutoDelay = false;
+	}
+
+	// A jump to the row of this idx (the debug JUMP, MONEY's option menu).
+	private void evReturnJumpToIdx(int idx)
+	{
+		_rowData.setPrevDataAtIdx(idx);
+		_playType = PlayType.PLAY;
+		_isResourcesLoading = false;
+		_isFinishedNextResLoad = false;
+		updateToStory();
+	}
+	#endregion // event
 }

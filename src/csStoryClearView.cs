@@ -23,6 +23,11 @@ public class csStoryClearView : MonoBehaviour
 		_objClearStageMessage.SetActive(true);
 	}
 
+	public void PlayAnimation(DetectFileData fileData, DetectScenarioType type, System.Action onEnd)
+	{
+		StartCoroutine(playClear(type.ToString(), onEnd));
+	}
+
 	// The clip of the ending ("Anim_Clear_Ending", "Anim_Clear_AnotherEnding"), then onEnd.
 	private IEnumerator playClear(string ending, System.Action onEnd)
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The base of the story's menus (a child of the status view, hidden until opened): the events
 /// the story hooks, raised by the menu's buttons, toggles and slider.
 /// </summary>
-public class csStoryMenuBase : csPopupComponentBase
+public abstract class csStoryMenuBase : csPopupComponentBase
 {
 	public enum ToggleOption { IsPlay, IsVibe }
 

@@ -83,6 +83,18 @@ public class csStorySaveManager
 		_listSelectInfo.Add(new string[] { localId, masterId, link });
 	}
 
+	// The choices made, in order, comma-separated: their master ids (THIEF's and MONEY's end-scene
+	// select_result, the bookmark's choices) and the small ids they led to (the bookmark's links).
+	public string SelectInfo
+	{
+		get { return string.Join(",", _listSelectInfo.ConvertAll(x => x[1])); }
+	}
+
+	public string SelectLink
+	{
+		get { return string.Join(",", _listSelectInfo.ConvertAll(x => x[2])); }
+	}
+
 	public string getOldSelectedLink(string localId)
 	{
 		string[] info = _listSelectInfo.Find(x => x[0] == localId);

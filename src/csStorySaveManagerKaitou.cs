@@ -3,9 +3,4 @@
 /// </summary>
 public class csStorySaveManagerKaitou : csStorySaveManager
 {
-	// The master ids of the choices made, in order, comma-separated (the end-scene request's select_result).
-	public string SelectInfo
-	{
-		get { return string.Join(",", _listSelectInfo.ConvertAll(x => x[1])); }
-	}
 }

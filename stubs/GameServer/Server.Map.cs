@@ -26,5 +26,22 @@ namespace GameServer
             }
             return id;
         }
+
+        // Whether the scenario is a file's ending (or its other ending), which ends the file's stage.
+        private bool IsEnding(string sceMasterId)
+        {
+            using (JsonDocument files = JsonDocument.Parse(ReadData("files.json")))
+            {
+                foreach (JsonElement file in files.RootElement.GetProperty("file_list").EnumerateArray())
+                {
+                    foreach (JsonElement scenario in file.GetProperty("scenario_list").EnumerateArray())
+                    {
+                        if (scenario.GetProperty("sce_master_id").GetString() == sceMasterId)
+                            return scenario.GetProperty("type").GetString().EndsWith("Ending");
+                    }
+                }
+            }
+            return false;
+        }
     }
 }

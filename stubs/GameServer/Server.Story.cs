@@ -18,7 +18,7 @@ namespace GameServer
         [Route("/apiTest/getScenario")]
         private string TestGetScenario(Request r) { return Scenario(r); }
 
-        // The one short story, whatever id is asked: the data file's header, rows, choices and
+        // The one short story, whatever id is asked (an ending's ends its stage): the data file's header, rows, choices and
         // suspects with their counts, the player's HP, and one image each for the scenario after
         // (downloaded while this one loads) and the next (downloaded once this one plays).
         private string Scenario(Request r)
@@ -26,6 +26,7 @@ namespace GameServer
             var story = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(ReadData("scenario.json"));
             var res = story["header"].Deserialize<Dictionary<string, object>>();
             res["sce_master_id"] = ScenarioOf(r.Field("sce_master_id"));
+            res["stage_ed_flag"] = IsEnding((string)res["sce_master_id"]) ? 1 : 0;
             res["hp"] = _hp;
             foreach (string list in new[] { "scenarios", "selects", "suspect" })
                 res[list] = story[list];

@@ -14,7 +14,7 @@ namespace GameServer
         public string NextType = string.Empty;
         public string NextSceMasterId;
 
-        /// <summary>Each spend and unlock recorded, oldest first: "&lt;action&gt; &lt;id&gt; &lt;coins&gt;".</summary>
+        /// <summary>Each spend, unlock and bookmark recorded, oldest first: "&lt;action&gt; &lt;id&gt; &lt;coins&gt;" (a bookmark: see setSiori).</summary>
         public readonly ConcurrentQueue<string> Recorded = new ConcurrentQueue<string>();
 
         // The player's status, which every story-flow reply carries.
@@ -84,9 +84,14 @@ namespace GameServer
             });
         }
 
-        // The bookmark is taken; the stand-in gives the story from its start again (getSiori).
+        // The bookmark is taken (recorded: "setSiori <row idx> <choices> <their links>"); the stand-in
+        // gives the story from its start again (getSiori).
         [Route("/apiStory/setSiori")]
-        private string STSetSiori(Request r) { return Ok(new Dictionary<string, object>()); }
+        private string STSetSiori(Request r)
+        {
+            Recorded.Enqueue("setSiori " + r.Field("siori_idx") + " " + r.Field("siori_selection_info") + " " + r.Field("siori_selection_link"));
+            return Ok(new Dictionary<string, object>());
+        }
 
         [Route("/apiStory/unlockStageEnd")]
         private string STUnlockStageEnd(Request r)

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Input: no keys or touches arrive headless.
 namespace UnityEngine
 {
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { None, Escape, Space }
 
     public static class Input
     {

@@ -19,6 +19,7 @@ public abstract class HostTest : IDisposable
     {
         C.kPROJECT = C.PROJECT.SUMATORI;
         C.isDEBUGMODE = false;
+        C.IsTestDoubtsTracking = false;
         Host.Reset(Path.Combine(Path.GetTempPath(), "game-tests", "idle"));
         try { Directory.Delete(DataPath, true); } catch (IOException) { }
     }

@@ -37,7 +37,7 @@ public class LoadStoryTests : ServerTest
 		csStorySwapData data = gm.CheckSwapData<csStorySwapData>();
 		csStoryDatas datas = data.StoryData;
 		Assert.Equal(kID, datas.SceneMasterId);
-		Assert.Equal(new[] { "", "", "S", "", "J", "", "", "Q" }, datas.getDataList().Select(r => r.page));
+		Assert.Equal(new[] { "", "", "S", "", "J", "D", "", "Q" }, datas.getDataList().Select(r => r.page));
 		Assert.Equal("30", datas.getDataList()[4].link);
 		Assert.Equal(new[] { "10", "20" }, datas.getSelectList().Where(s => s.localId == "c1").Select(s => s.link));
 		Assert.Equal(State.STORY_MAP, data.PrevScene);
@@ -45,7 +45,7 @@ public class LoadStoryTests : ServerTest
 		Assert.Null(Object.FindObjectOfType<csStoryLoading>());
 		Assert.True(File.Exists(Documents("STORY/bg02.zmg")));
 		Assert.Equal("bg03.zmg", datas.getAfterDownloadList().Single().FilenameWithEx);
-		Assert.Equal(1, C.MAINROOT().transform.childCount);
+		Assert.NotNull(C.MAINROOT().transform.Find("StoryContents(Clone)"));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -130,23 +130,11 @@ public class StoryPartsTests : HostTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	private class StoryReceiver : MonoBehaviour
-	{
-		public SelectData Selected;
-
-		private void evSelected(SelectData data) { Selected = data; }
-	}
-
+	// The pick goes on to the story (StoryTests).
 	[Fact]
-	public void SelectShowsTheRowsChoicesAndReportsThePickedOneToTheStory()
+	public void SelectShowsTheRowsChoicesAndAPickClearsThem()
 	{
-		Host.RegisterScene("Story", () =>
-		{
-			new GameObject("Story", typeof(csStory), typeof(StoryReceiver));
-			new GameObject("SelectObj", typeof(csSelectObj));
-		});
-		Host.LoadScene("Story");
-		csSelectObj select = Object.FindObjectOfType<csSelectObj>();
+		csSelectObj select = Scene<csSelectObj>();
 		var choices = new List<SelectData>
 		{
 			new SelectData { localId = "c1", link = "10", text = "The owner" },
@@ -162,7 +150,6 @@ public class StoryPartsTests : HostTest
 		select.SendMessage("OnSelect", "2");
 		Host.Step();
 		Assert.False(select.IsWaitForSelect);
-		Assert.Equal("20", Object.FindObjectOfType<StoryReceiver>().Selected.link);
 		Assert.Equal(1, select.transform.childCount);
 		Assert.Empty(Host.Exceptions);
 	}
@@ -203,6 +190,7 @@ public class StoryPartsTests : HostTest
 	{
 		const DoubtType type = DoubtType.DoubtFalse;
 		csStoryDoubtPhaseController doubt = Scene<csStoryDoubtPhaseController>();
+		doubt.transform.Find("_story").gameObject.SetActive(false); // its story is a blank one here
 		var ends = new List<DoubtType>();
 		doubt.evDoubtEnd += ends.Add;
 
