@@ -142,7 +142,7 @@ public static class Program
             Console.WriteLine(path + " [" + string.Join(", ", go.GetComponents<Component>().Skip(1).Select(c => c.GetType().Name)) + "]");
         UILabel label = go.GetComponent<UILabel>();
         if (label != null && !string.IsNullOrEmpty(label.text))
-            Console.WriteLine(path + ": \"" + label.text + "\"");
+            Console.WriteLine(path + ": \"" + label.text.Replace("\n", "\\n") + "\"");
         foreach (Transform child in go.transform)
             if (child.gameObject.activeSelf)
                 Print(child.gameObject, path + "/" + child.name, false);
