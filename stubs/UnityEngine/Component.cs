@@ -71,31 +71,13 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            object r = Messages.Invoke(this, methodName, Array.Empty<object>());
-            return r is IEnumerator e ? StartCoroutine(e) : null;
-        }
-
-        public void StopCoroutine(Coroutine routine) { Host.StopCoroutine(this, routine); }
-
-        public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(this, routine); }
-
-        public void StopCoroutine(string methodName) { Host.StopCoroutine(this, methodName); }
-
         public void StopAllCoroutines() { Host.StopAllCoroutines(this); }
 
-        public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time, -1f); }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Host.Invoke(this, methodName, time, repeatRate); }
-
-        public void CancelInvoke() { Host.CancelInvoke(this, null); }
+        public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
 
         public void CancelInvoke(string methodName) { Host.CancelInvoke(this, methodName); }
 
         public bool IsInvoking(string methodName) { return Host.IsInvoking(this, methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>A legacy animation: nothing moves headless; Play is logged.</summary>

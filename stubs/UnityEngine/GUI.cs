@@ -1,7 +1,7 @@
 // Stand-in for Unity's immediate-mode GUI: nothing is drawn; a label's text is kept for the pass; a button returns true only when the host clicks its text.
 namespace UnityEngine
 {
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter }
 
     public class GUIStyleState
     {

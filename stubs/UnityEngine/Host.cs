@@ -16,7 +16,7 @@ namespace UnityEngine
         private static readonly List<GameObject> _objects = new List<GameObject>();
         private static readonly Dictionary<string, Action> _scenes = new Dictionary<string, Action>();
         private static readonly List<Coroutine> _coroutines = new List<Coroutine>();
-        private static readonly List<(MonoBehaviour owner, string method, float due, float repeat)> _invokes = new List<(MonoBehaviour, string, float, float)>();
+        private static readonly List<(MonoBehaviour owner, string method, float due)> _invokes = new List<(MonoBehaviour, string, float)>();
         private static readonly List<(Object obj, float due)> _destroyQueue = new List<(Object, float)>();
         private static string _pendingScene;
         private static AsyncOperation _pendingOp;
@@ -509,18 +509,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void StopCoroutine(MonoBehaviour owner, object routine)
-        {
-            foreach (Coroutine co in _coroutines.ToArray())
-            {
-                if (!ReferenceEquals(co._owner, owner))
-                    continue;
-                if (ReferenceEquals(co, routine) || co._stack.Contains(routine as IEnumerator)
-                    || (routine is string s && co._routine.GetType().Name.Contains("<" + s + ">")))
-                    Finish(co);
-            }
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines.ToArray())
@@ -528,14 +516,14 @@ namespace UnityEngine
                     Finish(co);
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Invoke(MonoBehaviour owner, string method, float time)
         {
-            _invokes.Add((owner, method, Time.time + time, repeat));
+            _invokes.Add((owner, method, Time.time + time));
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
-            _invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
+            _invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && i.method == method);
         }
 
         internal static bool IsInvoking(MonoBehaviour owner, string method)
@@ -552,8 +540,6 @@ namespace UnityEngine
                 _invokes.Remove(i);
                 if (i.owner == null)
                     continue;
-                if (i.repeat > 0)
-                    _invokes.Add((i.owner, i.method, i.due + i.repeat, i.repeat));
                 Messages.Invoke(i.owner, i.method, Array.Empty<object>());
             }
         }

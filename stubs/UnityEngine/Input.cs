@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static bool multiTouchEnabled { get; set; }
 
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-
         public static bool GetKey(KeyCode key) { return false; }
 
         public static bool GetKeyUp(string name) { return false; }

@@ -35,8 +35,6 @@ namespace UnityEngine
             return type.IsInstanceOfType(found) ? found : null;
         }
 
-        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
         private static TextAsset LoadText(string path)

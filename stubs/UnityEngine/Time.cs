@@ -7,10 +7,6 @@ namespace UnityEngine
 
         public static float deltaTime { get { return Host.FrameTime; } }
 
-        public static float realtimeSinceStartup { get { return time; } }
-
-        public static int frameCount { get { return Host.Frame; } }
-
         internal static void Reset() { time = 0f; }
 
         internal static void Advance(float dt) { time += dt; }
