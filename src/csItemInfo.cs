@@ -5,12 +5,10 @@ using System.Collections.Generic;
 /// </summary>
 public class csItemInfo
 {
-	public string SaleId { get; private set; }
 	public string ItemId { get; private set; }
 
 	public csItemInfo(Dictionary<string, string> row)
 	{
-		SaleId = row["sale_id"];
 		ItemId = row["item_id"];
 	}
 }
