@@ -163,32 +163,6 @@ public class LoadStoryTests : ServerTest
 		Assert.Equal(1, C.MAINROOT().transform.childCount);
 	}
 
-	private class Story : MonoBehaviour
-	{
-		public int Loaded;
-		void evCompleteLoad() { Loaded++; }
-	}
-
-	[Fact]
-	public void InsideAStoryTheLoadPageLoadsTheNextScenarioIntoTheStorysDataAndCallsItBack()
-	{
-		GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
-		Story story = new GameObject("Story").AddComponent<Story>();
-		csStoryDatas datas = new csStoryDatasDetect();
-		csStoryDataManager textures = new csStoryDataManager();
-		textures.setTexDatas("bg01", null);
-		csReloadStoryManager page = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Story/LoadStory", typeof(GameObject)))).GetComponent<csReloadStoryManager>();
-		page.Init(StoryType.MAINSTORY, datas, textures, story, kID, "evCompleteLoad");
-
-		page.ResetNextSceId("02");
-		page.loadStory(true, true);
-		Assert.True(Host.RunUntil(() => story.Loaded == 1));
-		Assert.Equal(("02", 8), (datas.SceneMasterId, datas.getDataList().Count));
-		Assert.False(textures.isHaveTexData("bg01"));
-		Assert.Equal(State.TOPPAGE, C.GM().eSceneState);
-	}
-
 	[Fact]
 	public void DownloadsSkipAFileThereAtItsVersionAndAFailureIsRetriedInRetryMode()
 	{

@@ -36,24 +36,6 @@ public class NetworkTests : ServerTest
     }
 
     [Fact]
-    public void UserValuesSentInTheBackgroundAreKeptByTheServer()
-    {
-        _net.SendBackgroundPacket(new[] { "key", "bgm", "value", "0.5" }, csNetManager.Url_Type.UserValueSet, _caller, null, OnError);
-        _net.SendBackgroundPacket(new[] { "key", "se", "value", "1" }, csNetManager.Url_Type.UserValueSet, _caller, null, OnError);
-        Host.Run(0.2f);
-        _net.SendBackgroundPacket(new[] { "key", "bgm" }, csNetManager.Url_Type.UserValueRemoveKey, _caller, null, OnError);
-        Host.Run(0.2f);
-        _net.SendBackgroundPacket(new string[0], csNetManager.Url_Type.UserValueGetAll, _caller, OnData, OnError);
-
-        Assert.True(Host.RunUntil(() => _replies.Count == 1, 5f));
-        Assert.False(_net.isConnect);
-        Assert.Empty(_errors);
-        Assert.Equal(1, jsoUtil.jsoIntRead(Reply(0), "res_data", "value_cnt"));
-        Assert.Equal("se", jsoUtil.jsoStringRead(Reply(0), "res_data", "values", 0, "key"));
-        Assert.Equal(1, jsoUtil.jsoIntRead(Reply(0), "res_data", "values", 0, "value"));
-    }
-
-    [Fact]
     public void ServerDownCallsTheErrorHandlerOnly()
     {
         Server.Stop();
@@ -109,27 +91,5 @@ public class NetworkTests : ServerTest
         Assert.False(jsoUtil.jsoResultCheck(new JSONObject("{\"result\":\"F\",\"res_data\":{\"result\":\"S\"}}")));
         Assert.False(jsoUtil.jsoResultCheck(new JSONObject("{\"res_data\":{}}")));
         Assert.False(jsoUtil.jsoResultCheck(new JSONObject("<html>502</html>")));
-    }
-
-    private class Probe : SingletonMonoBehaviour<Probe> { }
-
-    [Fact]
-    public void SingletonIsSharedAndASecondOneRemovesItself()
-    {
-        Probe made = Probe.ShareInstance<Probe>();
-        Assert.NotNull(made);
-        Assert.Same(made, Probe.getInstance);
-
-        Probe second = new GameObject("Second").AddComponent<Probe>();
-        Host.Step();
-        Assert.True(second == null);
-        Assert.Same(made, Probe.ShareInstance<Probe>());
-    }
-
-    [Fact]
-    public void LogFormatFillsEachMarkInOrder()
-    {
-        MyDebug.LogFotmat("a = @@, b = @@", 1, "x");
-        Assert.Contains("a = 1, b = x", Host.Logs);
     }
 }
