@@ -1,6 +1,4 @@
-// Stand-in for the Unity player itself (not a Unity API): steps frames headless with a fixed time step,
-// sends the script messages, runs coroutines, loads the scenes the start registers, and lets a test or
-// the example click OnGUI buttons and pause the app.
+// Stand-in for the Unity player itself (not a Unity API): frames, script messages, coroutines, scenes, OnGUI clicks and pauses.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +7,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// Steps frames headless with a fixed time step, sends the script messages, runs coroutines, loads the
+    /// scenes the start registers, and lets a test or the example click OnGUI buttons and pause the app.
+    /// </summary>
     public static class Host
     {
         public const float FrameTime = 1f / 30f;

@@ -1,7 +1,4 @@
-// Stand-in for UnityEngine.Resources: a prefab is a view file (Resources/<path>.prefab, one component type a
-// line for its root object, "field = path" for a script field holding another prefab, or "[child/]field = N
-// [Type...]" for an array field of N blank objects carrying its element type and those types), a TextAsset is
-// Resources/<path>.xml or .txt, and missing art is a blank texture.
+// Stand-in for UnityEngine.Resources: a prefab is a view file, a TextAsset is Resources/<path>.xml or .txt, and missing art is a blank texture.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,6 +6,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// A view file (Resources/&lt;path&gt;.prefab) has one component type a line for its root object,
+    /// "field = path" for a script field holding another prefab, or "[child/]field = N [Type...]" for an
+    /// array field of N blank objects carrying its element type and those types.
+    /// </summary>
     public static class Resources
     {
         private static readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();

@@ -1,6 +1,4 @@
-// Stand-in for the references a Unity scene or prefab holds: every serialized field of a component or
-// GameObject type left null gets a blank child object named after the field, carrying that component
-// (or the object a scene made itself below it under that name, carrying it).
+// Stand-in for the references a Unity scene or prefab holds: a null serialized field gets a blank child named after it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,6 +7,11 @@ using System.Reflection;
 
 namespace UnityEngine
 {
+    /// <summary>
+    /// Every serialized field of a component or GameObject type left null gets a blank child object named
+    /// after the field, carrying that component (or the object a scene made itself below it under that name,
+    /// carrying it).
+    /// </summary>
     internal static class Wiring
     {
         private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;

@@ -1,9 +1,12 @@
-// Stand-in for the iTween library: a component on the tweened object, stepped by its Update, that sends
-// onupdate with a value from "from" to "to" over "time" (or moves the transform) and oncomplete at the end.
+// Stand-in for the iTween library: a component on the tweened object that sends onupdate and oncomplete (or moves it).
 using System;
 using System.Collections;
 using UnityEngine;
 
+/// <summary>
+/// Stepped by its Update, it sends onupdate with a value from "from" to "to" over "time" (or moves the
+/// transform) and oncomplete at the end.
+/// </summary>
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeOutQuad, easeInExpo }
