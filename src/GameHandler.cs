@@ -84,8 +84,18 @@ public class GameHandler
 		}, (t, error) => showRefused(refused));
 	}
 
-	// A file or an ending of a detective story, bought with the coins its coin id costs.
-	protected static void buyStoryItem(csNetManager.Url_Type type, string messageKey, string coinId, string idKey, string id, Proc bought, Proc cancel)
+	// A file or an ending of a detective story (DETECT2, SUMATORI), bought with the coins its coin id costs.
+	public static void buyFile(string coinId, string sceStageId, Proc bought, Proc cancel)
+	{
+		buyStoryItem(csNetManager.Url_Type.STBuyFile, "GH000002", coinId, "sce_stage_id", sceStageId, bought, cancel);
+	}
+
+	public static void buyEnding(string endCoinId, string sceMasterId, Proc bought, Proc cancel)
+	{
+		buyStoryItem(csNetManager.Url_Type.STBuyEnding, "GH000003", endCoinId, "sce_master_id", sceMasterId, bought, cancel);
+	}
+
+	private static void buyStoryItem(csNetManager.Url_Type type, string messageKey, string coinId, string idKey, string id, Proc bought, Proc cancel)
 	{
 		Dictionary<string, string> coin = C.GM().StrMgr.Coin.getDic(coinId);
 		int price = csAssistFunc.ToInt(coin["price"]);

@@ -1,6 +1,6 @@
 /// <summary>
-/// The DETECT2 variant's rules: the move to a scenario, and a file or an ending bought with coins,
-/// which the server records.
+/// The DETECT2 variant's rules: the move to a scenario, and (GameHandler's) a file or an ending bought
+/// with coins, which the server records.
 /// </summary>
 public class GameHandlerDetectSec : GameHandler
 {
@@ -15,15 +15,5 @@ public class GameHandlerDetectSec : GameHandler
 		csGameManager gm = C.GM();
 		gm.GameInfo.CurrentStoryInfo.setSceneMasterId(sceMasterId);
 		gm.MoveSceneNoStack(csGameManager.SceneState.LOAD_STORY, new csLoadStorySwapData(gm.eSceneState, (byte)StoryType.MAINSTORY, 0, sceMasterId));
-	}
-
-	public static void buyFile(string coinId, string sceStageId, Proc bought, Proc cancel)
-	{
-		buyStoryItem(csNetManager.Url_Type.STBuyFile, "GH000002", coinId, "sce_stage_id", sceStageId, bought, cancel);
-	}
-
-	public static void buyEnding(string endCoinId, string sceMasterId, Proc bought, Proc cancel)
-	{
-		buyStoryItem(csNetManager.Url_Type.STBuyEnding, "GH000003", endCoinId, "sce_master_id", sceMasterId, bought, cancel);
 	}
 }

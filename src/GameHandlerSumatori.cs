@@ -1,5 +1,5 @@
 /// <summary>
-/// The SUMATORI variant's rules: on to a story, and a file or an ending bought with coins, which the server records.
+/// The SUMATORI variant's rules: on to a story, and (GameHandler's) a file or an ending bought with coins, which the server records.
 /// </summary>
 public class GameHandlerSumatori : GameHandler
 {
@@ -14,15 +14,5 @@ public class GameHandlerSumatori : GameHandler
 		csLoadStorySwapData data = new csLoadStorySwapData(csGameManager.SceneState.STORY_MAP, (byte)StoryType.MAINSTORY, 0, sceMasterId);
 		data.setData(false, isUsedHPTicket);
 		C.GM().MoveScene(csGameManager.SceneState.LOAD_STORY, data);
-	}
-
-	public static void buyFile(string coinId, string sceStageId, Proc bought, Proc cancel)
-	{
-		buyStoryItem(csNetManager.Url_Type.STBuyFile, "GH000002", coinId, "sce_stage_id", sceStageId, bought, cancel);
-	}
-
-	public static void buyEnding(string endCoinId, string sceMasterId, Proc bought, Proc cancel)
-	{
-		buyStoryItem(csNetManager.Url_Type.STBuyEnding, "GH000003", endCoinId, "sce_master_id", sceMasterId, bought, cancel);
 	}
 }
