@@ -6,7 +6,7 @@ public static class Scenes
 {
     public const string First = "Start";
 
-    // The other scenes the game moves to, each with its MainRoot (their screens join with their issues).
+    // The other scenes the game moves to, whose screens are not among these scripts: a tagged MainRoot each.
     private static readonly string[] Others = { "Login", "Opening", "Shop", "ReadyStory", "StoryResult", "Help" };
 
     public static void Register()
