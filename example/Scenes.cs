@@ -42,10 +42,7 @@ public static class Scenes
         };
     }
 
-    /// <summary>
-    /// The story map: its page (a widget) with the scroll view and the centring grid in it, and the
-    /// swap data the map was entered with handed to the page, as the scene does.
-    /// </summary>
+    /// <summary>The story map: its page (a widget) with the scroll view and the centring grid in it.</summary>
     private static void StoryMap()
     {
         var root = new GameObject("MainRoot", typeof(UIWidget)) { tag = "MainRoot" };
@@ -54,14 +51,31 @@ public static class Scenes
         var scroll = new GameObject("_scrollView", typeof(UIScrollView), typeof(UIPanel));
         scroll.transform.parent = page.transform;
         new GameObject("_grid", typeof(UIGrid), typeof(csCenterOnChild)).transform.parent = scroll.transform;
-        page.GetComponent<csSumatoriMapPage>().setData(C.GM().CheckSwapData<csStoryMapDetectSwapData>());
     }
 
-    /// <summary>What the first screen does once the game manager is up: the strings, then the top page.</summary>
+    /// <summary>
+    /// What the first screen does once the game manager is up: the strings, the user status, push
+    /// registration and the startup log, then the top page (also when the server does not answer).
+    /// </summary>
     public static void StartGame()
     {
         csGameManager gm = C.GM();
         gm.loadStrings();
+        PlayerPrefs.DeleteKey("kuserdetect2firstshowstorymap");
+        gm.NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetUserState, gm.gameObject, (type, json) =>
+        {
+            JSONObject jso = new JSONObject(json);
+            if (jsoUtil.jsoResultCheck(jso))
+                csGameManager.jsoParsingUserStatus(jso);
+            return ToTop(gm);
+        }, (type, error) => ToTop(gm));
+    }
+
+    private static bool ToTop(csGameManager gm)
+    {
+        RemotePushManager.Instance.regist(C.kRemotePushSenderId_and);
+        csPushStartupLogSender.send();
         gm.MoveSceneTop();
+        return true;
     }
 }

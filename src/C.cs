@@ -89,6 +89,9 @@ public class C
 	public const string kAdjustApp_StartApp_and = "YOUR_ADJUST_START_APP_TOKEN";
 	public const string kAdjustApp_Event_and = "YOUR_ADJUST_EVENT_TOKEN";
 	public const string kAdjustApp_Coin_and = "YOUR_ADJUST_COIN_TOKEN";
+
+	// The remote push sender id (Android).
+	public const string kRemotePushSenderId_and = "YOUR_PUSH_SENDER_ID";
 	#endregion
 
 	#region Load story

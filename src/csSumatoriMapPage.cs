@@ -59,6 +59,8 @@ public class csSumatoriMapPage : csFullSCComponentBase
         // This is negative when the background sprites are narrower than the panel, and then the
         // background moves right as the view scrolls.
         _bgmaxscroll = bgtotalwidth - panelwidth;
+
+        setData(GM.CheckSwapData<csStoryMapDetectSwapData>());
     }
     
     void Update()
@@ -625,8 +627,8 @@ public class csSumatoriMapPage : csFullSCComponentBase
 
     void unReadAsAndcontinuePopup(bool isTutorial, List<string> unreadAsTitleList)
     {
-        // This flag is stored permanently, so the unread list and the continue offer appear only
-        // the first time the map is shown.
+        // The first screen clears this flag at each start, so the unread list and the continue
+        // offer appear on the first map shown after a start.
         if (PlayerPrefs.GetInt("kuserdetect2firstshowstorymap", 0) == 0)
         {
             PlayerPrefs.SetInt("kuserdetect2firstshowstorymap", 1);

@@ -12,6 +12,7 @@ namespace GameServer
         private string Logged(string line)
         {
             Logs.Enqueue(line);
+            System.Console.WriteLine("GameServer " + line);
             return Ok(new Dictionary<string, object>());
         }
 

@@ -26,7 +26,7 @@ public class GameManagerTests : ServerTest
     public void StartWakesTheManagerAndReachesTheTopPageAfterTheResourceCheck()
     {
         csGameManager gm = GameScene.Start();
-        Assert.True(gm.IsLoading);
+        Assert.True(Host.RunUntil(() => gm.IsLoading));
         Assert.True(GameScene.Reach("Toppage"));
 
         Assert.Same(gm, C.GM());
@@ -135,11 +135,8 @@ public class GameManagerTests : ServerTest
     {
         csGameManager gm = GameScene.Start();
         gm.GameInfo.ItemInfo.setPackageItemCnt("p1", 2);
-        string reply = null;
-        gm.NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetUserState, gm.gameObject, (t, json) => { reply = json; return true; });
-        Assert.True(Host.RunUntil(() => reply != null));
+        Assert.True(GameScene.Reach("Toppage"));
 
-        csGameManager.jsoParsingUserStatus(new JSONObject(reply));
         StatusInfo status = gm.GameInfo.StatusInfo;
         Assert.Equal(new[] { 5, 0, 100, 1 }, new[] { status.HP, status.ChargeCoin, status.FreeCoin, status.Level });
         Assert.Equal(new[] { "1" }, gm.StrMgr.TutorialMaster.TutorialMasterIds);
@@ -188,7 +185,6 @@ public class GameManagerTests : ServerTest
     {
         csGameManager gm = GameScene.Start();
         Assert.True(GameScene.Reach("Toppage"));
-        csGameManager.jsoParsingUserStatus(new JSONObject("{\"result\":\"S\",\"res_data\":{}}"));
 
         Host.Pause(true);
         LocalNotification.Push push = Assert.Single(LocalNotification.Scheduled);
@@ -208,12 +204,16 @@ public class GameManagerTests : ServerTest
     }
 
     [Fact]
-    public void PushTokenStartupLogAndAddUserReachTheServer()
+    public void TheStartSendsThePushStartupLogAndThePushTokenToTheServer()
     {
         RemoteNotification.openType = "news";
         csGameManager gm = GameScene.Start();
         Assert.EndsWith(",,,Start,,,Remote,,,news", csPushStartupLog.Instance.getText());
+        Assert.True(ServerGot("addUser token-" + C.kRemotePushSenderId_and));
+        Assert.False(csPushStartupLog.Instance.isHaveLog());
+        Assert.Contains(Server.Logs, l => l.StartsWith("startUpType ") && l.EndsWith(",,,Start,,,Remote,,,news"));
 
+        // A token the server does not take is sent again until it does.
         Server.Stop();
         RemotePushManager.Instance.regist("SENDER");
         Host.Run(1f);
@@ -221,10 +221,6 @@ public class GameManagerTests : ServerTest
         Server.Start();
         Assert.True(Host.RunUntil(() => GameObject.Find("sender") == null, 10f));
         Assert.Contains("addUser token-SENDER", Server.Logs);
-
-        csPushStartupLogSender.send();
-        Assert.True(Host.RunUntil(() => !csPushStartupLog.Instance.isHaveLog()));
-        Assert.Contains(Server.Logs, l => l.StartsWith("startUpType ") && l.EndsWith(",,,Start,,,Remote,,,news"));
 
         gm._callbackPushAddUser("tok");
         Assert.True(ServerGot("addUser android/1.0.0//tok"));

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The game as the example starts it: the first scene (game manager, loading screen, MainRoot), the
-/// scenes the game manager moves to, the strings and the move to the top page.
+/// scenes the game manager moves to, and the first screen's part (strings, user status, push) up to
+/// the move to the top page.
 /// </summary>
 public static class GameScene
 {

@@ -7,15 +7,11 @@ using State = csGameManager.SceneState;
 
 public class MapTests : ServerTest
 {
-	public MapTests()
-	{
-		csTutorialManager.Init(new List<csTutorialMasterInfo>());
-	}
-
 	private static csGameManager Top()
 	{
 		csGameManager gm = GameScene.Start();
 		Assert.True(GameScene.Reach("Toppage"));
+		csTutorialManager.Init(new List<csTutorialMasterInfo>());
 		return gm;
 	}
 

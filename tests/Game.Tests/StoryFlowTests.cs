@@ -16,10 +16,6 @@ public class StoryFlowTests : ServerTest
 	{
 		csGameManager gm = GameScene.Start();
 		Assert.True(GameScene.Reach("Toppage"));
-		string reply = null;
-		gm.NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetUserState, gm.gameObject, (t, json) => { reply = json; return true; });
-		Assert.True(Host.RunUntil(() => reply != null));
-		csGameManager.jsoParsingUserStatus(new JSONObject(reply));
 		return gm;
 	}
 

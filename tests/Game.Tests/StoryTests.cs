@@ -9,22 +9,23 @@ public class StoryTests : ServerTest
 {
 	private const string kID = "01_01_01_01_01";
 
-	public StoryTests()
-	{
-		csTutorialManager.Init(new List<csTutorialMasterInfo>());
-	}
-
 	// The map with its file list (as the story's end needs it), then a scenario played as the file
 	// page plays it, with auto play off (it is on until the player turns it off) at the normal speed.
 	private static csStory Play(string sceMasterId = kID)
 	{
+		Map();
+		return Again(sceMasterId);
+	}
+
+	private static void Map()
+	{
 		csGameManager gm = GameScene.Start();
 		Assert.True(GameScene.Reach("Toppage"));
+		csTutorialManager.Init(new List<csTutorialMasterInfo>());
 		gm.SaveStorySettingData(gm.GameInfo.Vibe, false, false);
 		gm.MoveScene(State.STORY_MAP, new csStoryMapDetectSwapData(State.STORY_MAP, 11, 11));
 		Assert.True(GameScene.Reach("StoryMap"));
 		Host.Run(0.5f);
-		return Again(sceMasterId);
 	}
 
 	private static csStory Again(string sceMasterId = kID)
@@ -124,14 +125,21 @@ public class StoryTests : ServerTest
 	}
 
 	[Fact]
-	public void PausingSavesThePlaceAndTheSameStoryGoesOnFromItWithTheChoiceMade()
+	public void PausingSavesThePlaceAndTheNextStartsFirstMapOffersToGoOnFromItWithTheChoiceMade()
 	{
 		csStory story = PlayAndPick("2");
 		Assert.Equal("The guest points at the owner.", Shown(story));
 		Host.Pause(true);
-		Host.Pause(false);
 
-		story = Again();
+		// The run ends; the next start keeps the data folder.
+		Host.Reset(DataPath);
+		Map();
+		GameObject.Find("Popup").SendMessage("OnOK");
+		Host.Step();
+		Assert.Equal("Go on with the story you were reading?", GameObject.Find("MainRoot/Popup/_message").GetComponent<UILabel>().text);
+		GameObject.Find("Popup").SendMessage("OnYES");
+		Assert.True(GameScene.Reach("LoadStory") && GameScene.Reach("Story"));
+		story = Object.FindObjectOfType<csStory>();
 		Assert.Equal("The guest points at the owner.", Shown(story));
 		Assert.Equal("20", story.SaveMgr.getOldSelectedLink("c1"));
 		Assert.Empty(Host.Exceptions);
