@@ -11,8 +11,9 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        Host.Reset(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-example"));
-        new GameServer.Server(C.URL_CURRENT).Start();
+        string dataFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-example");
+        Host.Reset(dataFolder);
+        new GameServer.Server(C.URL_CURRENT, dataFolder).Start();
         Scenes.Register();
         Host.LoadScene(Scenes.First);
         Scenes.StartGame();

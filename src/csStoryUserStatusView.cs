@@ -45,6 +45,11 @@ public class csStoryUserStatusView : MonoBehaviour
 		_optionMenu.gameObject.SetActive(false);
 	}
 
+	void Start()
+	{
+		CommitView();
+	}
+
 	public void OnOption()
 	{
 		_optionMenu.Open();

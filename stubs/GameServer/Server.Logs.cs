@@ -30,8 +30,5 @@ namespace GameServer
         {
             return Logged("recordDoubtResult " + r.Field("sce_master_id") + " " + r.Field("sce_idx") + " " + r.Field("doubt_result"));
         }
-
-        [Route("/apiTest/recordPlayTime")]
-        private string TestRecordPlayTime(Request r) { return Logged("recordPlayTime " + r.Field("sce_master_id") + " " + r.Field("play_time")); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the player's own status (HP, coins, registered name) from memory.
+// Stand-in for the game's server: the player's own status (HP, coins, registered name, tutorials still to see) from memory.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -10,6 +10,8 @@ namespace GameServer
         private int _freeCoin = 100;
         private string _firstName;
         private string _lastName;
+        // A new player has the story's and the map's tutorials to see until the first scenario is read.
+        private bool _tutorialsDone;
 
         [Route("/apiMy/getUserState")]
         private string MyGetUserState(Request r)
@@ -22,8 +24,8 @@ namespace GameServer
                 { "free_coin", _freeCoin },
                 { "level", 1 },
                 { "pt", 0 },
-                { "unfinished_tutorial_cnt", 1 },
-                { "unfinished_tutorial", "1" },
+                { "unfinished_tutorial_cnt", _tutorialsDone ? 0 : 2 },
+                { "unfinished_tutorial", _tutorialsDone ? string.Empty : "1:2" },
                 { "regist_name", _firstName == null ? "N" : "Y" },
                 { "first_name", _firstName ?? string.Empty },
                 { "last_name", _lastName ?? string.Empty },

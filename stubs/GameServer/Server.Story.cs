@@ -1,6 +1,8 @@
-// Stand-in for the game's server: a scenario's rows, choices and suspects (data/scenario.json), and the story images.
+// Stand-in for the game's server: a scenario's rows, choices and suspects (data/<id>.json, else data/scenario.json), and the story images.
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -12,32 +14,47 @@ namespace GameServer
         [Route("/apiStory/getSideScenario")]
         private string STGetSideScenario(Request r) { return Scenario(r); }
 
-        [Route("/apiStory/getSiori")]
-        private string STGetSiori(Request r) { return Scenario(r); }
-
-        [Route("/apiTest/getScenario")]
-        private string TestGetScenario(Request r) { return Scenario(r); }
-
-        // The one short story, whatever id is asked (an ending's ends its stage): the data file's header, rows, choices and
-        // suspects with their counts, the player's HP, and one image each for the scenario after
-        // (downloaded while this one loads) and the next (downloaded once this one plays).
+        // The scenario asked (a file's stage id: its first), which takes its HP: the story's header, rows,
+        // choices and suspects with their counts (an ending's ends its stage), the player's status, and
+        // one image each for the scenario after (downloaded while this one loads) and the next
+        // (downloaded once this one plays).
         private string Scenario(Request r)
         {
-            var story = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(ReadData("scenario.json"));
+            string id = ScenarioOf(r.Field("sce_master_id"));
+            JsonObject story = Story(id);
             var res = story["header"].Deserialize<Dictionary<string, object>>();
-            res["sce_master_id"] = ScenarioOf(r.Field("sce_master_id"));
-            res["stage_ed_flag"] = IsEnding((string)res["sce_master_id"]) ? 1 : 0;
-            res["hp"] = _hp;
+            if (FileOfScenario(id) != null)
+                _hp = System.Math.Max(0, _hp - (int)story["header"]["consumed_hp"]);
+            foreach (KeyValuePair<string, object> status in Status())
+                res[status.Key] = status.Value;
+            res["sce_master_id"] = id;
+            res["stage_ed_flag"] = IsEnding(id) ? 1 : 0;
             foreach (string list in new[] { "scenarios", "selects", "suspect" })
                 res[list] = story[list];
-            res["scenario_cnt"] = story["scenarios"].GetArrayLength();
-            res["select_cnt"] = story["selects"].GetArrayLength();
-            res["suspect_cnt"] = story["suspect"].GetArrayLength();
+            res["scenario_cnt"] = story["scenarios"].AsArray().Count;
+            res["select_cnt"] = story["selects"].AsArray().Count;
+            res["suspect_cnt"] = story["suspect"].AsArray().Count;
             res["pres_sce_img_cnt"] = 1;
             res["pres_sce_img"] = new[] { StoryImageInfo("pres_sce_img", "bg02") };
             res["next_sce_img_cnt"] = 1;
             res["next_sce_img"] = new[] { StoryImageInfo("next_sce_img", "bg03") };
             return Ok(res);
+        }
+
+        // A scenario's story: its own data file where there is one (data/<id>.json), else the one short
+        // story (scenario.json); the titles and the HP it costs from its file's entry.
+        private JsonObject Story(string sceMasterId)
+        {
+            string own = sceMasterId + ".json";
+            JsonObject story = JsonNode.Parse(ReadData(File.Exists(Path.Combine(DataPath, own)) ? own : "scenario.json")).AsObject();
+            JsonObject file = FileOfScenario(sceMasterId);
+            if (file != null)
+            {
+                story["header"]["stage_title"] = (string)file["stage_title"];
+                story["header"]["scene_sub_title"] = (string)Entry(file, sceMasterId)["scene_sub_title"];
+                story["header"]["consumed_hp"] = (int)file["consumed_hp"];
+            }
+            return story;
         }
 
         private Dictionary<string, object> StoryImageInfo(string prefix, string name)

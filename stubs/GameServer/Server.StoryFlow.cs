@@ -1,7 +1,9 @@
-// Stand-in for the game's server: the end of a scene, stage, route or side story, bookmarks, unlocked stage ends, and the coins and HP spent, from memory.
+// Stand-in for the game's server: the end of a scene, stage, route or side story (read marks, the next scenario opened), bookmarks, unlocked stage ends, files and endings bought, and the coins and HP spent, from memory.
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Text.Json;
+using System.Linq;
+using System.Text.Json.Nodes;
 
 namespace GameServer
 {
@@ -9,10 +11,6 @@ namespace GameServer
     {
         private const int kMaxHp = 5;
         private readonly Dictionary<string, int> _sideClears = new Dictionary<string, int>();
-
-        /// <summary>What comes after an ended scene: next_type ("" nothing, "scene", "suspect", "liar") and the next scenario (none: the same). Set by a test.</summary>
-        public string NextType = string.Empty;
-        public string NextSceMasterId;
 
         /// <summary>Each spend, unlock and bookmark recorded, oldest first: "&lt;action&gt; &lt;id&gt; &lt;coins&gt;" (a bookmark: see setSiori).</summary>
         public readonly ConcurrentQueue<string> Recorded = new ConcurrentQueue<string>();
@@ -27,19 +25,30 @@ namespace GameServer
             };
         }
 
-        // The scene read: the next scenario's titles and cost (the story's header), what comes next, no
-        // coin recommendation, and the THIEF season's end (one clear, no last season).
+        // The scene read, and the next scenario of its file opened: next_type "scene" with that one's id,
+        // titles and cost (its story's header), or "" at the file's last; the scenario's coin
+        // recommendation (its sce_sub_attribute_idx); and the THIEF season's end (one clear, no last season).
         [Route("/apiStory/endScene")]
         private string STEndScene(Request r)
         {
+            string id = r.Field("sce_master_id");
+            MarkRead(id);
+            JsonObject file = FileOfScenario(id);
+            JsonArray list = file == null ? null : file["scenario_list"].AsArray();
+            JsonNode next = list == null ? null : list.SkipWhile(s => (string)s["sce_master_id"] != id).Skip(1).FirstOrDefault();
+            if (next != null)
+            {
+                next["is_locked"] = "0";
+                id = (string)next["sce_master_id"];
+            }
             var res = Status();
-            var header = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(ReadData("scenario.json"))["header"];
+            JsonNode header = Story(id)["header"];
             foreach (string key in new[] { "route_title", "route_sub_title", "stage_title", "stage_sub_title", "scene_title", "scene_sub_title", "consumed_hp" })
-                res[key] = header.GetProperty(key);
-            res["sce_master_id"] = NextSceMasterId ?? r.Field("sce_master_id");
-            res["next_type"] = NextType;
+                res[key] = header[key];
+            res["sce_master_id"] = id;
+            res["next_type"] = next == null ? string.Empty : "scene";
             res["consumed_suspect_hp"] = 0;
-            res["sce_sub_attribute_idx"] = string.Empty;
+            res["sce_sub_attribute_idx"] = file == null ? string.Empty : (string)Entry(file, r.Field("sce_master_id"))["sce_sub_attribute_idx"] ?? string.Empty;
             res["moviereward_view_limit"] = 1;
             res["season_clear_cnt"] = 1;
             res["final_season_flag"] = "N";
@@ -48,10 +57,11 @@ namespace GameServer
             return Ok(res);
         }
 
-        // A stage cleared: nothing opened, no perfect liar result.
+        // A stage cleared (its ending read): nothing opened, no perfect liar result.
         [Route("/apiStory/endStage")]
         private string STEndStage(Request r)
         {
+            MarkRead(r.Field("sce_master_id"));
             var res = Status();
             res["liar_result"] = "N";
             res["liberation_stage_cnt"] = 0;
@@ -84,8 +94,7 @@ namespace GameServer
             });
         }
 
-        // The bookmark is taken (recorded: "setSiori <row idx> <choices> <their links>"); the stand-in
-        // gives the story from its start again (getSiori).
+        // The bookmark is taken (recorded: "setSiori <row idx> <choices> <their links>").
         [Route("/apiStory/setSiori")]
         private string STSetSiori(Request r)
         {
@@ -93,18 +102,41 @@ namespace GameServer
             return Ok(new Dictionary<string, object>());
         }
 
+        // The stage's endings open; a stage the list does not hold fails.
         [Route("/apiStory/unlockStageEnd")]
         private string STUnlockStageEnd(Request r)
         {
+            JsonObject file = FileOf(r.Field("sce_stage_id"));
+            if (file == null)
+                return Ok(new Dictionary<string, object> { { "result", "F" } });
+            foreach (JsonNode scenario in file["scenario_list"].AsArray())
+            {
+                if (((string)scenario["type"]).EndsWith("Ending"))
+                    scenario["is_locked"] = "0";
+            }
             Recorded.Enqueue("unlockStageEnd " + r.Field("sce_stage_id") + " 0");
             return Ok(new Dictionary<string, object> { { "result", "S" } });
         }
 
+        // What was bought opens: the file's coin id, or its ending's, is cleared (as the list shows a
+        // bought one), and a bought ending is unlocked.
         [Route("/apiStory/buyFile")]
-        private string STBuyFile(Request r) { return Spend("buyFile " + r.Field("sce_stage_id"), r); }
+        private string STBuyFile(Request r)
+        {
+            return Spend("buyFile " + r.Field("sce_stage_id"), r, () => FileOf(r.Field("sce_stage_id"))["coin_id"] = "-1");
+        }
 
         [Route("/apiStory/buyEnding")]
-        private string STBuyEnding(Request r) { return Spend("buyEnding " + r.Field("sce_master_id"), r); }
+        private string STBuyEnding(Request r)
+        {
+            string id = r.Field("sce_master_id");
+            return Spend("buyEnding " + id, r, () =>
+            {
+                JsonObject file = FileOfScenario(id);
+                file["end_coin_id"] = "-1";
+                Entry(file, id)["is_locked"] = "0";
+            });
+        }
 
         [Route("/apiStory/useCoin")]
         private string STUseCoin(Request r) { return Spend("useCoin " + r.Field("sce_stage_id"), r); }

@@ -7,6 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Web;
 
@@ -22,13 +23,17 @@ namespace GameServer
         private static readonly string DataPath = Path.Combine(AppContext.BaseDirectory, "GameServer", "data");
         private readonly Dictionary<string, Func<Request, string>> _handlers = new Dictionary<string, Func<Request, string>>();
         private HttpListener _listener;
+        private readonly string _stateFile;
 
         /// <summary>The base address, e.g. http://127.0.0.1:8760 (what GAME_SERVER_URL holds).</summary>
         public string Url { get; private set; }
 
-        public Server(string url)
+        /// <summary>The player's state is kept in dataFolder (server.json), so a later run there knows the player.</summary>
+        public Server(string url, string dataFolder)
         {
             Url = url.TrimEnd('/');
+            _stateFile = Path.Combine(dataFolder, "server.json");
+            Load();
             foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic))
             {
                 RouteAttribute route = m.GetCustomAttribute<RouteAttribute>();
@@ -101,6 +106,7 @@ namespace GameServer
                 try
                 {
                     reply = handler(request);
+                    Save();
                 }
                 catch (Exception e)
                 {
@@ -125,6 +131,33 @@ namespace GameServer
         private static string ReadData(string fileName)
         {
             return File.ReadAllText(Path.Combine(DataPath, fileName)).Trim();
+        }
+
+        // A new player: 5 HP, 100 free coins, no name, the file list as data/files.json has it.
+        private void Load()
+        {
+            _files = JsonNode.Parse(ReadData("files.json")).AsObject();
+            if (!File.Exists(_stateFile))
+                return;
+            JsonObject state = JsonNode.Parse(File.ReadAllText(_stateFile)).AsObject();
+            _firstName = (string)state["first_name"];
+            _lastName = (string)state["last_name"];
+            _hp = (int)state["hp"];
+            _coin = (int)state["coin"];
+            _freeCoin = (int)state["free_coin"];
+            _tutorialsDone = (bool)state["tutorials_done"];
+            _files = state["files"].AsObject();
+        }
+
+        private void Save()
+        {
+            var state = new JsonObject
+            {
+                ["first_name"] = _firstName, ["last_name"] = _lastName, ["hp"] = _hp, ["coin"] = _coin,
+                ["free_coin"] = _freeCoin, ["tutorials_done"] = _tutorialsDone, ["files"] = _files.DeepClone(),
+            };
+            Directory.CreateDirectory(Path.GetDirectoryName(_stateFile));
+            File.WriteAllText(_stateFile, state.ToJsonString());
         }
     }
 

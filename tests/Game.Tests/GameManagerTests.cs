@@ -139,8 +139,8 @@ public class GameManagerTests : ServerTest
 
         StatusInfo status = gm.GameInfo.StatusInfo;
         Assert.Equal(new[] { 5, 0, 100, 1 }, new[] { status.HP, status.ChargeCoin, status.FreeCoin, status.Level });
-        Assert.Equal(new[] { "1" }, gm.StrMgr.TutorialMaster.TutorialMasterIds);
-        Assert.Single(gm.StrMgr.TutorialData.SceneDataList);
+        Assert.Equal(new[] { "1", "2" }, gm.StrMgr.TutorialMaster.TutorialMasterIds);
+        Assert.Equal(3, gm.StrMgr.TutorialData.SceneDataList.Count);
         Assert.Empty(gm.GameInfo.ItemInfo.PackageItems);
 
         csGameManager.refreshUserItemDetect("1", 3);

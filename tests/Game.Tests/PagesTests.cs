@@ -72,7 +72,7 @@ public class PagesTests : ServerTest
     }
 
     [Fact]
-    public void TapWithoutANameOpensTheNameSceneWhichRegistersBothNamesThenGoesToTheStoryMap()
+    public void TapWithoutANameOpensTheNameSceneWhichRegistersBothNamesThenGoesToTheStoryMapAndALaterRunKnowsThem()
     {
         csGameManager gm = Top();
         Tap("TopPage", "OnTapToStart");
@@ -92,6 +92,19 @@ public class PagesTests : ServerTest
         UserInfo user = gm.GameInfo.UserInfo;
         Assert.Equal(new[] { "Y", "Taro", "Yamada" }, new[] { user.RegistName, user.FirstName, user.LastName });
         Assert.Equal(11, Assert.IsType<csStoryMapDetectSwapData>(gm.SwapData).SceneInitType);
+        // A new player's first map shows the map's tutorial.
+        Assert.True(Host.RunUntil(() => Shown<csTutorial>()));
+        Assert.Equal("Tap a file on the map to read its case.", Find<UILabel>("MainRoot/Tutorial(Clone)/_labelText").text);
+
+        // A later run with the data folder kept knows the player: the tap goes to the map.
+        Server.Stop();
+        var later = new GameServer.Server(Server.Url, DataPath);
+        later.Start();
+        Host.Reset(DataPath);
+        Top();
+        Tap("TopPage", "OnTapToStart");
+        Assert.True(GameScene.Reach("StoryMap"));
+        later.Stop();
         Assert.Empty(Host.Exceptions);
     }
 

@@ -5,10 +5,11 @@ using System.Net.Sockets;
 /// <summary>A test that starts the server stand-in on a free loopback port and points the game at it.</summary>
 public abstract class ServerTest : HostTest
 {
-    protected readonly GameServer.Server Server = new GameServer.Server(FreeUrl());
+    protected readonly GameServer.Server Server;
 
     protected ServerTest()
     {
+        Server = new GameServer.Server(FreeUrl(), DataPath);
         Server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", Server.Url);
     }

@@ -35,6 +35,8 @@ public class StoryTests : ServerTest
 		return Object.FindObjectOfType<csStory>();
 	}
 
+	private static string Label(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
+
 	private static string Text(csStory story) { return story.Draw.transform.Find("_typeEffect/_label").GetComponent<UILabel>().text; }
 
 	// The row's text once it is all shown and the story waits for the player (a tap, or a choice).
@@ -68,7 +70,7 @@ public class StoryTests : ServerTest
 	}
 
 	[Fact]
-	public void AStoryTypesItsRowsGoesOnByTapsJumpsToThePickAndEndsItsSceneBackOnTheMap()
+	public void AStoryTypesItsRowsGoesOnByTapsJumpsToThePickAndItsEndGoesOnToTheFilesNextScenario()
 	{
 		csStory story = Play();
 		Assert.True(Host.RunUntil(() => Text(story).Length > 0));
@@ -92,8 +94,42 @@ public class StoryTests : ServerTest
 		Assert.Equal("Something does not add up.", Shown(story));
 		Assert.Equal("7", story.SaveMgr.Idx);
 		Tap(story);
+
+		// The server opens the file's next scenario and the story goes on to it, the map not between.
+		Assert.True(GameScene.Reach("LoadStory") && GameScene.Reach("Story"));
+		story = Object.FindObjectOfType<csStory>();
+		Assert.Equal("The owner counts the keys twice.", Shown(story));
+		Assert.Equal("01_01_01_01_02", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
+		Assert.Equal("The owner", Label(story.UserStatusView, "_labelSubTitle"));
+
+		// Left for the map, the file's page offers the scenario after the one read.
+		story.UserStatusView.OnOption();
+		story.OptionMenu.SendMessage("OnAbort");
 		Assert.True(GameScene.Reach("StoryMap"));
-		Assert.Equal("01_01_01", PlayerPrefs.GetString("stageIdUserWatchedLast"));
+		Host.Run(0.5f);
+		GameObject.Find("01_01_01").SendMessage("OnSelect");
+		Assert.True(Host.RunUntil(() => csSumatoriFilePage.Instance != null));
+		Assert.Equal("The owner", Label(csSumatoriFilePage.Instance, "_labelScenario"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AnotherFilePlaysItsOwnRowsTakesItsHpAndItsEndOffersCoinsThatTheUnpaidStoreLeaves()
+	{
+		csStory story = Play("01_01_02");
+		Assert.Equal("A rope hangs into the well.", Shown(story));
+		Assert.Equal(("File 2", "4"), (Label(story.UserStatusView, "_labelTitle"), Label(story.UserStatusView, "_labelHp")));
+		Tap(story);
+		Tap(story);
+
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csRecommandCoinDetectPopup>() != null));
+		csRecommandCoinDetectPopup popup = Object.FindObjectOfType<csRecommandCoinDetectPopup>();
+		popup.OnBuyCoin();
+		Host.Run(0.5f);
+		Assert.Equal((0, 100), (C.GM().GameInfo.StatusInfo.ChargeCoin, C.GM().GameInfo.StatusInfo.FreeCoin));
+		popup.OnClose();
+		Assert.True(GameScene.Reach("LoadStory"));
+		Assert.Equal("01_01_02_01_02", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -120,7 +156,7 @@ public class StoryTests : ServerTest
 		story.OptionMenu.SendMessage("OnClose");
 		C.GM().GameInfo.SkipON = true;
 		Pick("1");
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "StoryMap", 2f));
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "LoadStory", 2f));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -176,7 +212,8 @@ public class StoryTests : ServerTest
 	[Fact]
 	public void AStagesEndShowsTheClearViewThenUnlocksItsEndingAndGoesHome()
 	{
-		csStory story = PlayAndPick("1", "00_01_02_01_02");
+		csStory story = Play("00_01_02_01_02");
+		Assert.Equal("The letter was never sent.", Shown(story));
 		Tap(story);
 		Tap(story);
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csStoryClearView>() != null));
@@ -184,6 +221,7 @@ public class StoryTests : ServerTest
 		Assert.Empty(Server.Recorded);
 		Assert.True(GameScene.Reach("StoryMap"));
 		Assert.Equal("unlockStageEnd 00_01_02 0", Server.Recorded.Single());
+		Assert.True(Host.RunUntil(() => C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>().GetScenarioData("00_01_02_01_03").IsLock == "0"));
 		Assert.Equal("00_01_02", PlayerPrefs.GetString("stageIdUserWatchedLast"));
 		Assert.Empty(Host.Exceptions);
 	}
