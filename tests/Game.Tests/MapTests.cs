@@ -110,7 +110,7 @@ public class MapTests : ServerTest
 	[Fact]
 	public void TheFirstShowListsNewSideStoriesThenOffersTheStoryLeftOff()
 	{
-		// An unread ending is gone on with by its file's stage.
+		// An unread ending is gone on with by its file's stage, which means that ending.
 		PlayerPrefs.SetString("stageIdPlayedLast", "01_01_01");
 		PlayerPrefs.SetString("scenarioIdPlayedLast", "01_01_01_01_04");
 		csGameManager gm = Map();
@@ -118,8 +118,8 @@ public class MapTests : ServerTest
 		Tap("Popup", "OnOK");
 		Assert.Equal("Go on with the story you were reading?", Label("MainRoot/Popup/_message"));
 		Tap("Popup", "OnYES");
-		Assert.Equal("01_01_01", gm.CheckSwapData<csLoadStorySwapData>().SceMasterId);
 		Assert.True(GameScene.Reach("Story"));
+		Assert.Equal("01_01_01_01_04", gm.CheckSwapData<csStorySwapData>().StoryData.SceneMasterId);
 
 		// Only the first show lists them.
 		Map(gm);
