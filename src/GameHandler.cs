@@ -39,15 +39,6 @@ public class GameHandler
 		return true;
 	}
 
-	// The coins the player holds: charged and free ones together in the variants that keep them apart.
-	protected static int holdingCoin()
-	{
-		StatusInfo status = C.GM().GameInfo.StatusInfo;
-		if (C.kPROJECT == C.PROJECT.THIEF || C.kPROJECT == C.PROJECT.DETECT2 || C.kPROJECT == C.PROJECT.SUMATORI)
-			return status.ChargeCoin + status.FreeCoin;
-		return status.Coin;
-	}
-
 	/// <summary>
 	/// Spends coins: with too few the player may go to the shop (no: cancel). Otherwise, once the
 	/// player says yes to the message (none: no question; no: cancel), the server records the spend;
@@ -55,7 +46,7 @@ public class GameHandler
 	/// </summary>
 	public static void spendCoin(int price, string message, csNetManager.Url_Type type, string[] data, bool isReadStatus, Proc paid, Proc cancel, Proc refused)
 	{
-		if (holdingCoin() < price)
+		if (C.GM().GameInfo.StatusInfo.Coin < price)
 		{
 			csPopup.showPopupYESNO(string.Empty, string.Empty, csGameManager.GetString("GH000005"),
 				key => C.GM().MoveScene(csGameManager.SceneState.SHOP, new csSceneSwapData(C.GM().eSceneState)),

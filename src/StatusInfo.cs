@@ -13,8 +13,14 @@ public class StatusInfo
 	public int ChargeCoin { get; set; }
 	public int FreeCoin { get; set; }
 	public string FreeCoinExpireDate { get; set; }
-	// The one coin total of the variants that do not keep charged and free coins apart.
-	public int Coin { get; set; }
+	// The coins the player holds: charged and free ones together in the variants that keep them
+	// apart, else the one total the others keep.
+	private int _coin;
+	public int Coin
+	{
+		get { return C.kPROJECT == C.PROJECT.THIEF || C.kPROJECT == C.PROJECT.DETECT2 || C.kPROJECT == C.PROJECT.SUMATORI ? ChargeCoin + FreeCoin : _coin; }
+		set { _coin = value; }
+	}
 	// How many coins the player may still buy (a purchase limit the server keeps).
 	public int canBillingCoin { get; set; }
 

@@ -204,8 +204,10 @@ public class StoryTests : ServerTest
 		Object.FindObjectOfType<csStoryDebugRewindPopup>().OnJump();
 		Assert.Equal("Someone was here last night.", Shown(story));
 
+		C.GM().GameInfo.StatusInfo.FreeCoin = 100; // as the server's status gives them
 		Click("RELOAD");
 		Assert.True(Host.RunUntil(() => Text(story) == "Steam hangs over the bathhouse." && story.Draw.isTypeEffectDone()));
+		Assert.Equal("100", story.UserStatusView.transform.Find("_labelCoin").GetComponent<UILabel>().text);
 		Click("SKIPOFF");
 		Assert.True(Host.RunUntil(() => story.isSelectNow, 1.5f));
 		Assert.True(story.IsSkip);
