@@ -3,7 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The current story of the detective variants (DETECT, DETECT2, SUMATORI), with the player's files
-/// as the story map last fetched them and the story's scene groups.
+/// as the story map last fetched them and the story's scene groups; the other variants' stories are
+/// one too, as the story reads it in every variant.
 /// </summary>
 public class StoryInfoDetect : StoryInfo
 {

@@ -2,7 +2,7 @@
 /// The current story of the MONEY variant, which has no story map: the scenario status, and the
 /// first scene of the story as the server sends it with the user's status.
 /// </summary>
-public class StoryInfoMoney : StoryInfo
+public class StoryInfoMoney : StoryInfoDetect
 {
 	private string _noMapStatus;
 	private StoryInfo _startScene = new StoryInfo();

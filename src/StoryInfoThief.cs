@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// The current story of the thief variant, with the seasons of its story map.
 /// </summary>
-public class StoryInfoThief : StoryInfo
+public class StoryInfoThief : StoryInfoDetect
 {
 	private List<ThiefSeasonData> _seasonList = new List<ThiefSeasonData>();
 

@@ -10,9 +10,9 @@ public class ThiefMapTests : ServerTest
 	// The THIEF game at its top page, with the player's status (100 free coins) from the server.
 	private static csGameManager Top()
 	{
+		C.kPROJECT = C.PROJECT.THIEF;
 		csGameManager gm = GameScene.Start();
 		Assert.True(GameScene.Reach("Toppage"));
-		C.kPROJECT = C.PROJECT.THIEF;
 		string reply = null;
 		gm.NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetUserState, gm.gameObject, (t, json) => { reply = json; return true; });
 		Assert.True(Host.RunUntil(() => reply != null));
@@ -117,6 +117,7 @@ public class ThiefMapTests : ServerTest
 		Assert.Equal(new[] { "useCoin 01_02_01 40" }, Server.Recorded);
 		Assert.Equal(60, gm.GameInfo.StatusInfo.FreeCoin);
 		Assert.Equal(("01_02_01", (byte)StoryType.MAINSTORY), (gm.CheckSwapData<csLoadStorySwapData>().SceMasterId, gm.SwapData.SceneInitType));
+		Assert.True(GameScene.Reach("Story"));
 		Assert.Empty(Host.Exceptions);
 	}
 
