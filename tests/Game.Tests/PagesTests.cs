@@ -165,7 +165,7 @@ public class PagesTests : ServerTest
     }
 
     [Fact]
-    public void DetectLiarsAndReinvestigationButtonsMoveToTheirStoryResult()
+    public void DetectLiarsAndReinvestigationButtonsMoveToTheirStoryResultAndTheNewTopPagesButtonShowsTheOld()
     {
         csGameManager gm = Top(typeof(csTopDetectTopPage));
         foreach (var (button, type) in new[] { ("OnMoveResultLiars", csStoryResult.StoryResultType.DetectLiars), ("OnMoveResultReinvestigation", csStoryResult.StoryResultType.DetectReinvestigation) })
@@ -176,6 +176,10 @@ public class PagesTests : ServerTest
             gm.MoveSceneTop();
             Assert.True(GameScene.Reach("Toppage"));
         }
+        Tap("TopPage", "OnMoveNewTopPage");
+        Host.Step();
+        Assert.Null(GameObject.Find("MainRoot/TopPage"));
+        Assert.Equal("v1.0.0", Find<UILabel>("MainRoot/TopPageOld(Clone)/_labelAppVersion").text);
         Assert.Empty(Host.Exceptions);
     }
 
