@@ -8,8 +8,9 @@ namespace UnityEngine
 {
     /// <summary>
     /// A view file (Resources/&lt;path&gt;.prefab) has one component type a line for its root object,
-    /// "field = path" for a script field holding another prefab, or "[child/]field = N [Type...]" for an
-    /// array field of N blank objects carrying its element type and those types.
+    /// "field = path" for a script field holding another prefab, "field = child" for one holding the
+    /// component of the view's child of that name (in place of a blank object of its own), or
+    /// "[child/]field = N [Type...]" for an array field of N blank objects carrying its element type and those types.
     /// </summary>
     public static class Resources
     {
@@ -83,6 +84,8 @@ namespace UnityEngine
                     int count;
                     if (int.TryParse(values[0], out count))
                         Wiring.FillArray(go, r[0], count, values.Skip(1).Select(FindType).ToArray());
+                    else if (go.transform.Find(r[1]) != null)
+                        Wiring.Share(go, r[0], go.transform.Find(r[1]).gameObject);
                     else
                         SetReference(go, r[0], LoadPrefab(r[1]), path);
                 }

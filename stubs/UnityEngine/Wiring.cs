@@ -104,6 +104,22 @@ namespace UnityEngine
             throw new InvalidOperationException("No array field " + path);
         }
 
+        /// <summary>A view's "field = child" line: the root's field holds the child's component of its type (the child
+        /// carries it), and the blank object the field was given goes.</summary>
+        internal static void Share(GameObject root, string field, GameObject child)
+        {
+            foreach (Component c in root._components)
+            {
+                FieldInfo f = ScriptFields(c.GetType()).FirstOrDefault(x => x.Name == field);
+                if (f == null)
+                    continue;
+                Host.DestroyNow(((Component)f.GetValue(c)).gameObject);
+                f.SetValue(c, child.GetComponent(f.FieldType) ?? child.AddComponent(f.FieldType));
+                return;
+            }
+            throw new InvalidOperationException("No field " + field);
+        }
+
         // An object the scene made below go, named after the field and carrying its component.
         private static GameObject Made(ICollection<GameObject> made, GameObject go, string name, Type type)
         {

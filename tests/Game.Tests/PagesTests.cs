@@ -184,17 +184,21 @@ public class PagesTests : ServerTest
     }
 
     [Fact]
-    public void Detect2CategoryPopupListsTheTableAndATappedItemOpensItsLink()
+    public void Detect2CategoryPopupListsTheTableAndATappedItemOrTheJumpOpensItsLink()
     {
         Top(typeof(csTopDetect2TopPage));
         Tap("TopPage", "OnCategoryPopup");
-        csCategoryItem[] items = UnityEngine.Object.FindObjectOfType<csCategoryPopup>().GetComponentsInChildren<csCategoryItem>();
+        csCategoryPopup popup = UnityEngine.Object.FindObjectOfType<csCategoryPopup>();
+        csCategoryItem[] items = popup.GetComponentsInChildren<csCategoryItem>();
         Assert.Equal(2, items.Length);
         Host.Step();
         Assert.Equal("THUMB/category_btn_02", items[1].transform.Find("_texBtn").GetComponent<UITexture>().mainTexture.name);
 
         items[1].SendMessage("OnTouchItem");
         Assert.Equal("OpenURL: https://www.gamesite.example/category/2", Host.Logs.Last());
+        // The jump opens the item the grid is centred on.
+        popup.SendMessage("OnJumpLink");
+        Assert.Equal("OpenURL: https://www.gamesite.example/category/1", Host.Logs.Last());
         Assert.Empty(Host.Exceptions);
     }
 }
