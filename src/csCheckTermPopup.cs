@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The terms of use, shown before the first play; closing it (agreeing) tells evClosedPopup.
+/// The terms of use, shown before the first play: its link opens the terms page; closing it
+/// (agreeing) tells evClosedPopup.
 /// </summary>
 public class csCheckTermPopup : csPopupComponentBase
 {
@@ -12,6 +13,11 @@ public class csCheckTermPopup : csPopupComponentBase
 	public static csCheckTermPopup createFromFrefab()
 	{
 		return (csCheckTermPopup)getComponentFromPrefab("Prefabs/TopPage/CheckTermPopup", C.MAINROOT(), 100);
+	}
+
+	public void OnTerms()
+	{
+		csWebView.ShowTerms();
 	}
 
 	public void OnClose()

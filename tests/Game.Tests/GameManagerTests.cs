@@ -353,7 +353,7 @@ public class GameManagerTests : ServerTest
     public void WebPagesOpenInTheWebViewAndClose()
     {
         csGameManager gm = GameScene.Start();
-        csWebView.ShowTerms();
+        csCheckTermPopup.createFromFrefab().SendMessage("OnTerms");
         Assert.Contains("WebView LoadURL https://www.gamesite.example/webView/sns_link/eternal_terms.html", Host.Logs);
         Assert.True(csWebView.isShowWebview());
         GameObject.FindObjectOfType<csWebviewPopup>().callback("close");
