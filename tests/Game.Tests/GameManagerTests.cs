@@ -366,6 +366,13 @@ public class GameManagerTests : ServerTest
 
         csWebInquiry.createInstanceFromPrefab();
         Assert.Contains("WebView LoadURL https://www.gamesite.example/webView/inquiry.html", Host.Logs);
+
+        // A debug build reads the pages' dev addresses.
+        C.isDEBUGMODE = true;
+        csWebView.ShowDefaultNoticePage();
+        csWebInquiry.createInstanceFromPrefab();
+        Assert.Contains("WebView LoadURL http://dev.gamesite.example/webView/notice.html", Host.Logs);
+        Assert.Contains("WebView LoadURL http://dev.gamesite.example/webView/inquiry.html", Host.Logs);
     }
 
     [Fact]
