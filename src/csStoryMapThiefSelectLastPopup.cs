@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The stages of a THIEF season to pick the one to read: one line a stage with its coins. Picking
-/// one (OnSelectStage with its index) closes the popup and tells evSelect; close tells evCancel.
+/// one that can be read (OnSelectStage with its index) closes the popup and tells evSelect; close
+/// tells evCancel.
 /// </summary>
 public class csStoryMapThiefSelectLastPopup : csPopupComponentBase
 {
@@ -35,8 +36,11 @@ public class csStoryMapThiefSelectLastPopup : csPopupComponentBase
 
 	public void OnSelectStage(string index)
 	{
+		ThiefStageData stage = _stages[csAssistFunc.ToInt(index)];
+		if (!stage.IsCanRead)
+			return;
 		removePopup();
-		_evSelect(_stages[csAssistFunc.ToInt(index)]);
+		_evSelect(stage);
 	}
 
 	public void OnClose()

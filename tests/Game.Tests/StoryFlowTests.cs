@@ -198,7 +198,7 @@ public class StoryFlowTests : ServerTest
 		gm.GameInfo.CurrentStoryInfo.setSceneMasterId("02_01_03_01_01");
 		ThiefSeasonData season = new ThiefSeasonData { SeasonId = "02" };
 		season.StageList.Add(new ThiefStageData { StageIdFromMasterId = "02_01_03", StageTitle = "The vault", NeedCoin = 30 });
-		season.StageList.Add(new ThiefStageData { StageIdFromMasterId = "02_02_03", StageTitle = "The roof", NeedCoin = 30 });
+		season.StageList.Add(new ThiefStageData { StageIdFromMasterId = "02_02_03", StageTitle = "The roof", NeedCoin = 30, Status = ThiefStageData.StageStatus.open });
 		gm.GameInfo.getCurrentStoryInfo<StoryInfoThief>().SeasonList.Add(season);
 		ThiefStageData picked = null;
 		csStoryMapThiefSelectLastPopup select = csStoryMapThiefSelectLastPopup.showReselect(gm.GameInfo.CurrentStoryInfo.SeasonId, d => picked = d, null);

@@ -57,7 +57,7 @@ public class ThiefMapTests : ServerTest
 	}
 
 	[Fact]
-	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAndAddsASideItemASideStory()
+	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAddsASideItemASideStoryAndItsPickRefusesALockedStage()
 	{
 		Top();
 		csStoryMapThiefItem single = Card(Season(2, 0));
@@ -82,7 +82,11 @@ public class ThiefMapTests : ServerTest
 		csStoryMapThiefItem multi = Card(Season(5, 3));
 		Assert.True(Shown(multi, "_objMultiStage"));
 		multi.OnPlayCurrent();
+		// The locked fifth stage cannot be picked.
+		Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>().SendMessage("OnSelectStage", "4");
+		Host.Step();
 		Assert.NotNull(Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>());
+		Assert.Null(Object.FindObjectOfType<csPopup>());
 		Assert.Empty(Host.Exceptions);
 	}
 
