@@ -67,6 +67,7 @@ public partial class csStory : csSceneBase
 			_rowData.setFirstRow(_listStoryData);
 			UserStatusView.PlayProgressBar();
 			_debugIdxHistory.Clear();
+			_listHistoryText.Clear();
 			_saveManager.reset();
 			_draw.resetDrawObjs();
 			_draw.updatePositions(_storyDatas.ListUsedPosKey);

@@ -494,6 +494,8 @@ public partial class csStory : csSceneBase
 	
 	public List<RowData> _debugRowList = new List<RowData> ();
 	private List<int> _debugIdxHistory = new List<int> ();
+	// The texts of the rows read so far in this story, oldest first (the menu's history).
+	private List<string> _listHistoryText = new List<string> ();
 	PLAY_PHASE debugphase = PLAY_PHASE.STEP_01_PLAY_01;
 	/// <summary>
 	/// Progress is saved whenever the app goes to the background, because a mobile OS may end the
@@ -877,6 +879,10 @@ public partial class csStory : csSceneBase
 			SetOnlyData();
 			setSettingMessageSpeed(GM.GameInfo.PlaySpeed);
 			setText(Row.Content, Row.FontSize, Row.UImgNo, Row.IsChangedContent, Row.CurrentShowImgCount(), Row.ControllType, Row.Page, !IsSkip && !_isSuperSkip, Row.UCharNo, Row.FrameType);
+			if (Row.IsChangedContent && !string.IsNullOrEmpty(Row.Content))
+			{
+				_listHistoryText.Add(Row.Content);
+			}
 			_playPhase = PLAY_PHASE.STEP_04_END;
 			_isPlayText = false;
 			_isDrawing = true;
@@ -1041,9 +1047,10 @@ public partial class csStory : csSceneBase
 		_isDidCam = true;
 	}
 
-	// The rows read so far have no history view in this build: the menu's history does nothing.
+	// The menu's history: the rows read so far in the scrolling popup, which the story waits behind.
 	private void evOptionHistory()
 	{
+		csPopup.showPopupLScrollOk(string.Empty, string.Empty, string.Join("\n", _listHistoryText.ToArray()), null, null, null);
 	}
 
 	// Leaving the story from its menu: the place is kept (the save, and the server's bookmark).

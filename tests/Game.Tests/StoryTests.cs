@@ -150,6 +150,22 @@ public class StoryTests : ServerTest
 	}
 
 	[Fact]
+	public void TheMenusHistoryShowsTheRowsReadOldestFirstAndTheStoryWaitsBehindIt()
+	{
+		csStory story = Play();
+		Tap(story);
+		Shown(story);
+		story.UserStatusView.OnOption();
+		story.OptionMenu.SendMessage("OnHistory");
+		story.OptionMenu.SendMessage("OnClose");
+		Assert.Equal("Steam hangs over the bathhouse.\nSomeone was here last night.", GameObject.Find("MainRoot/Popup/_message").GetComponent<UILabel>().text);
+		story.OnClick();
+		Host.Run(1f);
+		Assert.Equal("Someone was here last night.", Text(story));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void ADoubtRowPlaysItsDoubtAnimationRecordsItsResultAndGoesOn()
 	{
 		C.IsTestDoubtsTracking = true;
