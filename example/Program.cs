@@ -4,6 +4,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -49,7 +50,7 @@ public static class Program
         }
     }
 
-    private static bool Execute(string line)
+    public static bool Execute(string line)
     {
         if (line.Length == 0)
             return true;
@@ -110,9 +111,17 @@ public static class Program
             return;
         }
         if (p.Length > 2)
-            target.SendMessage(p[1], p[2], SendMessageOptions.RequireReceiver);
+            target.SendMessage(p[1], Argument(target, p[1], p[2]), SendMessageOptions.RequireReceiver);
         else
             target.SendMessage(p[1], SendMessageOptions.RequireReceiver);
+    }
+
+    // The typed argument in the type the receiving method takes (OnSpeedSliderChanged 1: a float).
+    private static object Argument(GameObject target, string method, string text)
+    {
+        MethodInfo m = target.GetComponents<Component>().SelectMany(c => c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
+        return m == null ? text : Convert.ChangeType(text, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture);
     }
 
     // What the phone's keyboard does: the text into the named input field.

@@ -104,7 +104,7 @@ public class StoryTests : ServerTest
 		Host.Run(0.5f);
 		int normal = Text(story).Length;
 		story.UserStatusView.OnOption();
-		story.OptionMenu.SendMessage("OnSpeedSliderChanged", 1f);
+		Program.Execute("send _optionMenu OnSpeedSliderChanged 1"); // as typed to the example
 		story.OptionMenu.SendMessage("OnToggleAutoPlay");
 		story.OptionMenu.SendMessage("OnClose");
 		Assert.True(story.BoolAutoPlayOn);
