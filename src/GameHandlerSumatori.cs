@@ -6,8 +6,8 @@ public class GameHandlerSumatori : GameHandler
 	// On to a story: the scenario (or a file's stage id, for its request) becomes the current story
 	// and the LoadStory scene loads it; isUsedHPTicket goes on to the story. With isReinvestigation a
 	// stage id means the file's reinvestigation, with isLast its ending not read yet (the true one
-	// first); a scenario's own id stays. The callbacks are for a move that could wait: the move always goes, so here they go
-	// no further.
+	// first); a scenario's own id stays. The callbacks are for a move that could wait: the move
+	// always goes, so here they go no further.
 	public static void moveToStory(string sceMasterId, bool isUsedHPTicket = false, bool isReinvestigation = false, bool isLast = false, GameHandler.Proc evSuccess = null, GameHandler.Proc evCancel = null)
 	{
 		StoryInfoDetect info = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
