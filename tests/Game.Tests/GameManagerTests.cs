@@ -349,7 +349,7 @@ public class GameManagerTests : ServerTest
     public void WebPagesOpenInTheWebViewAndClose()
     {
         csGameManager gm = GameScene.Start();
-        csWebView.ShowTerms();
+        csCheckTermPopup.createFromFrefab().SendMessage("OnTerms");
         Assert.Contains("WebView LoadURL https://www.gamesite.example/webView/sns_link/eternal_terms.html", Host.Logs);
         Assert.True(csWebView.isShowWebview());
         GameObject.FindObjectOfType<csWebviewPopup>().callback("close");
@@ -362,6 +362,13 @@ public class GameManagerTests : ServerTest
 
         csWebInquiry.createInstanceFromPrefab();
         Assert.Contains("WebView LoadURL https://www.gamesite.example/webView/inquiry.html", Host.Logs);
+
+        // A debug build reads the pages' dev addresses.
+        C.isDEBUGMODE = true;
+        csWebView.ShowDefaultNoticePage();
+        csWebInquiry.createInstanceFromPrefab();
+        Assert.Contains("WebView LoadURL http://dev.gamesite.example/webView/notice.html", Host.Logs);
+        Assert.Contains("WebView LoadURL http://dev.gamesite.example/webView/inquiry.html", Host.Logs);
     }
 
     [Fact]

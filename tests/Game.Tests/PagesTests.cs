@@ -178,7 +178,7 @@ public class PagesTests : ServerTest
     }
 
     [Fact]
-    public void DetectLiarsAndReinvestigationButtonsMoveToTheirStoryResult()
+    public void DetectLiarsAndReinvestigationButtonsMoveToTheirStoryResultAndTheNewTopPagesButtonShowsTheOld()
     {
         csGameManager gm = Top(typeof(csTopDetectTopPage));
         foreach (var (button, type) in new[] { ("OnMoveResultLiars", csStoryResult.StoryResultType.DetectLiars), ("OnMoveResultReinvestigation", csStoryResult.StoryResultType.DetectReinvestigation) })
@@ -189,21 +189,29 @@ public class PagesTests : ServerTest
             gm.MoveSceneTop();
             Assert.True(GameScene.Reach("Toppage"));
         }
+        Tap("TopPage", "OnMoveNewTopPage");
+        Host.Step();
+        Assert.Null(GameObject.Find("MainRoot/TopPage"));
+        Assert.Equal("v1.0.0", Find<UILabel>("MainRoot/TopPageOld(Clone)/_labelAppVersion").text);
         Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
-    public void Detect2CategoryPopupListsTheTableAndATappedItemOpensItsLink()
+    public void Detect2CategoryPopupListsTheTableAndATappedItemOrTheJumpOpensItsLink()
     {
         Top(typeof(csTopDetect2TopPage));
         Tap("TopPage", "OnCategoryPopup");
-        csCategoryItem[] items = UnityEngine.Object.FindObjectOfType<csCategoryPopup>().GetComponentsInChildren<csCategoryItem>();
+        csCategoryPopup popup = UnityEngine.Object.FindObjectOfType<csCategoryPopup>();
+        csCategoryItem[] items = popup.GetComponentsInChildren<csCategoryItem>();
         Assert.Equal(2, items.Length);
         Host.Step();
         Assert.Equal("THUMB/category_btn_02", items[1].transform.Find("_texBtn").GetComponent<UITexture>().mainTexture.name);
 
         items[1].SendMessage("OnTouchItem");
         Assert.Equal("OpenURL: https://www.gamesite.example/category/2", Host.Logs.Last());
+        // The jump opens the item the grid is centred on.
+        popup.SendMessage("OnJumpLink");
+        Assert.Equal("OpenURL: https://www.gamesite.example/category/1", Host.Logs.Last());
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -141,7 +141,7 @@ public class StoryTests : ServerTest
 		Host.Run(0.5f);
 		int normal = Text(story).Length;
 		story.UserStatusView.OnOption();
-		story.OptionMenu.SendMessage("OnSpeedSliderChanged", 1f);
+		Program.Execute("send _optionMenu OnSpeedSliderChanged 1"); // as typed to the example
 		story.OptionMenu.SendMessage("OnToggleAutoPlay");
 		story.OptionMenu.SendMessage("OnClose");
 		Assert.True(story.BoolAutoPlayOn);
@@ -190,6 +190,22 @@ public class StoryTests : ServerTest
 		story.OptionMenu.SendMessage("OnAbort");
 		Assert.True(GameScene.Reach("StoryMap"));
 		Assert.Equal("setSiori 4 101 10", Server.Recorded.Single());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TheMenusHistoryShowsTheRowsReadOldestFirstAndTheStoryWaitsBehindIt()
+	{
+		csStory story = Play();
+		Tap(story);
+		Shown(story);
+		story.UserStatusView.OnOption();
+		story.OptionMenu.SendMessage("OnHistory");
+		story.OptionMenu.SendMessage("OnClose");
+		Assert.Equal("Steam hangs over the bathhouse.\nSomeone was here last night.", GameObject.Find("MainRoot/Popup/_message").GetComponent<UILabel>().text);
+		story.OnClick();
+		Host.Run(1f);
+		Assert.Equal("Someone was here last night.", Text(story));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -252,6 +268,7 @@ public class StoryTests : ServerTest
 
 		Click("RELOAD");
 		Assert.True(Host.RunUntil(() => Text(story) == "Steam hangs over the bathhouse." && story.Draw.isTypeEffectDone()));
+		Assert.Equal("100", story.UserStatusView.transform.Find("_labelCoin").GetComponent<UILabel>().text);
 		Click("SKIPOFF");
 		Assert.True(Host.RunUntil(() => story.isSelectNow, 1.5f));
 		Assert.True(story.IsSkip);

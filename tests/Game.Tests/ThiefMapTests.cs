@@ -10,13 +10,9 @@ public class ThiefMapTests : ServerTest
 	// The THIEF game at its top page, with the player's status (100 free coins) from the server.
 	private static csGameManager Top()
 	{
+		C.kPROJECT = C.PROJECT.THIEF;
 		csGameManager gm = GameScene.Start();
 		Assert.True(GameScene.Reach("Toppage"));
-		C.kPROJECT = C.PROJECT.THIEF;
-		string reply = null;
-		gm.NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetUserState, gm.gameObject, (t, json) => { reply = json; return true; });
-		Assert.True(Host.RunUntil(() => reply != null));
-		csGameManager.parsingCoin(new JSONObject(reply));
 		return gm;
 	}
 
@@ -57,7 +53,7 @@ public class ThiefMapTests : ServerTest
 	}
 
 	[Fact]
-	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAndAddsASideItemASideStory()
+	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAddsASideItemASideStoryAndItsPickRefusesALockedStage()
 	{
 		Top();
 		csStoryMapThiefItem single = Card(Season(2, 0));
@@ -82,7 +78,11 @@ public class ThiefMapTests : ServerTest
 		csStoryMapThiefItem multi = Card(Season(5, 3));
 		Assert.True(Shown(multi, "_objMultiStage"));
 		multi.OnPlayCurrent();
+		// The locked fifth stage cannot be picked.
+		Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>().SendMessage("OnSelectStage", "4");
+		Host.Step();
 		Assert.NotNull(Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>());
+		Assert.Null(Object.FindObjectOfType<csPopup>());
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -117,6 +117,7 @@ public class ThiefMapTests : ServerTest
 		Assert.Equal(new[] { "useCoin 01_02_01 40" }, Server.Recorded);
 		Assert.Equal(60, gm.GameInfo.StatusInfo.FreeCoin);
 		Assert.Equal(("01_02_01", (byte)StoryType.MAINSTORY), (gm.CheckSwapData<csLoadStorySwapData>().SceMasterId, gm.SwapData.SceneInitType));
+		Assert.True(GameScene.Reach("Story"));
 		Assert.Empty(Host.Exceptions);
 	}
 
