@@ -5,13 +5,6 @@ using Object = UnityEngine.Object;
 
 public class CoinsTests : ServerTest
 {
-	private csGameManager Top()
-	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
-		return gm;
-	}
-
 	// The tracking codes the server was sent, once the background requests are answered.
 	private string[] Tracked(int count)
 	{
@@ -34,7 +27,7 @@ public class CoinsTests : ServerTest
 	[Fact]
 	public void TheCoinPopupLogsItsOpenCodeAndItsBuyAsksTheStoreForTheCoinsPriceAndId()
 	{
-		csRecommandCoinDetectPopup popup = DetectPopup(Top(), "3");
+		csRecommandCoinDetectPopup popup = DetectPopup(GameScene.Top(), "3");
 		Assert.Equal("1 > 2", Label(popup, "_labelItemCount"));
 		popup.OnBuyCoin();
 		Host.Step();
@@ -46,7 +39,7 @@ public class CoinsTests : ServerTest
 	[Fact]
 	public void ABuyWithNoRecommendedCoinOrOneMissingFromTheCoinMasterBuysNothing()
 	{
-		csGameManager gm = Top();
+		csGameManager gm = GameScene.Top();
 		csRecommandCoinDetectPopup none = csRecommandCoinDetectPopup.createInstanceFromPrefab();
 		none.setData(gm.StrMgr.SceSubAttribute.getRecomandCoinNoTicket("01_01_01", "01_01_01_01_01", true, true), "01_01_01_01_01", "");
 		Host.Step();
@@ -67,7 +60,7 @@ public class CoinsTests : ServerTest
 	[Fact]
 	public void AnUnpaidAnswerKeepsThePopupAndCoinsAndAPaidOneIsGivenByTheServerThenCloses()
 	{
-		csGameManager gm = Top();
+		csGameManager gm = GameScene.Top();
 		StatusInfo status = gm.GameInfo.StatusInfo;
 		csRecommandCoinDetectPopup popup = DetectPopup(gm, "3");
 		int finished = 0, cancelled = 0;
@@ -108,7 +101,7 @@ public class CoinsTests : ServerTest
 	[Fact]
 	public void TheMoneyPopupLaysOutItsButtonsAndATappedOneBuysItsCoin()
 	{
-		csGameManager gm = Top();
+		csGameManager gm = GameScene.Top();
 		bool[] Groups(csRecommandCoinMoneyPopup p)
 		{
 			return new[] { "_objGroup1", "_objGroup2", "_objGroup3" }.Select(n => p.transform.Find(n).gameObject.activeSelf).ToArray();

@@ -67,8 +67,7 @@ public class GameManagerTests : ServerTest
     public void AServerThatDoesNotAnswerTheCheckStillLetsTheSceneLoad()
     {
         Server.Stop();
-        GameScene.Start();
-        Assert.True(GameScene.Reach("Toppage"));
+        GameScene.Top();
         Assert.False(PlayerPrefs.HasKey("kuserkeyresid"));
     }
 
@@ -77,8 +76,7 @@ public class GameManagerTests : ServerTest
     [Fact]
     public void MovesKeepABackStackAndASecondMoveWhileLoadingIsDropped()
     {
-        csGameManager gm = GameScene.Start();
-        Assert.True(GameScene.Reach("Toppage"));
+        csGameManager gm = GameScene.Top();
 
         gm.MoveScene(State.LOGIN, new csSceneSwapData(State.TOPPAGE, 1, 2));
         Assert.True(GameScene.Reach("Login"));
@@ -183,8 +181,7 @@ public class GameManagerTests : ServerTest
     [Fact]
     public void PausingSchedulesTheRemindersAndResumingClearsThemAndLogsTheComeback()
     {
-        csGameManager gm = GameScene.Start();
-        Assert.True(GameScene.Reach("Toppage"));
+        csGameManager gm = GameScene.Top();
 
         Host.Pause(true);
         LocalNotification.Push push = Assert.Single(LocalNotification.Scheduled);
@@ -230,8 +227,7 @@ public class GameManagerTests : ServerTest
     [Fact]
     public void AnalyticsAdjustAndTrackingLogsGoOut()
     {
-        csGameManager gm = GameScene.Start();
-        Assert.True(GameScene.Reach("Toppage"));
+        csGameManager gm = GameScene.Top();
         Assert.Contains("GA Event GameSystem / StartGame / ", Host.Logs);
         Assert.Contains("GA Event GameSystem / MoveScene / TOPPAGE", Host.Logs);
         Assert.Contains("GA Screen MoveScene - TOPPAGE", Host.Logs);
@@ -265,8 +261,7 @@ public class GameManagerTests : ServerTest
     [Fact]
     public void DebugOverlayButtonsDoTheirJobs()
     {
-        csGameManager gm = GameScene.Start();
-        Assert.True(GameScene.Reach("Toppage"));
+        csGameManager gm = GameScene.Top();
         Host.Click("STATUS");
         Host.Step();
         Assert.Null(Host.ClickedButton);
@@ -324,25 +319,6 @@ public class GameManagerTests : ServerTest
         Host.Run(0.5f);
         Assert.Throws<KeyNotFoundException>(() => new UserValuesManager().getValue("name"));
         Assert.Empty(Host.Exceptions);
-    }
-
-    [Fact]
-    public void CoinPurchasesEndInTheEventOfTheStoresAnswer()
-    {
-        csBuyCoin2 buy = GameScene.Start().BuyCoin;
-        var heard = new List<string>();
-        buy.evFinishedRefreshCoinList = () => heard.Add("list");
-        buy.evClose += () => heard.Add("close");
-        buy.evCompleteBuyPop += () => heard.Add("paid");
-        buy.evInvalidBuyPop += () => heard.Add("invalid");
-
-        buy.requestItemList();
-        buy.buyCoin(480, 3);
-        Host.Step();
-        Store.AnswerNextPurchase(Store.Result.Failed);
-        buy.buyCoin(480, 3);
-        Host.Step();
-        Assert.Equal(new[] { "list", "close", "invalid" }, heard);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// The game as the example starts it: the first scene (game manager, loading screen, MainRoot), the
@@ -13,6 +14,16 @@ public static class GameScene
         Host.LoadScene(Scenes.First);
         Scenes.StartGame();
         return C.GM();
+    }
+
+    /// <summary>The game at its top page (a test of another variant's page builds Toppage with that page).</summary>
+    public static csGameManager Top(System.Type page = null)
+    {
+        csGameManager gm = Start();
+        if (page != null)
+            Host.RegisterScene("Toppage", Scenes.Page(page, "TopPage"));
+        Assert.True(Reach("Toppage"));
+        return gm;
     }
 
     /// <summary>Runs frames until the scene is loaded and the move is over.</summary>

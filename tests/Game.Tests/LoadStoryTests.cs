@@ -16,8 +16,7 @@ public class LoadStoryTests : ServerTest
 	// What the story map does when a scenario is played; then the loaded story's data.
 	private static csStoryDatas LoadFromMap(string sceMasterId = kID)
 	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		gm.MoveScene(State.LOAD_STORY, new csLoadStorySwapData(State.STORY_MAP, 0, 0, sceMasterId));
 		Assert.True(Host.RunUntil(() => gm.CheckSwapData<csStorySwapData>() != null));
 		return gm.CheckSwapData<csStorySwapData>().StoryData;
@@ -28,8 +27,7 @@ public class LoadStoryTests : ServerTest
 	[Fact]
 	public void LoadStoryShowsTheLoadingScreenFetchesAndParsesTheScenarioAndOpensTheStory()
 	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		gm.MoveScene(State.LOAD_STORY, new csLoadStorySwapData(State.STORY_MAP, 0, 0, kID));
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csStoryLoading>() != null));
 		Assert.True(GameScene.Reach("Story"));
@@ -125,8 +123,7 @@ public class LoadStoryTests : ServerTest
 	[Fact]
 	public void TheLoadingScreenGoesUnderAnOpenPopupAndAwayWhenTheSceneIsNoLongerLoadStory()
 	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		gm.eSceneState = State.LOAD_STORY;
 		Directory.CreateDirectory(Documents("THUMB"));
 		File.WriteAllText(Documents("THUMB/loading01.zmg"), "image");

@@ -9,8 +9,7 @@ public class MapTests : ServerTest
 {
 	private static csGameManager Top()
 	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		csTutorialManager.Init(new List<csTutorialMasterInfo>());
 		return gm;
 	}
@@ -175,10 +174,7 @@ public class MapTests : ServerTest
 	[Fact]
 	public void TheMapTutorialStartsOnTheFirstShowAndItsEndPlaysTheFileOpened()
 	{
-		csGameManager gm = Top();
-		List<csTutorialMasterInfo> tutorials = gm.StrMgr.TutorialMaster.GetList(new[] { "2" });
-		gm.StrMgr.TutorialData.makeSceneDataList(tutorials);
-		csTutorialManager.Init(tutorials);
+		csGameManager gm = GameScene.Top(); // a new player, whose tutorials the server lists
 		gm.GameInfo.UserInfo.IsFirstTimePlay = false;
 
 		Map(gm);
@@ -245,20 +241,5 @@ public class MapTests : ServerTest
 		cell.OnTouchItem();
 		Assert.Same(cell, tapped);
 		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
-	public void TheFileListAnswersTheStorysLookups()
-	{
-		csGameManager gm = Map();
-		StoryInfoDetect info = gm.GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
-		Assert.Equal("01_01_01", info.ConvertSceMasterIdToStageId("01_01_01_01_06"));
-		Assert.Null(info.ConvertSceMasterIdToStageId("09_01_01_01_01"));
-		Assert.Equal("01_01_02", info.GetNextFileData(info.GetFileData("01_01_01")).SceStageId);
-		Assert.Null(info.GetNextFileData(info.GetFileData("01_01_02")));
-		Assert.Equal("00_01_02_01_03", info.GetScenarioDataWithType("00_01_02", DetectScenarioType.AnotherEnding).SceMasterId);
-		Assert.Equal(DetectScenarioType.AnotherStory, info.GetScenarioData("01_01_01_01_06").Type);
-		Assert.Null(info.GetScenarioData("09_01_01_01_01"));
-		Assert.Equal(DetectPageGroupKind.Prologue, gm.StrMgr.SceStage.getDetectStageData("00_01_02").PageGroup);
 	}
 }

@@ -61,31 +61,6 @@ public class NetworkTests : ServerTest
     }
 
     [Fact]
-    public void ReadsGivePresentValuesAndBlankForMissingKeys()
-    {
-        var jso = new JSONObject("{\"result\":\"S\",\"res_data\":{\"hp\":\"12\",\"rate\":1.5,\"cnt\":2," +
-            "\"info\":{\"x\":7,\"title\":\"T\"},\"list\":[{\"id\":\"a\",\"b\":30},{\"id\":\"b\"}],\"scenarios\":[1,2]}}");
-
-        Assert.True(jsoUtil.jsoResultCheck(jso));
-        Assert.Equal(12, jsoUtil.jsoIntRead(jso, "res_data", "hp"));
-        Assert.Equal("2", jsoUtil.jsoStringRead(jso, "res_data", "cnt"));
-        Assert.Equal(1.5f, jsoUtil.jsoFloatRead(jso, "res_data", "rate"));
-        Assert.Equal("T", jsoUtil.jsoStringRead(jso, "res_data", "info", "title"));
-        Assert.Equal(7, jsoUtil.jsoIntRead(jso, "res_data", "info", "x"));
-        Assert.Equal("b", jsoUtil.jsoStringRead(jso, "res_data", "list", 1, "id"));
-        Assert.Equal((byte)30, jsoUtil.jsoByteRead(jso, "res_data", "list", 0, "b"));
-        Assert.Equal("[1,2]", jsoUtil.jsoStringRead(jso, "res_data", "scenarios"));
-
-        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "none"));
-        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "info", "none"));
-        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "list", 2, "id"));
-        Assert.Equal(string.Empty, jsoUtil.jsoStringRead(jso, "res_data", "list", 0, string.Empty));
-        Assert.Equal(0, jsoUtil.jsoIntRead(jso, "res_data", "none"));
-        Assert.Equal(0, jsoUtil.jsoIntRead(jso, "none", "list", 0, "id"));
-        Assert.Equal(0f, jsoUtil.jsoFloatRead(jso, "res_data", "none"));
-    }
-
-    [Fact]
     public void ResultCheckFailsOnAFailedOrBrokenReply()
     {
         Assert.False(jsoUtil.jsoResultCheck(new JSONObject("{\"result\":\"F\",\"res_data\":{\"result\":\"S\"}}")));

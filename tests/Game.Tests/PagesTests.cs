@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,16 +5,6 @@ using State = csGameManager.SceneState;
 
 public class PagesTests : ServerTest
 {
-    // The game up to its top page; a test of another variant's page builds Toppage with that page.
-    private static csGameManager Top(Type page = null)
-    {
-        csGameManager gm = GameScene.Start();
-        if (page != null)
-            Host.RegisterScene("Toppage", Scenes.Page(page, "TopPage"));
-        Assert.True(GameScene.Reach("Toppage"));
-        return gm;
-    }
-
     // What a tapped button does: its message to the page.
     private static void Tap(string objectName, string method)
     {
@@ -42,7 +31,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void TitleShopAndStoryButtonsMoveWithTheirSwapData()
     {
-        csGameManager gm = Top();
+        csGameManager gm = GameScene.Top();
         gm.GameInfo.CurrentStoryInfo.setSceneMasterId("101");
         gm.MoveSceneNoStack(State.TITLE, new csSceneSwapData());
         Assert.True(GameScene.Reach("Title"));
@@ -64,7 +53,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void TopPageShowsTheVersionAndTheFirstReleasedBannerForThisPhone()
     {
-        Top();
+        GameScene.Top();
         Assert.Equal("v1.0.0", Find<UILabel>("MainRoot/TopPage/_labelAppVersion").text);
         // The table's first banner is for iOS and the second is not released.
         Assert.Equal("BANNER/banner_news", Find<UITexture>("MainRoot/TopPage/_banner/_texBanner").mainTexture.name);
@@ -74,7 +63,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void TapWithoutANameOpensTheNameSceneWhichRegistersBothNamesThenGoesToTheStoryMapAndALaterRunKnowsThem()
     {
-        csGameManager gm = Top();
+        csGameManager gm = GameScene.Top();
         Tap("TopPage", "OnTapToStart");
         Assert.Equal(0f, Find<UIWidget>("MainRoot/TopPage/_widgetMoveDevice").alpha);
         Assert.True(Shown<csMoveSceneAnimation>());
@@ -101,7 +90,7 @@ public class PagesTests : ServerTest
         var later = new GameServer.Server(Server.Url, DataPath);
         later.Start();
         Host.Reset(DataPath);
-        Top();
+        GameScene.Top();
         Tap("TopPage", "OnTapToStart");
         Assert.True(GameScene.Reach("StoryMap"));
         later.Stop();
@@ -111,7 +100,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void MoveDeviceButtonOpensItsPopupOverThePageAndInquiryFadesToTheInquiryPage()
     {
-        csGameManager gm = Top();
+        csGameManager gm = GameScene.Top();
         gm.GameInfo.UserInfo.UserID = "u7";
         Tap("TopPage", "OnMoveDevice");
         csMoveDevicePopup popup = UnityEngine.Object.FindObjectOfType<csMoveDevicePopup>();
@@ -129,7 +118,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void DebugButtonsUpdateTheDataShowTheBannerSkipTheTutorialAndStartTheTestStory()
     {
-        csGameManager gm = Top();
+        csGameManager gm = GameScene.Top();
         C.isDEBUGMODE = true;
         csStringManager strings = gm.StrMgr;
         Click("XML");
@@ -156,7 +145,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void DetectFirstPlayAgreesToTheTermsThenReadiesTheStoryAndLaterPlaysGoToTheMap()
     {
-        csGameManager gm = Top(typeof(csTopDetectTopPage));
+        csGameManager gm = GameScene.Top(typeof(csTopDetectTopPage));
         gm.GameInfo.CurrentStoryInfo.setSceneMasterId("7");
         gm.GameInfo.CurrentStoryInfo.NeedHPTicket = 2;
         Tap("TopPage", "OnTapToStart");
@@ -180,7 +169,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void DetectLiarsAndReinvestigationButtonsMoveToTheirStoryResultAndTheNewTopPagesButtonShowsTheOld()
     {
-        csGameManager gm = Top(typeof(csTopDetectTopPage));
+        csGameManager gm = GameScene.Top(typeof(csTopDetectTopPage));
         foreach (var (button, type) in new[] { ("OnMoveResultLiars", csStoryResult.StoryResultType.DetectLiars), ("OnMoveResultReinvestigation", csStoryResult.StoryResultType.DetectReinvestigation) })
         {
             Tap("TopPage", button);
@@ -199,7 +188,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void Detect2CategoryPopupListsTheTableAndATappedItemOrTheJumpOpensItsLink()
     {
-        Top(typeof(csTopDetect2TopPage));
+        GameScene.Top(typeof(csTopDetect2TopPage));
         Tap("TopPage", "OnCategoryPopup");
         csCategoryPopup popup = UnityEngine.Object.FindObjectOfType<csCategoryPopup>();
         csCategoryItem[] items = popup.GetComponentsInChildren<csCategoryItem>();

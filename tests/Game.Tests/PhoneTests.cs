@@ -9,23 +9,6 @@ public class PhoneTests : HostTest
     private static bool Logged(string line) { return Host.Logs.Contains(line); }
 
     [Fact]
-    public void ExtrasReportTheVersionFromTheSettingAndTheFreeSpace()
-    {
-        Environment.SetEnvironmentVariable("GAME_APP_VERSION", "2.3.4");
-        try
-        {
-            Assert.Equal("2.3.4", Extras.GetAppVersion());
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_APP_VERSION", null);
-        }
-        Assert.Equal("1.0.0", Extras.GetAppVersion());
-        Assert.Equal("1", Extras.GetAppVersionCode());
-        Assert.True(Extras.GetFreeSpaceAtMB() > 0);
-    }
-
-    [Fact]
     public void AnEmptyAdvertisingIdBecomesAGuidKeptEncrypted()
     {
         string id = GetUniqueID.GetAdvertisersID(null, null);

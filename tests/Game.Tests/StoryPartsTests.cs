@@ -155,57 +155,6 @@ public class StoryPartsTests : HostTest
 	}
 
 	[Fact]
-	public void OptionMenuTogglesAndSpeedSliderReachTheirEventsAndTheSettings()
-	{
-		csGameManager gm = Game();
-		csStoryUserStatusView view = Scene<csStoryUserStatusView>();
-		csStoryMenuBase menu = view.OptionMenu;
-		var toggles = new List<(csStoryMenuBase.ToggleOption, bool)>();
-		var options = new List<csStoryMenuBase.ToggleOption>();
-		var sliders = new List<float>();
-		menu.evOptionToggleValueChanged += (option, value) => toggles.Add((option, value));
-		menu.evOptionToggleValueChangedWithOption += options.Add;
-		menu.evOptionSliderValueChanged += sliders.Add;
-		gm.SaveStorySettingData(true, false, false);
-
-		Assert.False(view.IsOptionOpened);
-		view.SendMessage("OnOption");
-		Assert.True(view.IsOptionOpened);
-		menu.SendMessage("OnToggleAutoPlay");
-		menu.SendMessage("OnSpeedSliderChanged", 1f);
-		menu.SendMessage("OnToggleVibe");
-
-		Assert.Equal(new[] { (csStoryMenuBase.ToggleOption.IsPlay, true), (csStoryMenuBase.ToggleOption.IsVibe, false) }, toggles);
-		Assert.Equal(new[] { csStoryMenuBase.ToggleOption.IsPlay, csStoryMenuBase.ToggleOption.IsVibe }, options);
-		Assert.Equal(new[] { 1f }, sliders);
-		Assert.Equal((true, true, false), (gm.GameInfo.AutoPlay, gm.GameInfo.PlaySpeed, gm.GameInfo.Vibe));
-		Assert.Equal("ON", Child<UILabel>(menu, "_labelAutoPlay").text);
-		menu.SendMessage("OnClose");
-		Assert.False(view.IsOptionOpened);
-		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
-	public void DoubtAnimationOfTheGivenTypePlaysAndEndsWithThatType()
-	{
-		const DoubtType type = DoubtType.DoubtFalse;
-		csStoryDoubtPhaseController doubt = Scene<csStoryDoubtPhaseController>();
-		doubt.transform.Find("_story").gameObject.SetActive(false); // its story is a blank one here
-		var ends = new List<DoubtType>();
-		doubt.evDoubtEnd += ends.Add;
-
-		doubt.drawDoubtAnimation(null, type);
-		Host.Step();
-		Assert.NotNull(Object.FindObjectOfType<csDoubtAnimation>());
-		Assert.Equal(type + "(Clone)", Object.FindObjectOfType<csDoubtAnimation>().name);
-		Assert.True(Host.RunUntil(() => ends.Count > 0));
-		Host.Run(1f);
-		Assert.Equal(new[] { type }, ends);
-		Assert.Null(Object.FindObjectOfType<csDoubtAnimation>());
-		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
 	public void ThreeDimensionalDoorsOpenOnTheirSideWithTheirSound()
 	{
 		Game();

@@ -19,8 +19,7 @@ public class StoryTests : ServerTest
 
 	private static void Map()
 	{
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		csTutorialManager.Init(new List<csTutorialMasterInfo>());
 		gm.SaveStorySettingData(gm.GameInfo.Vibe, false, false);
 		gm.MoveScene(State.STORY_MAP, new csStoryMapDetectSwapData(State.STORY_MAP, 11, 11));
@@ -36,6 +35,16 @@ public class StoryTests : ServerTest
 	}
 
 	private static string Label(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
+
+	// The message of the popup that comes, then a tap on its button.
+	private static string Answer(string button)
+	{
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csPopup>() != null));
+		string message = Label(Object.FindObjectOfType<csPopup>(), "_message");
+		Object.FindObjectOfType<csPopup>().SendMessage(button);
+		Host.Step();
+		return message;
+	}
 
 	private static string Text(csStory story) { return story.Draw.transform.Find("_typeEffect/_label").GetComponent<UILabel>().text; }
 
@@ -114,7 +123,7 @@ public class StoryTests : ServerTest
 	}
 
 	[Fact]
-	public void AnotherFilePlaysItsOwnRowsTakesItsHpAndItsEndOffersCoinsThatTheUnpaidStoreLeaves()
+	public void AnotherFilePlaysItsOwnRowsTakesItsHpAndItsEndOffersCoinsThatTheUnpaidStoreLeavesThenSellsItsNextPart()
 	{
 		csStory story = Play("01_01_02");
 		Assert.Equal("A rope hangs into the well.", Shown(story));
@@ -128,6 +137,13 @@ public class StoryTests : ServerTest
 		Host.Run(0.5f);
 		Assert.Equal((0, 100), (C.GM().GameInfo.StatusInfo.ChargeCoin, C.GM().GameInfo.StatusInfo.FreeCoin));
 		popup.OnClose();
+
+		// The file's next part starts it anew, and the file is bought with coins first.
+		Assert.Equal("Open this file for 50 coins?", Answer("OnYES"));
+		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csSumatoriReadFilePopup>() != null));
+		Assert.Equal(new[] { "buyFile 01_01_02 50" }, Server.Recorded);
+		Assert.Equal(50, C.GM().GameInfo.StatusInfo.FreeCoin);
+		Object.FindObjectOfType<csSumatoriReadFilePopup>().OnRead();
 		Assert.True(GameScene.Reach("LoadStory"));
 		Assert.Equal("01_01_02_01_02", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
 		Assert.Empty(Host.Exceptions);
@@ -239,6 +255,19 @@ public class StoryTests : ServerTest
 		Assert.Equal("unlockStageEnd 00_01_02 0", Server.Recorded.Single());
 		Assert.True(Host.RunUntil(() => C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>().GetScenarioData("00_01_02_01_03").IsLock == "0"));
 		Assert.Equal("00_01_02", PlayerPrefs.GetString("stageIdUserWatchedLast"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AFilesEndingOffersItsOtherEndingForCoinsAndTheBoughtOnePlays()
+	{
+		csStory story = PlayAndPick("1", "01_01_01_01_04");
+		Tap(story);
+		Tap(story);
+		Assert.Equal("Unlock this ending for 50 coins?", Answer("OnYES"));
+		Assert.True(GameScene.Reach("LoadStory"));
+		Assert.Equal("01_01_01_01_05", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
+		Assert.Equal(new[] { "buyEnding 01_01_01_01_05 50" }, Server.Recorded);
 		Assert.Empty(Host.Exceptions);
 	}
 

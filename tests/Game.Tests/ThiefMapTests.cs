@@ -11,8 +11,7 @@ public class ThiefMapTests : ServerTest
 	private static csGameManager Top()
 	{
 		C.kPROJECT = C.PROJECT.THIEF;
-		csGameManager gm = GameScene.Start();
-		Assert.True(GameScene.Reach("Toppage"));
+		csGameManager gm = GameScene.Top();
 		return gm;
 	}
 
@@ -53,7 +52,7 @@ public class ThiefMapTests : ServerTest
 	}
 
 	[Fact]
-	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAddsASideItemASideStoryAndItsPickRefusesALockedStage()
+	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAddsASideItemASideStoryAndItsPickTakesAnOpenStageOnly()
 	{
 		Top();
 		csStoryMapThiefItem single = Card(Season(2, 0));
@@ -83,6 +82,9 @@ public class ThiefMapTests : ServerTest
 		Host.Step();
 		Assert.NotNull(Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>());
 		Assert.Null(Object.FindObjectOfType<csPopup>());
+		// The current fourth one can: it asks for its coins.
+		Object.FindObjectOfType<csStoryMapThiefSelectLastPopup>().SendMessage("OnSelectStage", "3");
+		Assert.Equal("Read this story for 40 coins?", Object.FindObjectOfType<csPopup>().transform.Find("_message").GetComponent<UILabel>().text);
 		Assert.Empty(Host.Exceptions);
 	}
 
