@@ -26,6 +26,17 @@ public static class GameScene
         return gm;
     }
 
+    /// <summary>The message of the popup that comes, then a tap on its button (its close is over at the frame's end).</summary>
+    public static string Answer(string button)
+    {
+        Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csPopup>() != null));
+        csPopup popup = Object.FindObjectOfType<csPopup>();
+        string message = popup.transform.Find("_message").GetComponent<UILabel>().text;
+        popup.SendMessage(button);
+        Host.Step();
+        return message;
+    }
+
     /// <summary>Runs frames until the scene is loaded and the move is over.</summary>
     public static bool Reach(string scene)
     {

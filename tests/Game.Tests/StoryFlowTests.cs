@@ -14,15 +14,6 @@ public class StoryFlowTests : ServerTest
 
 	private static string Label(Component c, string field) { return c.transform.Find(field).GetComponent<UILabel>().text; }
 
-	private static string Message() { return Label(Object.FindObjectOfType<csPopup>(), "_message"); }
-
-	// A tap on the open message box's button; its close is over at the frame's end.
-	private static void Answer(string button)
-	{
-		Object.FindObjectOfType<csPopup>().SendMessage(button);
-		Host.Step();
-	}
-
 	private bool Logged(params string[] names) { return Host.RunUntil(() => _log.SequenceEqual(names), 5f); }
 
 	[Fact]
@@ -35,8 +26,7 @@ public class StoryFlowTests : ServerTest
 		Assert.True(GameHandlerMoney.useTicket(0, 0, false, 0, P("free"), P("used"), P("cancel")));
 		Assert.True(GameHandlerMoney.useTicket(2, 5, true, 0, P("free"), P("used"), P("cancel")));
 		Assert.True(GameHandlerDetect.useTicket(2, 5, false, 0, false, P("free"), P("used"), P("cancel")));
-		Assert.Equal("Read on for 2 HP?", Message());
-		Answer("OnNO");
+		Assert.Equal("Read on for 2 HP?", GameScene.Answer("OnNO"));
 		Assert.False(GameHandlerThief.useTicket(6, 5, true, 100, false, P("free"), P("used"), P("cancel")));
 		Assert.Equal(new[] { "free", "used", "cancel" }, _log);
 
@@ -56,14 +46,11 @@ public class StoryFlowTests : ServerTest
 		GameHandlerThief.useCoinForStory(0, "01_01_01", P("free"), P("paid"), P("cancel"), P("refused"), false);
 		status.FreeCoin = 200;
 		GameHandlerThief.useCoinForStory(150, "01_03_01", P("free"), P("paid"), P("cancel"), P("refused"), true);
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csPopup>() != null));
-		Assert.Equal("This could not be completed. Please try again.", Message());
-		Answer("OnOK");
+		Assert.Equal("This could not be completed. Please try again.", GameScene.Answer("OnOK"));
 		Assert.True(Logged("free", "refused"));
 
 		GameHandlerThief.useCoinForStory(300, "01_03_01", P("free"), P("paid"), P("cancel"), P("refused"), false);
-		Assert.Equal("You do not have enough coins. Go to the shop?", Message());
-		Answer("OnYES");
+		Assert.Equal("You do not have enough coins. Go to the shop?", GameScene.Answer("OnYES"));
 		Assert.True(GameScene.Reach("Shop"));
 		Assert.Equal(2, _log.Count);
 		Assert.Empty(Host.Exceptions);

@@ -36,16 +36,6 @@ public class StoryTests : ServerTest
 
 	private static string Label(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }
 
-	// The message of the popup that comes, then a tap on its button.
-	private static string Answer(string button)
-	{
-		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csPopup>() != null));
-		string message = Label(Object.FindObjectOfType<csPopup>(), "_message");
-		Object.FindObjectOfType<csPopup>().SendMessage(button);
-		Host.Step();
-		return message;
-	}
-
 	private static string Text(csStory story) { return story.Draw.transform.Find("_typeEffect/_label").GetComponent<UILabel>().text; }
 
 	// The row's text once it is all shown and the story waits for the player (a tap, or a choice).
@@ -139,7 +129,7 @@ public class StoryTests : ServerTest
 		popup.OnClose();
 
 		// The file's next part starts it anew, and the file is bought with coins first.
-		Assert.Equal("Open this file for 50 coins?", Answer("OnYES"));
+		Assert.Equal("Open this file for 50 coins?", GameScene.Answer("OnYES"));
 		Assert.True(Host.RunUntil(() => Object.FindObjectOfType<csSumatoriReadFilePopup>() != null));
 		Assert.Equal(new[] { "buyFile 01_01_02 50" }, Server.Recorded);
 		Assert.Equal(50, C.GM().GameInfo.StatusInfo.FreeCoin);
@@ -186,10 +176,8 @@ public class StoryTests : ServerTest
 		// The run ends; the next start keeps the data folder.
 		Host.Reset(DataPath);
 		Map();
-		GameObject.Find("Popup").SendMessage("OnOK");
-		Host.Step();
-		Assert.Equal("Go on with the story you were reading?", GameObject.Find("MainRoot/Popup/_message").GetComponent<UILabel>().text);
-		GameObject.Find("Popup").SendMessage("OnYES");
+		GameScene.Answer("OnOK");
+		Assert.Equal("Go on with the story you were reading?", GameScene.Answer("OnYES"));
 		Assert.True(GameScene.Reach("LoadStory") && GameScene.Reach("Story"));
 		story = Object.FindObjectOfType<csStory>();
 		Assert.Equal("The guest points at the owner.", Shown(story));
@@ -264,7 +252,7 @@ public class StoryTests : ServerTest
 		csStory story = PlayAndPick("1", "01_01_01_01_04");
 		Tap(story);
 		Tap(story);
-		Assert.Equal("Unlock this ending for 50 coins?", Answer("OnYES"));
+		Assert.Equal("Unlock this ending for 50 coins?", GameScene.Answer("OnYES"));
 		Assert.True(GameScene.Reach("LoadStory"));
 		Assert.Equal("01_01_01_01_05", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
 		Assert.Equal(new[] { "buyEnding 01_01_01_01_05 50" }, Server.Recorded);

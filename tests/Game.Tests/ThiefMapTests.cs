@@ -11,8 +11,7 @@ public class ThiefMapTests : ServerTest
 	private static csGameManager Top()
 	{
 		C.kPROJECT = C.PROJECT.THIEF;
-		csGameManager gm = GameScene.Top();
-		return gm;
+		return GameScene.Top();
 	}
 
 	// A public season of that many stages: the first open and read, the one at current open and next, the rest locked;
@@ -44,12 +43,6 @@ public class ThiefMapTests : ServerTest
 	private static bool Shown(Component card, string path) { return card.transform.Find(path).gameObject.activeSelf; }
 
 	private static string Sprite(Component card, string path) { return card.transform.Find(path).GetComponent<UISprite>().spriteName; }
-
-	private static void Answer(string button)
-	{
-		Object.FindObjectOfType<csPopup>().SendMessage(button);
-		Host.Step();
-	}
 
 	[Fact]
 	public void ASeasonCardLaysOutItsStagesMarksTheCurrentOneAddsASideItemASideStoryAndItsPickTakesAnOpenStageOnly()
@@ -113,8 +106,7 @@ public class ThiefMapTests : ServerTest
 	{
 		csGameManager gm = Top();
 		Card(Season(3, 1)).OnPlayCurrent();
-		Assert.Equal("Read this story for 40 coins?", Object.FindObjectOfType<csPopup>().transform.Find("_message").GetComponent<UILabel>().text);
-		Answer("OnYES");
+		Assert.Equal("Read this story for 40 coins?", GameScene.Answer("OnYES"));
 		Assert.True(GameScene.Reach("LoadStory"));
 		Assert.Equal(new[] { "useCoin 01_02_01 40" }, Server.Recorded);
 		Assert.Equal(60, gm.GameInfo.StatusInfo.FreeCoin);
