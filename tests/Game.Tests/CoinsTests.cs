@@ -5,11 +5,11 @@ using Object = UnityEngine.Object;
 
 public class CoinsTests : ServerTest
 {
-	// The tracking codes the server was sent, once the background requests are answered.
+	// The tracking codes the server was sent, once the background requests are answered, in order of name (they go in parallel).
 	private string[] Tracked(int count)
 	{
 		Host.RunUntil(() => Server.Logs.Count(l => l.StartsWith("doTrack PP_")) >= count, 5f);
-		return Server.Logs.Where(l => l.StartsWith("doTrack PP_")).ToArray();
+		return Server.Logs.Where(l => l.StartsWith("doTrack PP_")).OrderBy(l => l).ToArray();
 	}
 
 	private static string Label(Component c, string path) { return c.transform.Find(path).GetComponent<UILabel>().text; }

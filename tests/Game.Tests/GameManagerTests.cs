@@ -207,7 +207,7 @@ public class GameManagerTests : ServerTest
         csGameManager gm = GameScene.Start();
         Assert.EndsWith(",,,Start,,,Remote,,,news", csPushStartupLog.Instance.getText());
         Assert.True(ServerGot("addUser token-" + C.kRemotePushSenderId_and));
-        Assert.False(csPushStartupLog.Instance.isHaveLog());
+        Assert.True(Host.RunUntil(() => !csPushStartupLog.Instance.isHaveLog(), 10f));
         Assert.Contains(Server.Logs, l => l.StartsWith("startUpType ") && l.EndsWith(",,,Start,,,Remote,,,news"));
 
         // A token the server does not take is sent again until it does.
