@@ -145,6 +145,7 @@ public class PagesTests : ServerTest
     [Fact]
     public void DetectFirstPlayAgreesToTheTermsThenReadiesTheStoryAndLaterPlaysGoToTheMap()
     {
+        C.kPROJECT = C.PROJECT.DETECT;
         csGameManager gm = GameScene.Top(typeof(csTopDetectTopPage));
         gm.GameInfo.CurrentStoryInfo.setSceneMasterId("7");
         gm.GameInfo.CurrentStoryInfo.NeedHPTicket = 2;
@@ -153,7 +154,11 @@ public class PagesTests : ServerTest
         Host.Run(1f);
         Assert.Equal("Toppage", Application.loadedLevelName);
 
-        UnityEngine.Object.FindObjectOfType<csCheckTermPopup>().SendMessage("OnClose");
+        csCheckTermPopup terms = UnityEngine.Object.FindObjectOfType<csCheckTermPopup>();
+        terms.SendMessage("OnTerms");
+        Assert.Contains("WebView LoadURL https://www.gamesite.example/webView/terms.html", Host.Logs);
+        UnityEngine.Object.FindObjectOfType<csWebviewPopup>().callback("close");
+        terms.SendMessage("OnClose");
         Assert.True(GameScene.Reach("ReadyStory"));
         csReadyStorySwapData ready = Assert.IsType<csReadyStorySwapData>(gm.SwapData);
         Assert.Equal(new object[] { "7", 2, true }, new object[] { ready.MoneyData.SceMasterId, ready.MoneyData.NeedHPTicket, ready.MoneyData.IsReadyType });

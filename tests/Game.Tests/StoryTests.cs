@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -243,6 +244,24 @@ public class StoryTests : ServerTest
 		Assert.Equal("unlockStageEnd 00_01_02 0", Server.Recorded.Single());
 		Assert.True(Host.RunUntil(() => C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>().GetScenarioData("00_01_02_01_03").IsLock == "0"));
 		Assert.Equal("00_01_02", PlayerPrefs.GetString("stageIdUserWatchedLast"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AStagesEndWhoseEndingsTheServerRefusesToOpenShowsTheErrorAndGoesToTheOpening()
+	{
+		csStory story = Play("00_01_02_01_02");
+		// A later server no longer lists the stage, so it refuses to open the stage's endings.
+		Server.Stop();
+		string state = Path.Combine(DataPath, "server.json");
+		File.WriteAllText(state, File.ReadAllText(state).Replace("\"sce_stage_id\":\"00_01_02\"", "\"sce_stage_id\":\"00_01_09\""));
+		var later = new GameServer.Server(Server.Url, DataPath);
+		later.Start();
+		Tap(story);
+		Tap(story);
+		Assert.Equal("The endings could not be opened.\n(Error code 7405)", GameScene.Answer("OnOK"));
+		Assert.True(GameScene.Reach("Opening"));
+		later.Stop();
 		Assert.Empty(Host.Exceptions);
 	}
 
