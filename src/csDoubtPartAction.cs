@@ -283,7 +283,7 @@ public class csDoubtPartAction : MonoBehaviour {
 	
 	private void evTouchFollowTouchUp( Vector2 position )
 	{
-		if( this.isFollow == false )
+		if( this.isFollow == true )
 		{
 			this._particleLightning.Stop(true);
 		}

@@ -285,7 +285,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
         if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.OSXEditor)
         {
-            if (Input.GetKeyUp("escape") || Input.GetKey(KeyCode.Escape))
+            if (Input.GetKeyUp("escape"))
             {
                 if (C.kPROJECT == C.PROJECT.MONEY)
                 {
@@ -1308,8 +1308,8 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
     public void SaveStorySettingData(bool isVibe, bool isPlaySpeedFast, bool isAutoPlay)
     {
-		// Returns without writing when all three values equal the current ones.
-		if (_gameInfo.Vibe == isVibe && _gameInfo.PlaySpeed == isPlaySpeedFast && _gameInfo.AutoPlay == isAutoPlay)
+		// Returns without writing when all three values equal the current ones and are stored.
+		if (_gameInfo.Vibe == isVibe && _gameInfo.PlaySpeed == isPlaySpeedFast && _gameInfo.AutoPlay == isAutoPlay && PlayerPrefs.HasKey(csAssistFunc.EncriptString("kuserkeysettingautoplay")))
 			return;
 
         string keyName = string.Empty;
@@ -2050,8 +2050,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
     public bool receiveData(csNetManager.Url_Type type, string jsonStr)
     {
-        // An empty reply returns false. A reply that fails the result check returns true without
-        // loading, and the loading screen stays up.
+        // An empty reply returns false.
         if (jsonStr == null || jsonStr.Equals(string.Empty))
             return false;
 
@@ -2109,6 +2108,11 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
                     break;
             }
+        }
+        else
+        {
+            // A refused check does not block play either, as in receiveDataError.
+            StartCoroutine(LoadLevelWithoutCheck(eSceneState));
         }
         return true;
     }

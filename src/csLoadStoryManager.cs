@@ -186,11 +186,32 @@ public class csLoadStoryManager : MonoBehaviour
 		}
 		else
 		{
-			// An error result for any type other than STGetScenario is dropped without a message,
-			// and the load is never finished.
+			// An error result shows the error popup, whose callback leaves the scene.
 			switch(type)
 			{
 			case csNetManager.Url_Type.STGetScenario:
+			case csNetManager.Url_Type.STGetSideScenario:
+			case csNetManager.Url_Type.STGetSiori:
+			case csNetManager.Url_Type.TestGetScenario:
+				csPopup.showPopupOK(string.Empty, 
+				                    csGameManager.GetLocalString("ER000006"), 
+				                    csGameManager.GetLocalString("ER000007"), 
+				                    delegate(string key)
+				{
+					if(C.kPROJECT == C.PROJECT.DETECT2)
+					{
+						C.GM().MoveSceneTitle();
+					}
+					else if(C.kPROJECT == C.PROJECT.SUMATORI)
+					{
+						C.GM().MoveSceneTitle();
+					}
+					else
+					{
+						C.GM().MoveSceneHome();
+					}
+				}, null);
+
 				if(C.kPROJECT == C.PROJECT.DETECT2)
 				{
 					Debug.Log("VVVVVV");
@@ -201,28 +222,7 @@ public class csLoadStoryManager : MonoBehaviour
 				}
 				else
 				{
-
-					// The error popup is shown, but parsing still goes ahead so that a retry has
-					// data to work with. The popup callback leaves the scene afterwards.
-					csPopup.showPopupOK(string.Empty, 
-					                    csGameManager.GetLocalString("ER000006"), 
-					                    csGameManager.GetLocalString("ER000007"), 
-					                    delegate(string key)
-					{
-						if(C.kPROJECT == C.PROJECT.DETECT2)
-						{
-							C.GM().MoveSceneTitle();
-						}
-						else if(C.kPROJECT == C.PROJECT.SUMATORI)
-						{
-							C.GM().MoveSceneTitle();
-						}
-						else
-						{
-							C.GM().MoveSceneHome();
-						}
-					}, null);
-
+					// Parsing still goes ahead so that a retry has data to work with.
 					// 警告 読み込み失敗した場合にもリトライ前提で読み込みを行う
 					parsingMainStory(jso);
 				}

@@ -750,7 +750,7 @@ public partial class csStory : csSceneBase
 									csSumatoriReadFilePopup.Show( fileData.Thumbnail, scenarioData, 
 										delegate()
 										{
-											GameHandlerDetectSec.moveToStory(scenarioData.SceMasterId, true, scenarioData.Type == DetectScenarioType.Reinvestigate, scenarioData.Type == DetectScenarioType.Ending || scenarioData.Type == DetectScenarioType.AnotherEnding);
+											GameHandlerSumatori.moveToStory(scenarioData.SceMasterId, true, scenarioData.Type == DetectScenarioType.Reinvestigate, scenarioData.Type == DetectScenarioType.Ending || scenarioData.Type == DetectScenarioType.AnotherEnding);
 										}, 
 										delegate()
 										{

@@ -53,9 +53,7 @@ public partial class csStory : csSceneBase
         // By default the AnotherEnding is offered for purchase. If the player has just finished
         // the AnotherEnding, the true Ending is offered instead.
         string buySceMasterId = anotherEndingData.SceMasterId; // 購入するscemasterIdはBAD or GOODの確認
-        // detectScenarioData was only null-checked above, so this line expects a scenario record
-        // for the current SceneMasterId.
-        if (detectScenarioData.Type == DetectScenarioType.AnotherEnding)
+        if (detectScenarioData != null && detectScenarioData.Type == DetectScenarioType.AnotherEnding)
         {
             buySceMasterId = trueEndingData.SceMasterId;
         }
@@ -323,8 +321,7 @@ public partial class csStory : csSceneBase
         }
 
         /// <summary>
-        /// This is a shallow copy: the lists, the sprite arrays and _arrayDatas are shared with the
-        /// source, not duplicated.
+        /// The lists and the sprite arrays are copied; _arrayDatas is shared with the source.
         /// </summary>
         public RowData(RowData data)
         {
@@ -528,9 +525,9 @@ public partial class csStory : csSceneBase
             _mouthFrame = data._mouthFrame;
 
             _fontSize = data._fontSize;
-            _listPriority = data._listPriority;
-            _listAlpha = data._listAlpha;
-            _listTranslate = data._listTranslate;
+            _listPriority = new List<RowPriority>(data._listPriority);
+            _listAlpha = new List<string>(data._listAlpha);
+            _listTranslate = new List<string>(data._listTranslate);
             _animation = data._animation;
             _sound = data._sound;
             _bgm = data._bgm;
@@ -551,26 +548,27 @@ public partial class csStory : csSceneBase
             _dof = data._dof;
             _shader = data._shader;
             _delay = data._delay;
+            _frameColor = data._frameColor;
+            _isWarp = data._isWarp;
             //CSVからコピー
         }
 
         private void copyRowData(RowData data)
         {
             copyWithoutResourcesRowData(data);
-            _bg = data._bg;
-            _img = data._img;
-            _efCg = data._efCg;
-            _efBg = data._efBg;
+            _bg = (SceneData.SpriteData[])data._bg.Clone();
+            _img = (SceneData.SpriteData[])data._img.Clone();
+            _efCg = (SceneData.SpriteData[])data._efCg.Clone();
+            _efBg = (SceneData.SpriteData[])data._efBg.Clone();
             _heroine = data._heroine;
-            _efFront = data._efFront;
-            _btn = data._btn;
+            _efFront = (SceneData.SpriteData[])data._efFront.Clone();
+            _btn = (SceneData.SpriteData[])data._btn.Clone();
             _light = data._light;
             _heroine = data._heroine;
         }
 
         /// <summary>
-        /// Nulls the slots in place rather than allocating new arrays, so any RowData sharing these
-        /// arrays through a copy is cleared as well.
+        /// Nulls the slots in place rather than allocating new arrays.
         /// </summary>
         private void resetDatas()
         {
@@ -907,8 +905,7 @@ public partial class csStory : csSceneBase
                 if (story != null)
                 {
                     bool isHave = false;
-                    // In debug rewind, each Idx is stored only once, as a snapshot. The snapshot
-                    // shares lists and sprite arrays with this row.
+                    // In debug rewind, each Idx is stored only once, as a snapshot.
                     foreach (RowData debugData in story._debugRowList)
                     {
                         if (debugData.Idx == this.Idx)

@@ -300,7 +300,9 @@ public partial class csStory {
         /// </summary>
         private static int getJumpedIndex( int arIndex, string link, List< SceneData > arrayDatas ) {
             int nextIndex = arIndex + 1;
-            // Reads the row after arIndex straight away, so arIndex must be below Count - 1.
+            if ( nextIndex >= arrayDatas.Count ) {
+                return arIndex;
+            }
             SceneData data = arrayDatas[nextIndex];
             while( !data.small_id.Equals( link ) ) {
                 arIndex ++;
@@ -700,7 +702,7 @@ public partial class csStory {
                 isNullString = true;
             }
             if (isNullString) {
-                str.Substring(str.Length - 1, 1);
+                str = str.Substring(0, str.Length - 1);
             }
             
             return str;
@@ -731,7 +733,7 @@ public partial class csStory {
                 }
 
                 if (isNullString) {
-                    trans.Substring(trans.Length - 1, 1);
+                    trans = trans.Substring(0, trans.Length - 1);
                 }
             }
 

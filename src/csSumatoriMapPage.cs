@@ -105,8 +105,9 @@ public class csSumatoriMapPage : csFullSCComponentBase
         int indexOfTargetCenter = indexOfCurrentCenter + page;
         
         int indexRangeMin = 0;
-        // With no children this is -1, and GetChild would then fail.
+        // With no children there is no cell to step to.
         int indexRangeMax = _grid.transform.childCount - 1;
+        if ( indexRangeMax < indexRangeMin ) return;
         
         if ( indexOfTargetCenter < indexRangeMin ) indexOfTargetCenter = indexRangeMin;
         else if ( indexOfTargetCenter > indexRangeMax ) indexOfTargetCenter = indexRangeMax;
@@ -678,7 +679,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
                 evPlayStart(pageType.stageData, pageType.fileData, pageType.scenarioData);
             });
 
-            if ( prologueEndScenarioData.SceStatus.Equals("Z") || prologueAnotherEndScenarioData.SceStatus.Equals("Z") && !isTutorial )
+            if ( ( prologueEndScenarioData.SceStatus.Equals("Z") || prologueAnotherEndScenarioData.SceStatus.Equals("Z") ) && !isTutorial )
             {
                 // The flag set here later triggers the side story tips in evPlayStart.
                 PlayerPrefs.SetInt("kuserdetect2clearfile00", 1);

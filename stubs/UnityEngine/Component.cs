@@ -110,12 +110,12 @@ namespace UnityEngine
         public float intensity = 1f;
     }
 
-    /// <summary>Particles: nothing is emitted headless.</summary>
+    /// <summary>Particles: nothing is emitted headless; a play and a stop are logged.</summary>
     public class ParticleSystem : Component
     {
-        public void Play(bool withChildren) { }
+        public void Play(bool withChildren) { Debug.Log("Particles Play " + name); }
 
-        public void Stop(bool withChildren) { }
+        public void Stop(bool withChildren) { Debug.Log("Particles Stop " + name); }
     }
 
     /// <summary>A physics body: there is no physics headless, so a force moves nothing.</summary>

@@ -64,11 +64,15 @@ public class GameManagerTests : ServerTest
     }
 
     [Fact]
-    public void AServerThatDoesNotAnswerTheCheckStillLetsTheSceneLoad()
+    public void AServerThatDoesNotAnswerOrRefusesTheCheckStillLetsTheSceneLoad()
     {
         Server.Stop();
         GameScene.Top();
         Assert.False(PlayerPrefs.HasKey("kuserkeyresid"));
+
+        RefuseAll();
+        C.GM().MoveScene(State.STORY_MAP, new csSceneSwapData(State.TOPPAGE));
+        Assert.True(GameScene.Reach("StoryMap"));
     }
 
     private class MapSwapData : csSceneSwapData { }

@@ -48,6 +48,17 @@ public class LoadStoryTests : ServerTest
 	}
 
 	[Fact]
+	public void AScenarioTheServerRefusesShowsTheErrorAndOkGoesToTheOpening()
+	{
+		csGameManager gm = GameScene.Top();
+		RefuseAll();
+		gm.MoveScene(State.LOAD_STORY, new csLoadStorySwapData(State.STORY_MAP, 0, 0, kID));
+		Assert.Equal("The story could not be loaded. Please try again later.", GameScene.Answer("OnOK"));
+		Assert.True(GameScene.Reach("Opening"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void RowsSplitTheirSpritesAndTheDetectScenarioKeepsItsSuspectsAndProgress()
 	{
 		csStoryDatasDetect datas = (csStoryDatasDetect)LoadFromMap();

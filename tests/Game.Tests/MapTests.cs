@@ -193,6 +193,23 @@ public class MapTests : ServerTest
 	}
 
 	[Fact]
+	public void AMapTutorialShownKeepsTheTutorialOfTheProloguesEndingForLater()
+	{
+		csTutorialMasterInfo Tutorial(string id, string startType)
+		{
+			return new csTutorialMasterInfo(new Dictionary<string, string> { { "id", id }, { "start_type", startType }, { "start_param", "" } });
+		}
+		csGameManager gm = GameScene.Top();
+		Restart("\"The true ending\",\"status\":\"U\"", "\"The true ending\",\"status\":\"Z\"");
+		csTutorialManager.Init(new List<csTutorialMasterInfo> { Tutorial("2", "SumatoriShowMap"), Tutorial("3", "SumatoriMapClearFile00") });
+
+		Map(gm);
+		Assert.Equal("Tap a file on the map to read its case.", Label("MainRoot/Tutorial(Clone)/_labelText"));
+		Assert.True(csTutorialManager.PrepareCheckTutorial(csTutorialMasterInfo.StartType.SumatoriMapClearFile00, string.Empty));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void TheGroupPopupListsTheStorysGroupsAndYesOnOneMovesToItsReadyScreen()
 	{
 		csGameManager gm = Top();

@@ -209,6 +209,8 @@ public class StoryPartsTests : HostTest
 
 		Swipe(100f, 350f);
 		Assert.Equal(0, finished);
+		// A swipe let go short of the radius stops its lightning.
+		Assert.Equal("Particles Stop _particleLightning", Host.Logs.Last(l => l.StartsWith("Particles")));
 		Swipe(100f, 450f);
 		Assert.Equal(1, finished);
 		Assert.False(touch.touchEnable);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -135,6 +134,7 @@ public class StoryTests : ServerTest
 		Assert.Equal(new[] { "buyFile 01_01_02 50" }, Server.Recorded);
 		Assert.Equal(50, C.GM().GameInfo.StatusInfo.FreeCoin);
 		Object.FindObjectOfType<csSumatoriReadFilePopup>().OnRead();
+		Assert.Equal(State.STORY_MAP, C.GM().CheckSwapData<csLoadStorySwapData>().PrevScene);
 		Assert.True(GameScene.Reach("LoadStory"));
 		Assert.Equal("01_01_02_01_02", C.GM().GameInfo.CurrentStoryInfo.SceMasterId);
 		Assert.Empty(Host.Exceptions);
@@ -252,16 +252,11 @@ public class StoryTests : ServerTest
 	{
 		csStory story = Play("00_01_02_01_02");
 		// A later server no longer lists the stage, so it refuses to open the stage's endings.
-		Server.Stop();
-		string state = Path.Combine(DataPath, "server.json");
-		File.WriteAllText(state, File.ReadAllText(state).Replace("\"sce_stage_id\":\"00_01_02\"", "\"sce_stage_id\":\"00_01_09\""));
-		var later = new GameServer.Server(Server.Url, DataPath);
-		later.Start();
+		Restart("\"sce_stage_id\":\"00_01_02\"", "\"sce_stage_id\":\"00_01_09\"");
 		Tap(story);
 		Tap(story);
 		Assert.Equal("The endings could not be opened.\n(Error code 7405)", GameScene.Answer("OnOK"));
 		Assert.True(GameScene.Reach("Opening"));
-		later.Stop();
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -353,5 +348,11 @@ public class StoryTests : ServerTest
 			row.setContinueSceneData(save);
 			Assert.Equal((5, bg), (row.CurrentIndex, rows[5].bg[0].Fullname));
 		}
+
+		// A saved row the script does not hold, past a last row that jumps, is not found.
+		save.setCurrentIdx("9");
+		row.setFirstRow(new List<SceneData> { Row(1, "1"), Row(2, "2", "J", "30") });
+		row.setContinueSceneData(save);
+		Assert.Equal(-1, row.CurrentIndex);
 	}
 }
