@@ -173,7 +173,7 @@ public class csLabelCountupEffect : MonoBehaviour
 	//! 停止させる.
 	public void Stop()
 	{
-		iTween.StopByName( kITWEEN_ANINAME );
+		iTween.StopByName( this.gameObject, kITWEEN_ANINAME );
 	}
 	
 	// =========================================================================

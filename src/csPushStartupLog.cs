@@ -59,7 +59,7 @@ public class csPushStartupLog
 	public string[] getTexts()
 	{
 		if( File.Exists( this.filePath() ) ) {
-			string[] result = File.ReadAllLines( this.filePath() );
+			string[] result = File.ReadAllText( this.filePath() ).Split( new string[] { ";;;" }, System.StringSplitOptions.None );
 			return result;
 		}
 		// Returns null when no log file exists, as getText does.
@@ -79,9 +79,15 @@ public class csPushStartupLog
 		}
 		return null;
 	}
-	public void removeLogs()
+	public void removeLogs( string sentText )
 	{
 		if( File.Exists( this.filePath() ) ) {
+			// Entries saved after the sent text are kept for the next send.
+			string text = File.ReadAllText( this.filePath() );
+			if( text.StartsWith( sentText + ";;;" ) ) {
+				File.WriteAllText( this.filePath(), text.Substring( sentText.Length + 3 ) );
+				return;
+			}
 			File.Delete( this.filePath() );
 		}
 	}

@@ -3,6 +3,7 @@ using UnityEngine;
 public class csPushStartupLogSender : MonoBehaviour
 {
 	private static csPushStartupLogSender _instance;
+	private string _sentText;
 
 	static csPushStartupLogSender()
 	{
@@ -41,6 +42,7 @@ public class csPushStartupLogSender : MonoBehaviour
 	private void sendAppUser( string str )
 	{
 		MyDebug.Log( str );
+		this._sentText = str;
 		string[] uriStr = {
 			"data", str
 		};
@@ -64,9 +66,9 @@ public class csPushStartupLogSender : MonoBehaviour
 		if( jsoUtil.jsoResultCheck( json ) ) {
 			switch( type ) {
 			case csNetManager.Url_Type.PushStartUpType:
-				// The log is deleted only on a confirmed result. A rejected or failed upload keeps
-				// it for the next send().
-				csPushStartupLog.Instance.removeLogs();
+				// The sent log is deleted only on a confirmed result. A rejected or failed upload
+				// keeps it for the next send().
+				csPushStartupLog.Instance.removeLogs( this._sentText );
 				break;
 			}
 		}

@@ -43,4 +43,12 @@ public class csRuleOfThirds : MonoBehaviour {
 		texture.width  = (int)C.kSC_WIDTH;
 		texture.height = (int)C.kSC_HEIGHT;
 	}
+
+	/// <summary>
+	/// The texture made at Start goes with the grid.
+	/// </summary>
+	private void OnDestroy()
+	{
+		Destroy(texture.mainTexture);
+	}
 }

@@ -94,7 +94,9 @@ namespace Six
 		
 		~UserValuesManager()
 		{
-			_instance = null;
+			if( _instance == this ) {
+				_instance = null;
+			}
 		}
 		
 		private void saveFile()
@@ -301,8 +303,9 @@ namespace Six
 			if( string.IsNullOrEmpty( key ) ) {
 				return null;
 			}
-			// A missing key throws KeyNotFoundException. A null or empty key returns null.
-			return this._data.dic[ key ];
+			// A missing, null or empty key returns null.
+			string value;
+			return this._data.dic.TryGetValue( key, out value ) ? value : null;
 		}
 		
 		public void DebugShow()

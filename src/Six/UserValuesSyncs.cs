@@ -182,7 +182,7 @@ namespace Six
 					break;
 				}
 			}
-			else {
+			else if( type == csNetManager.Url_Type.UserValueSet || type == csNetManager.Url_Type.UserValueRemoveKey ) {
 				// A rejected entry stays at the head of the queue. Clearing _sendData lets the
 				// delayed evChanged resend it, with no retry limit.
 				this._sendData = null;
@@ -195,6 +195,9 @@ namespace Six
 		private bool receiveErrorData( csNetManager.Url_Type type, string jsonStr )
 		{
 			// Bulk requests that fail are not repeated. Only the change queue is retried.
+			if( type == csNetManager.Url_Type.UserValueGetAll || type == csNetManager.Url_Type.UserValueRemoveAll ) {
+				return false;
+			}
 			this._sendData = null;
 			this.StartCoroutine( this.delayEvChange() );
 			return false;

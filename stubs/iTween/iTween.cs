@@ -52,9 +52,9 @@ public class iTween : MonoBehaviour
             tween.End();
     }
 
-    public static void StopByName(string name)
+    public static void StopByName(GameObject target, string name)
     {
-        foreach (iTween tween in FindObjectsOfType(typeof(iTween)))
+        foreach (iTween tween in target.GetComponents<iTween>())
             if (tween._name == name)
                 tween.End();
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using com.lannelia.localpush;
@@ -307,7 +306,7 @@ public class GameManagerTests : ServerTest
 
         var next = new UserValuesManager();
         Assert.Equal("Sumi", next.getValue("name"));
-        Assert.Throws<KeyNotFoundException>(() => next.getValue("bgm"));
+        Assert.Null(next.getValue("bgm"));
 
         File.Delete(Path.Combine(Application.persistentDataPath, "uv.bytes"));
         var fresh = new UserValuesManager();
@@ -321,7 +320,7 @@ public class GameManagerTests : ServerTest
         Assert.True(Host.RunUntil(() => deleted));
         fresh.Sync();
         Host.Run(0.5f);
-        Assert.Throws<KeyNotFoundException>(() => new UserValuesManager().getValue("name"));
+        Assert.Null(new UserValuesManager().getValue("name"));
         Assert.Empty(Host.Exceptions);
     }
 

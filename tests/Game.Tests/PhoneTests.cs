@@ -114,7 +114,7 @@ public class PhoneTests : HostTest
         Assert.Equal("d1,,,Start,,,Remote,,,a;;;d2,,,Return,,,Local,,,b", log.getText());
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "startup.log")));
 
-        log.removeLogs();
+        log.removeLogs(log.getText());
         Assert.False(log.isHaveLog());
     }
 
