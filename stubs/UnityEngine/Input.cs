@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         public static bool multiTouchEnabled { get; set; }
 
-        public static bool GetKey(KeyCode key) { return false; }
-
         public static bool GetKeyUp(string name) { return false; }
 
         public static bool GetKeyDown(KeyCode key) { return false; }
