@@ -2111,8 +2111,8 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
         }
         else
         {
-            // A refused check does not block play either, as in receiveDataError.
-            StartCoroutine(LoadLevelWithoutCheck(eSceneState));
+            // A refused check does not block play either.
+            receiveDataError(type, jsonStr);
         }
         return true;
     }
