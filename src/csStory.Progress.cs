@@ -78,38 +78,38 @@ public partial class csStory : csSceneBase
 
 	public bool checkPopupShowing()
 	{
-		GameObject gameObject = GameObject.FindGameObjectWithTag("MainRoot");
-		csPopup componentInChildren = gameObject.GetComponentInChildren<csPopup>();
-		csPopupComponentBase componentInChildren2 = gameObject.GetComponentInChildren<csPopupComponentBase>();
-		csFullSCComponentBase componentInChildren3 = gameObject.GetComponentInChildren<csFullSCComponentBase>();
+		GameObject mainRoot = GameObject.FindGameObjectWithTag("MainRoot");
+		csPopup popup = mainRoot.GetComponentInChildren<csPopup>();
+		csPopupComponentBase popupComponent = mainRoot.GetComponentInChildren<csPopupComponentBase>();
+		csFullSCComponentBase fullScreenComponent = mainRoot.GetComponentInChildren<csFullSCComponentBase>();
 		// In DETECT2 and SUMATORI the story option menu is not counted as a blocking popup, so the
 		// story keeps accepting input while it is open.
 		if (C.kPROJECT == C.PROJECT.DETECT2)
 		{
-			if (componentInChildren2 as csStoryOptionMenu)
+			if (popupComponent as csStoryOptionMenu)
 			{
-				componentInChildren2 = null;
+				popupComponent = null;
 			}
 		}
-		else if (C.kPROJECT == C.PROJECT.SUMATORI && componentInChildren2 as csStoryOptionMenu)
+		else if (C.kPROJECT == C.PROJECT.SUMATORI && popupComponent as csStoryOptionMenu)
 		{
-			componentInChildren2 = null;
+			popupComponent = null;
 		}
-		if (componentInChildren != null || componentInChildren2 != null || componentInChildren3 != null)
+		if (popup != null || popupComponent != null || fullScreenComponent != null)
 		{
 			if (C.IsShowStoryDebugLog)
 			{
-				if (componentInChildren != null)
+				if (popup != null)
 				{
-					MyDebug.Log("Showing popup name = " + componentInChildren.name);
+					MyDebug.Log("Showing popup name = " + popup.name);
 				}
-				if (componentInChildren2 != null)
+				if (popupComponent != null)
 				{
-					MyDebug.Log("Showing popup name = " + componentInChildren2.name);
+					MyDebug.Log("Showing popup name = " + popupComponent.name);
 				}
-				if (componentInChildren3 != null)
+				if (fullScreenComponent != null)
 				{
-					MyDebug.Log("Showing popup name = " + componentInChildren3.name);
+					MyDebug.Log("Showing popup name = " + fullScreenComponent.name);
 				}
 			}
 			return true;
@@ -295,7 +295,7 @@ public partial class csStory : csSceneBase
 		// The ticket is marked used whenever the story needs an HP ticket, before the coin request
 		// finishes.
 		this._isUsedTicket = currentStoryInfo.IsNeedHPTicket;
-		GameHandlerThief.useCoinForStory(currentStoryInfo.NeedHPTicket, currentStoryInfo.SeasonRouteStageNo, new GameHandler.Proc(this.loadStoryNextScene), delegate
+		GameHandlerThief.useCoinForStory(currentStoryInfo.NeedHPTicket, currentStoryInfo.SeasonRouteStageNo, this.loadStoryNextScene, delegate
 		{
 			// The local coin count is reduced in this callback only; the other success callback
 			// loads the next scene without touching it.
@@ -314,10 +314,10 @@ public partial class csStory : csSceneBase
 	{
 		// A ticket counts as used only when the stage costs at least one coin.
 		this._isUsedTicket = (data.NeedCoin > 0);
-		GameHandlerThief.useCoinForStory(data.NeedCoin, data.StageIdFromMasterId, new GameHandler.Proc(delegate
+		GameHandlerThief.useCoinForStory(data.NeedCoin, data.StageIdFromMasterId, delegate
 		{
 			this.loadStory("evCompleteLoad", false, data.StageIdFromMasterId);
-		}), delegate
+		}, delegate
 		{
 			C.GM().GameInfo.StatusInfo.subCoinForThief(data.NeedCoin);
 			this.loadStory("evCompleteLoad", false, data.StageIdFromMasterId);
@@ -332,17 +332,17 @@ public partial class csStory : csSceneBase
 
 	private void useTicketThief()
 	{
-		csGameInfo csGameInfo = C.GM().GameInfo;
-		int needHPTicket = csGameInfo.CurrentStoryInfo.NeedHPTicket;
+		csGameInfo gameInfo = C.GM().GameInfo;
+		int needHPTicket = gameInfo.CurrentStoryInfo.NeedHPTicket;
 		bool isCoinLack = false;
 		this._usedHp = needHPTicket;
 		// The first callback means no ticket was spent and the second that one was; _isUsedTicket
 		// is set after the load call in both.
-		bool flag = GameHandlerThief.useTicket(needHPTicket, csGameInfo.StatusInfo.HP, csGameInfo.AutoUseTicket, csGameInfo.StatusInfo.Coin, isCoinLack, new GameHandler.Proc(delegate
+		bool isEnoughHp = GameHandlerThief.useTicket(needHPTicket, gameInfo.StatusInfo.HP, gameInfo.AutoUseTicket, gameInfo.StatusInfo.Coin, isCoinLack, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = false;
-		}), delegate
+		}, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = true;
@@ -353,7 +353,7 @@ public partial class csStory : csSceneBase
 		});
 		// With no coins at all, a shop prompt is shown instead of the charge popup; with some
 		// coins, the charge popup offers charge, free charge or shop.
-		if (!flag && csGameInfo.StatusInfo.Coin <= 0)
+		if (!isEnoughHp && gameInfo.StatusInfo.Coin <= 0)
 		{
 			csPopup.showFitPopupYESNO(string.Empty, string.Empty, csGameManager.GetString("CM000065"), delegate(string key)
 			{
@@ -363,9 +363,9 @@ public partial class csStory : csSceneBase
 				this.OnMoveToHome(false, null);
 			}, csGameManager.GetString("CM000058"), null);
 		}
-		else if (!flag)
+		else if (!isEnoughHp)
 		{
-			csHpChargePopupBase.showHpChargePopup(csHpChargePopupBase.Scene.Story, csGameInfo.StatusInfo.Coin, needHPTicket, csGameInfo.AutoUseTicket, this._storyDatas.SceneMasterId, delegate
+			csHpChargePopupBase.showHpChargePopup(csHpChargePopupBase.Scene.Story, gameInfo.StatusInfo.Coin, needHPTicket, gameInfo.AutoUseTicket, this._storyDatas.SceneMasterId, delegate
 			{
 				this.saveData(true);
 				this.OnMoveToHome(false, null);
@@ -380,15 +380,15 @@ public partial class csStory : csSceneBase
 				{
 					this._chargePopup.OnCloseOnly();
 				}
-				GameHandlerMoney.chargeFree(new csSharePopup.ShareActionComplete(delegate(SocialTypes socialType)
+				GameHandlerMoney.chargeFree(delegate(SocialTypes socialType)
 				{
 					// Free-charge completion and cancel both retry, so the player returns to the
 					// same check either way.
 					this.useTicketThief();
-				}), new csSharePopup.ShareActionCancel(delegate
+				}, delegate
 				{
 					this.useTicketThief();
-				}));
+				});
 			}, delegate
 			{
 				this.OnMoveToScene(csGameManager.SceneState.SHOP, new csSceneSwapData(), true);
@@ -398,22 +398,22 @@ public partial class csStory : csSceneBase
 
 	private void useDoorKeyThief()
 	{
-		csGameInfo csGameInfo = C.GM().GameInfo;
-		StoryInfoThief currentStoryInfo = csGameInfo.getCurrentStoryInfo<StoryInfoThief>();
+		csGameInfo gameInfo = C.GM().GameInfo;
+		StoryInfoThief currentStoryInfo = gameInfo.getCurrentStoryInfo<StoryInfoThief>();
 		string seasonRouteStageNo = GM.GameInfo.CurrentStoryInfo.SeasonRouteStageNo;
 	}
 
 	private void useTicketMoney()
 	{
-		csGameInfo csGameInfo = C.GM().GameInfo;
-		StoryInfo currentStoryInfo = csGameInfo.getCurrentStoryInfo<StoryInfo>();
+		csGameInfo gameInfo = C.GM().GameInfo;
+		StoryInfo currentStoryInfo = gameInfo.getCurrentStoryInfo<StoryInfo>();
 		this._userStatusView.CommitView();
 		this._usedHp = currentStoryInfo.NeedHPTicket;
-		bool flag = GameHandlerMoney.useTicket(currentStoryInfo.NeedHPTicket, csGameInfo.StatusInfo.HP, csGameInfo.AutoUseTicket, csGameInfo.StatusInfo.Coin, new GameHandler.Proc(delegate
+		bool isEnoughHp = GameHandlerMoney.useTicket(currentStoryInfo.NeedHPTicket, gameInfo.StatusInfo.HP, gameInfo.AutoUseTicket, gameInfo.StatusInfo.Coin, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = false;
-		}), delegate
+		}, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = true;
@@ -422,20 +422,19 @@ public partial class csStory : csSceneBase
 			this.saveData(true);
 			this.OnMoveToHome(false, null);
 		});
-		if (!flag)
+		if (!isEnoughHp)
 		{
 			// When the HP-zero tutorial starts, it owns the retry through its callback, and the
 			// charge popup is skipped.
-			bool flag2 = csTutorialManager.CheckTutorial(csTutorialMasterInfo.StartType.HPZero, Application.loadedLevelName, delegate(csTutorialMasterInfo tutorialMasterInfo)
+			if (csTutorialManager.CheckTutorial(csTutorialMasterInfo.StartType.HPZero, Application.loadedLevelName, delegate(csTutorialMasterInfo tutorialMasterInfo)
 			{
 				this.useTicketMoney();
-			});
-			if (flag2)
+			}))
 			{
 				return;
 			}
 		}
-		if (!flag)
+		if (!isEnoughHp)
 		{
 			// The popup is kept in _chargePopup so the free-charge path can close it before
 			// sharing.
@@ -453,13 +452,13 @@ public partial class csStory : csSceneBase
 				{
 					this._chargePopup.OnCloseOnly();
 				}
-				GameHandlerMoney.chargeFree(new csSharePopup.ShareActionComplete(delegate(SocialTypes socialType)
+				GameHandlerMoney.chargeFree(delegate(SocialTypes socialType)
 				{
 					this.useTicketMoney();
-				}), new csSharePopup.ShareActionCancel(delegate
+				}, delegate
 				{
 					this.useTicketMoney();
-				}));
+				});
 			}, delegate
 			{
 				this.OnMoveToScene(csGameManager.SceneState.SHOP, new csSceneSwapData(), true);
@@ -473,23 +472,23 @@ public partial class csStory : csSceneBase
 		// dialog.
 		if (needReinvestigationHp <= 0)
 		{
-			csStoryResultSwapData csStoryResultSwapData = new csStoryResultSwapData(csGameManager.SceneState.NONE, 0, 0, csStoryResult.StoryResultType.DetectReinvestigation);
+			csStoryResultSwapData swapData = new csStoryResultSwapData(csGameManager.SceneState.NONE, 0, 0, csStoryResult.StoryResultType.DetectReinvestigation);
 			if (C.kPROJECT == C.PROJECT.THIEF)
 			{
 			}
 			else if (C.kPROJECT == C.PROJECT.DETECT)
 			{
-				csStoryResultSwapData.DetectData.setReinvestigationStageId(stageId);
+				swapData.DetectData.setReinvestigationStageId(stageId);
 			}
 			else if (C.kPROJECT == C.PROJECT.DETECT2)
 			{
-				csStoryResultSwapData.DetectData.setReinvestigationStageId(stageId);
+				swapData.DetectData.setReinvestigationStageId(stageId);
 			}
 			else if (C.kPROJECT == C.PROJECT.SUMATORI)
 			{
-				csStoryResultSwapData.DetectData.setReinvestigationStageId(stageId);
+				swapData.DetectData.setReinvestigationStageId(stageId);
 			}
-			this.OnMoveToScene(csGameManager.SceneState.STORY_RESULT, csStoryResultSwapData, true);
+			this.OnMoveToScene(csGameManager.SceneState.STORY_RESULT, swapData, true);
 		}
 		else
 		{
@@ -500,9 +499,9 @@ public partial class csStory : csSceneBase
 				// the dialog was open.
 				if (GM.GameInfo.StatusInfo.HP >= needReinvestigationHp)
 				{
-					csStoryResultSwapData csStoryResultSwapData2 = new csStoryResultSwapData(csGameManager.SceneState.NONE, 0, 0, csStoryResult.StoryResultType.DetectReinvestigation);
-					csStoryResultSwapData2.DetectData.setReinvestigationStageId(stageId);
-					this.OnMoveToScene(csGameManager.SceneState.STORY_RESULT, csStoryResultSwapData2, true);
+					csStoryResultSwapData swapData = new csStoryResultSwapData(csGameManager.SceneState.NONE, 0, 0, csStoryResult.StoryResultType.DetectReinvestigation);
+					swapData.DetectData.setReinvestigationStageId(stageId);
+					this.OnMoveToScene(csGameManager.SceneState.STORY_RESULT, swapData, true);
 				}
 				else
 				{
@@ -520,13 +519,13 @@ public partial class csStory : csSceneBase
 						{
 							this._chargePopup.OnCloseOnly();
 						}
-						GameHandlerMoney.chargeFree(new csSharePopup.ShareActionComplete(delegate(SocialTypes socialType)
+						GameHandlerMoney.chargeFree(delegate(SocialTypes socialType)
 						{
 							this.useTicketForReinvetigationDetect(stageId, needReinvestigationHp);
-						}), new csSharePopup.ShareActionCancel(delegate
+						}, delegate
 						{
 							this.useTicketForReinvetigationDetect(stageId, needReinvestigationHp);
-						}));
+						});
 					}, delegate
 					{
 						this.OnMoveToScene(csGameManager.SceneState.SHOP, new csSceneSwapData(), true);
@@ -542,15 +541,15 @@ public partial class csStory : csSceneBase
 
 	private void useTicketDetect()
 	{
-		csGameInfo csGameInfo = C.GM().GameInfo;
-		int needHPTicket = csGameInfo.CurrentStoryInfo.NeedHPTicket;
+		csGameInfo gameInfo = C.GM().GameInfo;
+		int needHPTicket = gameInfo.CurrentStoryInfo.NeedHPTicket;
 		bool isCoinLack = false;
 		this._usedHp = needHPTicket;
-		bool flag = GameHandlerDetect.useTicket(needHPTicket, csGameInfo.StatusInfo.HP, csGameInfo.AutoUseTicket, csGameInfo.StatusInfo.Coin, isCoinLack, new GameHandler.Proc(delegate
+		bool isEnoughHp = GameHandlerDetect.useTicket(needHPTicket, gameInfo.StatusInfo.HP, gameInfo.AutoUseTicket, gameInfo.StatusInfo.Coin, isCoinLack, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = false;
-		}), delegate
+		}, delegate
 		{
 			this.loadStoryNextScene();
 			this._isUsedTicket = true;
@@ -559,26 +558,26 @@ public partial class csStory : csSceneBase
 			this.saveData(true);
 			this.OnMoveToHome(false, null);
 		});
-		if (!flag && csGameInfo.StatusInfo.Coin <= 0)
+		if (!isEnoughHp && gameInfo.StatusInfo.Coin <= 0)
 		{
 			// The first eight characters of the scene master id, the length of "00_00_00", pick
 			// the recommend-coin entry; "01_02_03_04" gives "01_02_03".
-			string value = this._storyDatas.SceneMasterId.Substring(0, "00_00_00".Length);
-			csRecommandCoinDetectInfo recomandCoinNoTicket = GM.StrMgr.SceSubAttribute.getRecomandCoinNoTicket(value, this._storyDatas.SceneMasterId, GM.GameInfo.StatusInfo.isHavepurchaseHistory, GM.GameInfo.StatusInfo.isHavePurchaseHistoryToday);
-			csRecommandCoinDetectPopup csRecommandCoinDetectPopup = csRecommandCoinDetectPopup.createInstanceFromPrefab();
-			csRecommandCoinDetectPopup.setData(recomandCoinNoTicket, this._storyDatas.SceneMasterId, string.Empty);
-			csRecommandCoinDetectPopup.evCancel += delegate
+			string stageId = this._storyDatas.SceneMasterId.Substring(0, "00_00_00".Length);
+			csRecommandCoinDetectInfo recomandCoinNoTicket = GM.StrMgr.SceSubAttribute.getRecomandCoinNoTicket(stageId, this._storyDatas.SceneMasterId, GM.GameInfo.StatusInfo.isHavepurchaseHistory, GM.GameInfo.StatusInfo.isHavePurchaseHistoryToday);
+			csRecommandCoinDetectPopup popup = csRecommandCoinDetectPopup.createInstanceFromPrefab();
+			popup.setData(recomandCoinNoTicket, this._storyDatas.SceneMasterId, string.Empty);
+			popup.evCancel += delegate
 			{
 				this.OnMoveToHome(false, null);
 			};
-			csRecommandCoinDetectPopup.evFinishedBuyCoin += delegate
+			popup.evFinishedBuyCoin += delegate
 			{
 				this.useTicketDetect();
 			};
 		}
-		else if (!flag)
+		else if (!isEnoughHp)
 		{
-			csHpChargePopupBase.showHpChargePopup(csHpChargePopupBase.Scene.Story, csGameInfo.StatusInfo.Coin, needHPTicket, csGameInfo.AutoUseTicket, this._storyDatas.SceneMasterId, delegate
+			csHpChargePopupBase.showHpChargePopup(csHpChargePopupBase.Scene.Story, gameInfo.StatusInfo.Coin, needHPTicket, gameInfo.AutoUseTicket, this._storyDatas.SceneMasterId, delegate
 			{
 				this.saveData(true);
 				this.OnMoveToHome(false, null);
@@ -592,13 +591,13 @@ public partial class csStory : csSceneBase
 				{
 					this._chargePopup.OnCloseOnly();
 				}
-				GameHandlerMoney.chargeFree(new csSharePopup.ShareActionComplete(delegate(SocialTypes socialType)
+				GameHandlerMoney.chargeFree(delegate(SocialTypes socialType)
 				{
 					this.useTicketDetect();
-				}), new csSharePopup.ShareActionCancel(delegate
+				}, delegate
 				{
 					this.useTicketDetect();
-				}));
+				});
 			}, delegate
 			{
 				this.OnMoveToScene(csGameManager.SceneState.SHOP, new csSceneSwapData(), true);
@@ -640,13 +639,7 @@ public partial class csStory : csSceneBase
 		{
 			if (C.IsShowStoryDebugLog)
 			{
-				MyDebug.Log(string.Concat(new object[]
-				{
-					"csStory - SetPage - page = ",
-					this._rowData.Page,
-					", idx = ",
-					this._rowData.Idx
-				}));
+				MyDebug.Log("csStory - SetPage - page = " + this._rowData.Page + ", idx = " + this._rowData.Idx);
 			}
 			// Only runs with no small id. Each page type sets the play type and either shows a
 			// selection UI or moves the row pointer; selection pages leave the pointer where it is
@@ -663,8 +656,8 @@ public partial class csStory : csSceneBase
 				{
 					// THIEF passes the first two characters of the scene master id, the length of
 					// "00".
-					string content = this._storyDatas.SceneMasterId.Substring(0, "00".Length);
-					this._selectObj.showSelectThiefNormalObjs(content, this._selectData, this._rowData.Content, this._rowData.ActionId);
+					string seasonId = this._storyDatas.SceneMasterId.Substring(0, "00".Length);
+					this._selectObj.showSelectThiefNormalObjs(seasonId, this._selectData, this._rowData.Content, this._rowData.ActionId);
 				}
 				else
 				{
@@ -725,17 +718,16 @@ public partial class csStory : csSceneBase
 				break;
 			case csStory.PageType.OLD_SELECT:
 			{
-				string text = null;
 				// A choice made in this session is preferred; the saved link is used only when the
 				// session has none. With neither, the story simply continues to the next row.
-				text = this._storyDatas.getSelectedDataAtLocalId(this._rowData.ActionId);
-				if (string.IsNullOrEmpty(text))
+				string link = this._storyDatas.getSelectedDataAtLocalId(this._rowData.ActionId);
+				if (string.IsNullOrEmpty(link))
 				{
-					text = this._saveManager.getOldSelectedLink(this._rowData.ActionId);
+					link = this._saveManager.getOldSelectedLink(this._rowData.ActionId);
 				}
-				if (!string.IsNullOrEmpty(text))
+				if (!string.IsNullOrEmpty(link))
 				{
-					this._rowData.setJumpNextSmallId(text);
+					this._rowData.setJumpNextSmallId(link);
 				}
 				else
 				{
@@ -823,10 +815,10 @@ public partial class csStory : csSceneBase
 		// target scene id.
 		if (this._reloadStory == null)
 		{
-			GameObject gameObject = csAssistFunc.LoadResObj("Prefabs/Story/LoadStory");
-			if (gameObject != null)
+			GameObject loadStoryObj = csAssistFunc.LoadResObj("Prefabs/Story/LoadStory");
+			if (loadStoryObj != null)
 			{
-				this._reloadStory = gameObject.GetComponent<csReloadStoryManager>();
+				this._reloadStory = loadStoryObj.GetComponent<csReloadStoryManager>();
 				this._reloadStory.Init(this._storyType, this._storyDatas, this._storyDataManager, this, nextSceId, finishFunc);
 			}
 			else
