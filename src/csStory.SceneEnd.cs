@@ -26,17 +26,17 @@ public partial class csStory : csSceneBase
 				// On a first play, when the scene id matches the configured key item and the
 				// UseCoin tutorial is ready, the bottom message is shown as used-ticket. The usual
 				// _isUsedTicket value is then skipped.
-				bool flag = true;
+				bool showBottomMsg = true;
 				if (GM.GameInfo.UserInfo.IsFirstTimePlay)
 				{
 					string needShowSceneId = GM.StrMgr.KeyItems.getString("need_show_useticket_msg_sceid");
 					if (needShowSceneId.Equals(_storyDatas.SceneMasterId) && csTutorialManager.PrepareCheckTutorial(csTutorialMasterInfo.StartType.UseCoin, _storyDatas.SceneMasterId))
 					{
 						showBottomMessage(true);
-						flag = false;
+						showBottomMsg = false;
 					}
 				}
-				if (flag)
+				if (showBottomMsg)
 				{
 					showBottomMessage(_isUsedTicket);
 				}
@@ -46,16 +46,16 @@ public partial class csStory : csSceneBase
 				// DETECT2 and SUMATORI record the last played stage and scenario. Save writes them
 				// at once, so the record survives if the app is closed.
 				StoryInfoDetect currentStoryInfo = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
-				string value = currentStoryInfo.ConvertSceMasterIdToStageId(_storyDatas.SceneMasterId);
-				PlayerPrefs.SetString("stageIdPlayedLast", value);
+				string stageId = currentStoryInfo.ConvertSceMasterIdToStageId(_storyDatas.SceneMasterId);
+				PlayerPrefs.SetString("stageIdPlayedLast", stageId);
 				PlayerPrefs.SetString("scenarioIdPlayedLast", _storyDatas.SceneMasterId);
 				PlayerPrefs.Save();
 			}
 			else if (C.kPROJECT == C.PROJECT.SUMATORI)
 			{
-				StoryInfoDetect currentStoryInfo2 = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
-				string value2 = currentStoryInfo2.ConvertSceMasterIdToStageId(_storyDatas.SceneMasterId);
-				PlayerPrefs.SetString("stageIdPlayedLast", value2);
+				StoryInfoDetect currentStoryInfo = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
+				string stageId = currentStoryInfo.ConvertSceMasterIdToStageId(_storyDatas.SceneMasterId);
+				PlayerPrefs.SetString("stageIdPlayedLast", stageId);
 				PlayerPrefs.SetString("scenarioIdPlayedLast", _storyDatas.SceneMasterId);
 				PlayerPrefs.Save();
 			}
@@ -150,13 +150,13 @@ public partial class csStory : csSceneBase
 				{
 					// Both buying coins and cancelling send the end-scene packet, so the story
 					// ends either way.
-					csRecommandCoinMoneyPopup csRecommandCoinMoneyPopup = csRecommandCoinMoneyPopup.createInstanceFromPrefab();
-					csRecommandCoinMoneyPopup.setData(setPopupInfoWithSceneId);
-					csRecommandCoinMoneyPopup.evFinishedBuyCoin += delegate
+					csRecommandCoinMoneyPopup popup = csRecommandCoinMoneyPopup.createInstanceFromPrefab();
+					popup.setData(setPopupInfoWithSceneId);
+					popup.evFinishedBuyCoin += delegate
 					{
 						sendEndScene();
 					};
-					csRecommandCoinMoneyPopup.evCancel += delegate
+					popup.evCancel += delegate
 					{
 						sendEndScene();
 					};
@@ -182,35 +182,31 @@ public partial class csStory : csSceneBase
 	{
 		if (C.kPROJECT == C.PROJECT.DETECT)
 		{
-			csStorySaveManagerDetect saveManager = GetSaveManager<csStorySaveManagerDetect>();
 			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
 			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.DETECT2)
 		{
-			csStorySaveManagerDetect saveManager2 = GetSaveManager<csStorySaveManagerDetect>();
-			string[] data2 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data2, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.SUMATORI)
 		{
-			csStorySaveManagerDetect saveManager3 = GetSaveManager<csStorySaveManagerDetect>();
-			string[] data3 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data3, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.THIEF)
 		{
-			csStorySaveManagerKaitou saveManager4 = GetSaveManager<csStorySaveManagerKaitou>();
-			string[] data4 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data4, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.MONEY)
 		{
-			csStorySaveManagerKaitou saveManager5 = GetSaveManager<csStorySaveManagerKaitou>();
+			csStorySaveManagerKaitou saveManager = GetSaveManager<csStorySaveManagerKaitou>();
 			// MONEY sends the selection result and the current row index instead of the scene
 			// master id.
-			string[] data5 = new string[4] { "select_result", saveManager5.SelectInfo, "idx", _rowData.Idx.ToString() };
-			GM.NetMgr.SendPacket(data5, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
+			string[] data = new string[4] { "select_result", saveManager.SelectInfo, "idx", _rowData.Idx.ToString() };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndScene, base.gameObject, receiveData);
 		}
 	}
 
@@ -223,24 +219,24 @@ public partial class csStory : csSceneBase
 		}
 		else if (C.kPROJECT == C.PROJECT.DETECT2)
 		{
-			string[] data2 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data2, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.SUMATORI)
 		{
-			string[] data3 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data3, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.THIEF)
 		{
-			string[] data4 = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
-			GM.NetMgr.SendPacket(data4, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
+			string[] data = new string[2] { "sce_master_id", _storyDatas.SceneMasterId };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
 		}
 		else if (C.kPROJECT == C.PROJECT.MONEY)
 		{
 			// Only MONEY uses the idx argument; the other projects send the scene master id.
-			string[] data5 = new string[2] { "idx", idx };
-			GM.NetMgr.SendPacket(data5, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
+			string[] data = new string[2] { "idx", idx };
+			GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STEndStage, base.gameObject, receiveData);
 		}
 	}
 
@@ -291,7 +287,7 @@ public partial class csStory : csSceneBase
     {
         string[] data = new string[2] { "sce_stage_id", stageId };
         // When no handler is passed, the reply goes to receiveData.
-        GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STUnlockStageEnd, base.gameObject, (func != null) ? func : new Func<csNetManager.Url_Type, string, bool>(receiveData));
+        GM.NetMgr.SendPacket(data, csNetManager.Url_Type.STUnlockStageEnd, base.gameObject, func ?? receiveData);
     }
 
     private bool receiveData(csNetManager.Url_Type type, string jsonStr)
@@ -347,12 +343,12 @@ public partial class csStory : csSceneBase
 			}
 			case csNetManager.Url_Type.STEndStage:
 			{
-				int hp2 = jsoUtil.jsoIntRead(packet, "res_data", "hp");
-				GM.GameInfo.StatusInfo.HP = hp2;
-				string nextHPRecoveryDateTime2 = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_time");
-				GM.GameInfo.StatusInfo.NextHPRecoveryDateTime = nextHPRecoveryDateTime2;
-				string fullHPRecoveryDateTime2 = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_max_time");
-				GM.GameInfo.StatusInfo.FullHPRecoveryDateTime = fullHPRecoveryDateTime2;
+				int hp = jsoUtil.jsoIntRead(packet, "res_data", "hp");
+				GM.GameInfo.StatusInfo.HP = hp;
+				string nextHPRecoveryDateTime = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_time");
+				GM.GameInfo.StatusInfo.NextHPRecoveryDateTime = nextHPRecoveryDateTime;
+				string fullHPRecoveryDateTime = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_max_time");
+				GM.GameInfo.StatusInfo.FullHPRecoveryDateTime = fullHPRecoveryDateTime;
 				if (C.kPROJECT == C.PROJECT.DETECT)
 				{
 					receiveEndStageProcDetect(packet);
@@ -378,10 +374,10 @@ public partial class csStory : csSceneBase
 			// An end route updates HP and the next recovery time but not the full recovery time.
 			case csNetManager.Url_Type.STEndRoute:
 			{
-				int hp3 = jsoUtil.jsoIntRead(packet, "res_data", "hp");
-				GM.GameInfo.StatusInfo.HP = hp3;
-				string nextHPRecoveryDateTime3 = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_time");
-				GM.GameInfo.StatusInfo.NextHPRecoveryDateTime = nextHPRecoveryDateTime3;
+				int hp = jsoUtil.jsoIntRead(packet, "res_data", "hp");
+				GM.GameInfo.StatusInfo.HP = hp;
+				string nextHPRecoveryDateTime = jsoUtil.jsoStringRead(packet, "res_data", "ticket_update_time");
+				GM.GameInfo.StatusInfo.NextHPRecoveryDateTime = nextHPRecoveryDateTime;
 				if (C.kPROJECT == C.PROJECT.DETECT)
 				{
 					receiveEndSceneProcDetect(packet);
@@ -532,7 +528,7 @@ public partial class csStory : csSceneBase
 			string missionSnsIdx = jsoUtil.jsoStringRead(jso, "res_data", "mission_sns_idx");
 			// The result screen counts as a first result on the first play; after that, only on
 			// the last season.
-			swapData.ThiefData.setIsFirstResult((!isFirstResult) ? isLastSeason : true);
+			swapData.ThiefData.setIsFirstResult(isFirstResult || isLastSeason);
 			swapData.ThiefData.setSeasonEndData(clearCount);
 			swapData.ThiefData.setMissionData(missionReviewIdx, missionSnsIdx);
 			swapData.ThiefData.setLastStory(isLastSeason);
