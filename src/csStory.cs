@@ -218,9 +218,9 @@ public partial class csStory : csSceneBase
 		_draw.Init(_storyDataManager);
 		_bgmManager = this.gameObject.GetComponent<csStoryBgmManager>();
 		
-		_storyAni.evFinishedCapture += new csStoryAnimation.FinishedCapture(evFinishedCapture);
-		_storyAni.evFinishedAnimation += new csStoryAnimation.FinishedAnimation(evFinishedAnimation);
-		_storyAni.evNeedReset += new csStoryAnimation.NeedResetStoryDraw(evNeedResetStoryDraw);
+		_storyAni.evFinishedCapture += evFinishedCapture;
+		_storyAni.evFinishedAnimation += evFinishedAnimation;
+		_storyAni.evNeedReset += evNeedResetStoryDraw;
 
 		_cameraWork.TalkChars = _draw.TalkChars;
 		_cameraWork.evCameraWorkEnd += evCameraWorkEnd;
@@ -517,12 +517,12 @@ public partial class csStory : csSceneBase
 			float x = 0;
 
 			float gw = 80;
-			float gx = 0;
-			float gy = 50;
+			float buttonY = 0;
+			float buttonSize = 50;
 
 			// Debug buttons stack down the right edge: each 50x50 box starts at y 50 and is
 			// followed by a 20 gap, so the next one starts at y 120.
-			gx += gy;
+			buttonY += buttonSize;
 
 			x = w - gw;
 
@@ -530,7 +530,7 @@ public partial class csStory : csSceneBase
 			GUI.Label(new Rect(w - 50, 0, 50, 25), this._playingTime.ToString("N1") + "s");
 			GUI.Label(new Rect(w - 150, 25, 150, 50), this._playPhase.ToString());
 			// skip
-			if (GUI.Button( new Rect( x, gx, gy, gy ), _isSkipToSel ? "SKIPON" : "SKIPOFF" ))
+			if (GUI.Button( new Rect( x, buttonY, buttonSize, buttonSize ), _isSkipToSel ? "SKIPON" : "SKIPOFF" ))
 			{
 				if (_isSkipToSel)
 				{
@@ -541,29 +541,29 @@ public partial class csStory : csSceneBase
 					_isSkipToSel = true;
 				}
 			}
-			gx += gy + offset;
+			buttonY += buttonSize + offset;
 			
 			// super skip
-			if(GUI.Button( new Rect( x, gx, gy, gy ), "SUPERSKIP" ) && !_isSuperSkip ){
+			if(GUI.Button( new Rect( x, buttonY, buttonSize, buttonSize ), "SUPERSKIP" ) && !_isSuperSkip ){
 				_isSuperSkip = true;
 			}
-			gx += gy + offset;
+			buttonY += buttonSize + offset;
 			
 			// reload
-			if( GUI.Button( new Rect( x, gx, gy, gy ), "RELOAD" ) ){
+			if( GUI.Button( new Rect( x, buttonY, buttonSize, buttonSize ), "RELOAD" ) ){
 				_debugRowList.Clear ();
 				_isResourcesLoading = false;
 				_isFinishedNextResLoad = false;
 				loadStoryNextScene();
 			}
-			gx += gy + offset;
+			buttonY += buttonSize + offset;
 			
-			if( GUI.Button( new Rect( x, gx, gy, gy ), "JUMP" ) ){
+			if( GUI.Button( new Rect( x, buttonY, buttonSize, buttonSize ), "JUMP" ) ){
 				csStoryDebugRewindPopup.show ();
 			}
-			gx += gy + offset;
+			buttonY += buttonSize + offset;
 			
-			if( GUI.Button( new Rect( x, gx, gy, gy ), "EXIT" ) ){
+			if( GUI.Button( new Rect( x, buttonY, buttonSize, buttonSize ), "EXIT" ) ){
 				GM.MoveSceneNoStack( csGameManager.SceneState.TOPPAGE, new csSceneSwapData() );
 			}
 		}
@@ -596,10 +596,10 @@ public partial class csStory : csSceneBase
 		if( _isPlayText) {
 			drawSetting();
 		} else {
-			bool moved = checkUpdateEnable() && Draw.isTypeEffectDone();
+			bool isReadyForNextRow = checkUpdateEnable() && Draw.isTypeEffectDone();
 			if(_isDrawing)
 			{
-				if(moved && !_isResourcesLoading)
+				if(isReadyForNextRow && !_isResourcesLoading)
 				{
 					if(boolAutoPlay && !_waitAutoDelay && !Row.IsControllTypeAuto && !_storyAni.currentSTAniInfo.isAnotherMode)
 					{
