@@ -295,21 +295,21 @@ public partial class csStory : csSceneBase
 			popup.setData( recommandCoinData, _storyDatas.SceneMasterId, "" );
 			popup.evCancel += delegate() 
 			{
-				this.endSceneDetectNextScene2( jso, stageId );
+				this.endSceneDetect2NextScene( jso, stageId );
 			};
 			popup.evFinishedBuyCoin += delegate() 
 			{
-				this.endSceneDetectNextScene2( jso, stageId );
+				this.endSceneDetect2NextScene( jso, stageId );
 			};
 		}
 		else
 		{
-			this.endSceneDetectNextScene2 (jso, stageId);
+			this.endSceneDetect2NextScene (jso, stageId);
 		}
 	}
 
 
-	private void endSceneDetectNextScene2(JSONObject jso, string stageId)
+	private void endSceneDetect2NextScene(JSONObject jso, string stageId)
 	{
 		string nextType = jsoUtil.jsoStringRead (jso, "res_data", "next_type");
 		string nextSceMasterId = jsoUtil.jsoStringRead (jso, "res_data", "sce_master_id");
@@ -565,11 +565,11 @@ public partial class csStory : csSceneBase
 				{
 					this.clearView.clearStageMessage();
 
-					csTutorialManager.CheckTutorial( csTutorialMasterInfo.StartType.Detect2EnterBoughtFreeStageEnding, "", new csTutorialManager.TutorialCallback( 
+					csTutorialManager.CheckTutorial( csTutorialMasterInfo.StartType.Detect2EnterBoughtFreeStageEnding, "", 
 						delegate(csTutorialMasterInfo tutoInfo)
 						{
 							this.sendUnlockStageEnd(stageId, null);
-						}) );
+						} );
 				}
 				else
 				{

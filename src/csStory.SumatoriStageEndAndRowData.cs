@@ -136,7 +136,7 @@ public partial class csStory : csSceneBase
         };
         // This runs when the clear animation finishes. An EndCoinId of empty or "-1" means there
         // is no ending item, so only the preview callback runs.
-        Action playAnim = new Action(() =>
+        Action playAnim = () =>
          {
              // 終劇アイテムIDのデフォが"-1"なのでnullじゃないと終劇アイテムで解放ができない
              if (string.IsNullOrEmpty(fileData.EndCoinId) || fileData.EndCoinId.Equals("-1"))
@@ -164,21 +164,21 @@ public partial class csStory : csSceneBase
                  // path. On success, EndCoinId is set to "-1" so the ending is not offered for
                  // purchase again, and the bought scenario is opened.
                  GameHandlerSumatori.buyEnding(fileData.EndCoinId, buySceMasterId,
-                 new GameHandler.Proc(() =>
+                 () =>
                  {
                      fileData.EndCoinId = "-1";
                      GameHandlerSumatori.moveToStory(buySceMasterId);
-                 }),
-                 new GameHandler.Proc(() =>
+                 },
+                 () =>
                  {
                      if (playPreviewCallback != null)
                      {
                          playPreviewCallback();
                      }
-                 })
+                 }
                  );
              }  
-         });
+         };
 
 
         // clearView is null-checked when Story is assigned, but the PlayAnimation calls below
@@ -885,7 +885,7 @@ public partial class csStory : csSceneBase
         {
             if (C.IsShowStoryDebugLog)
             {
-                MyDebug.Log("Set CurFindFindrent Data From Scene Data Index : " + _currentIndex);
+                MyDebug.Log("Set Current Data From Scene Data Index : " + _currentIndex);
             }
 
             // An index past the end is pinned to Count and the row is marked as having no data.
