@@ -124,8 +124,8 @@ public class csStoryDoubtPhaseController : MonoBehaviour {
 		_doubtAnimation.SetChar(talkChar);
 		
 		// 光の柱イベント登録.
-		_doubtAnimation.evDoubtStartOrb += new csDoubtAnimation.DoubtStartOrb(evDoubtStartOrb);
-		_doubtAnimation.evAnimationEnd  += new csDoubtAnimation.DoubtAnimationEnd(evFinishDoubtAnimation);
+		_doubtAnimation.evDoubtStartOrb += evDoubtStartOrb;
+		_doubtAnimation.evAnimationEnd  += evFinishDoubtAnimation;
 	}
 	
 	
@@ -143,7 +143,7 @@ public class csStoryDoubtPhaseController : MonoBehaviour {
 			0.0f
 		);
 		csDoubtLightOrbAnimation doubtLightOrbAnimationController	= doubtLightOrbAnimation.GetComponent<csDoubtLightOrbAnimation>();
-		doubtLightOrbAnimationController.evLightOrbAnimationEnd		+= new csDoubtLightOrbAnimation.LightOrbAnimationEnd( evDoubtEndOrb );
+		doubtLightOrbAnimationController.evLightOrbAnimationEnd		+= evDoubtEndOrb;
 	}
 
 	/// <summary>
