@@ -59,8 +59,8 @@ public class csLabelStyler : MonoBehaviour {
 				Vector2 space = getSpace (_style);
 				// Spacing is stored as floats but NGUI takes whole pixels; CeilToInt rounds toward
 				// positive, so -1.5 would become -1.
-				_label.spacingX = (int)Mathf.CeilToInt(space.x);
-				_label.spacingY = (int)Mathf.CeilToInt(space.y);
+				_label.spacingX = Mathf.CeilToInt(space.x);
+				_label.spacingY = Mathf.CeilToInt(space.y);
 			}
 		}
 		else if ( null != _input) {
@@ -73,8 +73,8 @@ public class csLabelStyler : MonoBehaviour {
 			if (StyleType.None != _style) {
 				_input.label.fontSize = getFontSize (_style);
 				Vector2 space = getSpace (_style);
-				_input.label.spacingX = (int)Mathf.CeilToInt(space.x);
-				_input.label.spacingY = (int)Mathf.CeilToInt(space.y);
+				_input.label.spacingX = Mathf.CeilToInt(space.x);
+				_input.label.spacingY = Mathf.CeilToInt(space.y);
 			}
 		}
 	}
