@@ -58,9 +58,9 @@ public class TypeEffect : MonoBehaviour
 	{
 		// One fixed Arabic letter, inserted at the reveal point when centering is static, so the
 		// label keeps the full text width while unrevealed text still follows.
-		int 	a = 0x0633;					// 適当なアラビア文字
-		char 	b = System.Convert.ToChar( a );
-		_strArabWord = b.ToString();		// 同じ文字の見え方
+		int 	arabCode = 0x0633;					// 適当なアラビア文字
+		char 	arabChar = System.Convert.ToChar( arabCode );
+		_strArabWord = arabChar.ToString();		// 同じ文字の見え方
 	}
 
 	// =========================================================================
@@ -93,11 +93,11 @@ public class TypeEffect : MonoBehaviour
 			if ( mNextChar <= Time.time )
 			{
 				// Example: a speed of 20 gives 0.05 seconds between characters.
-				float currentCharsPS = 1.0f / fixCharsPerSecond;
+				float charInterval = 1.0f / fixCharsPerSecond;
 				if(_isSkip) {
 					mNextChar = Time.time;
 				}else{
-					mNextChar = Time.time + currentCharsPS;
+					mNextChar = Time.time + charInterval;
 				}
 
 				// スキップ、または送り速度が超高速なら途中表示をスキップ
@@ -172,15 +172,15 @@ public class TypeEffect : MonoBehaviour
 	/// 現在の文字送り速度をチェック
 	/// </summary>
 	private void setFixCharsPerSecond() {
-		int tempInt = -1;
+		int reachedPos = -1;
 		foreach ( int pos in mChangeSpeed.Keys ) {
 			if ( pos == mOffset ) {
 				fixCharsPerSecond = mChangeSpeed[pos];
-				tempInt = pos;
+				reachedPos = pos;
 				break;
 			}
 		}
-		if(tempInt != -1) { mChangeSpeed.Remove(tempInt); }
+		if(reachedPos != -1) { mChangeSpeed.Remove(reachedPos); }
 	}
 
 
@@ -191,7 +191,7 @@ public class TypeEffect : MonoBehaviour
 	/// </summary>
 	private void setAnimationFrame() {
 		int	pos;
-		int	tempInt = -1;
+		int	reachedPos = -1;
 
 		foreach ( int key in mSetFrame.Keys ) {
 			pos = key;
@@ -199,11 +199,11 @@ public class TypeEffect : MonoBehaviour
 				if( evSetAnimationFrame != null ) {
 					evSetAnimationFrame( _uImgNo, mSetFrame[pos] );
 				}
-				tempInt = pos;
+				reachedPos = pos;
 				break;
 			}
 		}
-		if( tempInt != -1 ) { mSetFrame.Remove( tempInt ); }
+		if( reachedPos != -1 ) { mSetFrame.Remove( reachedPos ); }
 	}
 
 

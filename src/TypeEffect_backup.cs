@@ -27,8 +27,8 @@ public class TypeEffect_backup : MonoBehaviour
 		{
 			if ( mNextChar <= Time.time )
 			{
-				float c = 1.0f / this.charsPerSecond;
-				mNextChar = Time.time + c;
+				float charInterval = 1.0f / this.charsPerSecond;
+				mNextChar = Time.time + charInterval;
 				
 				// The offset is advanced in the same expression that takes the substring.
 				str.Append(mText.Substring(0, mOffset = mOffset + 1));
