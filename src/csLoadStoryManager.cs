@@ -73,7 +73,7 @@ public class csLoadStoryManager : MonoBehaviour
 		_resourceLoadmanager = null;
 	}
 
-	public void LoadScenario(string[] str, csNetManager.Url_Type type, GameObject o, string s, bool isDifferenceLoad)
+	public void LoadScenario(string[] keyValues, csNetManager.Url_Type type, GameObject callbackObject, string callbackMessage, bool isDifferenceLoad)
 	{
 		csStoryLoading.Show();
 
@@ -94,11 +94,11 @@ public class csLoadStoryManager : MonoBehaviour
 			_netManager = csGameManager.ShareInstance<csGameManager>().NetMgr;
 		}
 		
-		_objCallBack = o;
-		_messageCallBack = s;
+		_objCallBack = callbackObject;
+		_messageCallBack = callbackMessage;
 		_isDifferenceLoad = isDifferenceLoad;
 		
-		_netManager.SendPacket(str, type, gameObject, receiveData);
+		_netManager.SendPacket(keyValues, type, gameObject, receiveData);
 	}
 	
 	private IEnumerator afterDownloadImageCheck(JSONObject jso)
@@ -637,17 +637,17 @@ public class csLoadStoryManager : MonoBehaviour
 		
 		yield return null;
 		
-		int cnt = 0;
+		int scenarioCnt = 0;
 		int selectCnt = 0;
 		int selectedCnt = 0;
 		
-		cnt = jsoUtil.jsoIntRead(jso, "res_data", "scenario_cnt");
+		scenarioCnt = jsoUtil.jsoIntRead(jso, "res_data", "scenario_cnt");
 		selectCnt = jsoUtil.jsoIntRead(jso, "res_data", "select_cnt");
 		selectedCnt = jsoUtil.jsoIntRead(jso, "res_data", "selected_cnt");
 	
 		if(C.IsShowStoryDebugLog)
 		{
-			MyDebug.Log("cnt" + cnt);
+			MyDebug.Log("cnt" + scenarioCnt);
 		}
 		
 		for(int i=0; i < selectCnt; i++)
@@ -700,7 +700,7 @@ public class csLoadStoryManager : MonoBehaviour
 		// key added once.
 		_storyDatas.ListUsedPosKey.Clear();
 
-		for(int i = 0; i < cnt; i++)
+		for(int i = 0; i < scenarioCnt; i++)
 		{
 			int idx = jsoUtil.jsoIntRead(jso, "res_data", "scenarios", i, "idx");
 			string small_id = jsoUtil.jsoStringRead(jso, "res_data", "scenarios", i, "small_id");
@@ -1077,11 +1077,11 @@ public class csLoadStoryManager : MonoBehaviour
 		}
 		else
 		{
-			string str1 = jsoUtil.jsoStringRead(lastJSON, "res_data", "scenarios");
-			string str2 = jsoUtil.jsoStringRead(dlJSON, "res_data", "scenarios");
+			string lastScenarios = jsoUtil.jsoStringRead(lastJSON, "res_data", "scenarios");
+			string dlScenarios = jsoUtil.jsoStringRead(dlJSON, "res_data", "scenarios");
 			
 			// リソース差分チェック
-			if(str1.Equals(str2))
+			if(lastScenarios.Equals(dlScenarios))
 			{
 				// 前ダウンロードしたリソースと今回ダウンロードしたリソースが同じであれば、不要なバンドルを削除をしない
 				return dlJSON;
