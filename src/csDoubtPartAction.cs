@@ -111,8 +111,8 @@ public class csDoubtPartAction : MonoBehaviour {
 		if( false == PlayerPrefs.HasKey( "kuserkeythiefdoubtaction" ) )
 		{
 				// init popup
-			csDoubtPartActionTutorialPopup	p	= csDoubtPartActionTutorialPopup.showPopup();
-			p.evDoubtPartActionTutorialPopup	+= ( csDoubtPartActionTutorialPopup popup ) => 
+			csDoubtPartActionTutorialPopup	tutorialPopup	= csDoubtPartActionTutorialPopup.showPopup();
+			tutorialPopup.evDoubtPartActionTutorialPopup	+= ( csDoubtPartActionTutorialPopup popup ) => 
 			{
 				this._touchFollow.touchEnable	= true;
 				this._widgetTutorial.gameObject.SetActive( true );
@@ -145,10 +145,10 @@ public class csDoubtPartAction : MonoBehaviour {
 		{
 			// The glass break object is thickened by the glass's full alpha amount once it
 			// shatters.
-			Vector3 vec3	= this._objGlassbreak.transform.localScale;
-			vec3.x 			+= kVALUE_GLASS_THICKNESS;
+			Vector3 glassScale	= this._objGlassbreak.transform.localScale;
+			glassScale.x 			+= kVALUE_GLASS_THICKNESS;
 			
-			this._objGlassbreak.transform.localScale = vec3;
+			this._objGlassbreak.transform.localScale = glassScale;
 		}
 		
 		{
