@@ -123,13 +123,13 @@ public class csLabelCountupEffect : MonoBehaviour
 	{
 		if( _label != null ) {
 			// Formats with "0", "0.0" or "0.00", so 1234.567 shows as 1235, 1234.6 or 1234.57.
-			string wStr = this._currentValue.ToString(this.DisplayTypeFormat);
+			string valueText = this._currentValue.ToString(this.DisplayTypeFormat);
 			if (string.IsNullOrEmpty(_format)) {
-				this._label.text = wStr;
+				this._label.text = valueText;
 			} else {
 				// Each "@d" in the format is replaced with the number, e.g. "@d pt" gives "120
 				// pt".
-				this._label.text = _format.Replace("@d", wStr);
+				this._label.text = _format.Replace("@d", valueText);
 			}
 		}
 	}
