@@ -14,8 +14,8 @@ public class csStoryInitilize : MonoBehaviour {
         } else {
             // A GameManager is already present: the story contents prefab is added under the main
             // root. Otherwise the scene that creates the GameManager is loaded instead.
-            GameObject ob = Resources.Load(C.STR_PATH_PREFABS_STORY_CONTENTS) as GameObject;
-            NGUITools.AddChild(C.MAINROOT(), ob);
+            GameObject storyContents = Resources.Load(C.STR_PATH_PREFABS_STORY_CONTENTS) as GameObject;
+            NGUITools.AddChild(C.MAINROOT(), storyContents);
         }
     }
 
