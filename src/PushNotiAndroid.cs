@@ -37,7 +37,7 @@ public class PushNotiAndroid : MonoBehaviour
 	
 	public void setToken( string token )
 	{
-		if( (object)this.getDeviceToken != null ) {
+		if( this.getDeviceToken != null ) {
 			this.getDeviceToken( token );
 		}
 	}

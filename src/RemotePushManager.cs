@@ -37,7 +37,7 @@ public class RemotePushManager : MonoBehaviour
 
 	void Awake()
 	{
-		if( (bool)_instance ) {
+		if( _instance ) {
 			Destroy( this.gameObject );
 		}
 		else {
