@@ -7,10 +7,6 @@ public class RemotePushManager : MonoBehaviour
 	private PushNotiAndroid _notiAndroid;
 	private string _openType;
 	
-	static RemotePushManager()
-	{
-	}
-	
 	public static RemotePushManager Instance
 	{
 		get { return _instance; }

@@ -5,10 +5,6 @@ public class csPushStartupLogSender : MonoBehaviour
 	private static csPushStartupLogSender _instance;
 	private string _sentText;
 
-	static csPushStartupLogSender()
-	{
-	}
-
 	/// <summary>
 	/// Only one sender runs at a time. Once its GameObject is destroyed, Unity's == null reports
 	/// true, so a later call can create a new one.

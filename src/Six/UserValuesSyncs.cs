@@ -18,10 +18,6 @@ namespace Six
 
 		private static UserValuesSyncs _instance;
 		
-		static UserValuesSyncs()
-		{
-		}
-		
 		public static UserValuesSyncs Instance {
 			get {
 
