@@ -59,8 +59,7 @@ public class csPushStartupLog
 	public string[] getTexts()
 	{
 		if( File.Exists( this.filePath() ) ) {
-			string[] result = File.ReadAllText( this.filePath() ).Split( new string[] { ";;;" }, System.StringSplitOptions.None );
-			return result;
+			return File.ReadAllText( this.filePath() ).Split( new string[] { ";;;" }, System.StringSplitOptions.None );
 		}
 		// Returns null when no log file exists, as getText does.
 		return null;
@@ -74,8 +73,7 @@ public class csPushStartupLog
 	public string getText()
 	{
 		if( File.Exists( this.filePath() ) ) {
-			string result = File.ReadAllText( this.filePath() );
-			return result;
+			return File.ReadAllText( this.filePath() );
 		}
 		return null;
 	}
