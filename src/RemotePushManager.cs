@@ -72,18 +72,16 @@ public class RemotePushManager : MonoBehaviour
 		sender.setToken( token );
 	}
 
-	private void saveLogData( string str, csPushStartupLog.StartType startType )
+	private void saveLogData( string openType, csPushStartupLog.StartType startType )
 	{
-		if( string.IsNullOrEmpty( str ) ) {
+		if( string.IsNullOrEmpty( openType ) ) {
 			return;
 		}
-		string date = null;
 		csPushStartupLog.PushType pushType = csPushStartupLog.PushType.Remote;
-		string value = str;
 
-		date = csTimeChecker.ConvertDateTimeToStr(csTimeChecker.getInstance.getDeviceDate());
+		string date = csTimeChecker.ConvertDateTimeToStr(csTimeChecker.getInstance.getDeviceDate());
 
-		csPushStartupLog.Instance.saveLog(date, startType, pushType, value);
+		csPushStartupLog.Instance.saveLog(date, startType, pushType, openType);
 
 	}
 	

@@ -38,8 +38,8 @@ public class csLocalPushManager : MonoBehaviour {
 		SetListener (gameObject.name, "openWithType");
 		// A value read at startup is logged as Start. One delivered later through openWithType is
 		// logged as Return.
-		string str = GetOpenType();
-		if(!string.IsNullOrEmpty(str)) saveLogData(str, csPushStartupLog.StartType.Start);
+		string openType = GetOpenType();
+		if(!string.IsNullOrEmpty(openType)) saveLogData(openType, csPushStartupLog.StartType.Start);
 	}
 	
 	void openWithType(string type)
@@ -55,18 +55,16 @@ public class csLocalPushManager : MonoBehaviour {
 		if(!string.IsNullOrEmpty(_openType)) saveLogData(_openType, csPushStartupLog.StartType.Return);
 	}
 	
-	void saveLogData(string str, csPushStartupLog.StartType startType)
+	void saveLogData(string openType, csPushStartupLog.StartType startType)
 	{
-		if(string.IsNullOrEmpty(str)) return;
+		if(string.IsNullOrEmpty(openType)) return;
 		
-		string strDatetime = null;
 		// The push type is always Local, and the raw open-type string is logged as the type.
 		csPushStartupLog.PushType pushType = csPushStartupLog.PushType.Local;
-		string strType = str;
 		
 		// The timestamp is the device date at the moment of logging.
-		strDatetime = csTimeChecker.ConvertDateTimeToStr(csTimeChecker.getInstance.getDeviceDate());
-		csPushStartupLog.Instance.saveLog(strDatetime, startType, pushType, strType);
+		string strDatetime = csTimeChecker.ConvertDateTimeToStr(csTimeChecker.getInstance.getDeviceDate());
+		csPushStartupLog.Instance.saveLog(strDatetime, startType, pushType, openType);
 	}
 	
 	public static void InitManager()
