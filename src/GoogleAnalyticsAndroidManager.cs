@@ -10,11 +10,11 @@ public class GoogleAnalyticsAndroidManager : MonoBehaviour {
 	{
 		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using (AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.ga.GAManager"))
 				{
-					jc.CallStatic("Init", obj, key);
+					jc.CallStatic("Init", activity, key);
 				}
 			}
 		}
@@ -27,7 +27,7 @@ public class GoogleAnalyticsAndroidManager : MonoBehaviour {
 	{
 		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using (AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.ga.GAManager"))
 				{
@@ -41,7 +41,7 @@ public class GoogleAnalyticsAndroidManager : MonoBehaviour {
 	{
 		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using (AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.ga.GAManager"))
 				{
@@ -55,7 +55,7 @@ public class GoogleAnalyticsAndroidManager : MonoBehaviour {
 	{
 		using (AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using (AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using (AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.ga.GAManager"))
 				{

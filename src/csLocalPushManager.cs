@@ -85,7 +85,7 @@ public class csLocalPushManager : MonoBehaviour {
 	{		
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
@@ -99,12 +99,12 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
 					// Callers treat a null or empty result as no open type.
-					return jc.CallStatic<string>("getOpenType", obj);
+					return jc.CallStatic<string>("getOpenType", activity);
 				}
 			}
 		}
@@ -114,7 +114,7 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
@@ -128,11 +128,11 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
-					jc.CallStatic ("setLocalPush", obj, title, message, strDateTime);
+					jc.CallStatic ("setLocalPush", activity, title, message, strDateTime);
 				}
 			}
 		}
@@ -148,11 +148,11 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
-					jc.CallStatic ("setLocalPushId", obj, title, message, strDateTime, notificationId, ud);
+					jc.CallStatic ("setLocalPushId", activity, title, message, strDateTime, notificationId, ud);
 				}
 			}
 		}
@@ -162,11 +162,11 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
-					jc.CallStatic ("clearLocalPush", obj);
+					jc.CallStatic ("clearLocalPush", activity);
 				}
 			}
 		}
@@ -179,11 +179,11 @@ public class csLocalPushManager : MonoBehaviour {
 	{
 		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using(AndroidJavaObject obj = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+			using(AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				using(AndroidJavaClass jc = new AndroidJavaClass("com.lannelia.localpush.LocalNotification"))
 				{
-					jc.CallStatic ("clearLocalPushId", obj, notificationId);
+					jc.CallStatic ("clearLocalPushId", activity, notificationId);
 				}
 			}
 		}
