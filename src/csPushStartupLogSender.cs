@@ -22,7 +22,7 @@ public class csPushStartupLogSender : MonoBehaviour
 	private void Start()
 	{
 		if( csPushStartupLog.Instance.isHaveLog() ) {
-			this.sendAppUser( csPushStartupLog.Instance.getText() );
+			this.sendLog( csPushStartupLog.Instance.getText() );
 		}
 		else {
 			// With nothing to upload, the object removes itself immediately.
@@ -35,12 +35,12 @@ public class csPushStartupLogSender : MonoBehaviour
 		DestroyObject( this.gameObject );
 	}
 
-	private void sendAppUser( string str )
+	private void sendLog( string text )
 	{
-		MyDebug.Log( str );
-		this._sentText = str;
+		MyDebug.Log( text );
+		this._sentText = text;
 		string[] uriStr = {
-			"data", str
+			"data", text
 		};
 		
 		
