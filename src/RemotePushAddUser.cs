@@ -18,9 +18,9 @@ public class RemotePushAddUser : MonoBehaviour
 		this.sendAppUser();
 	}
 
-	public void setToken( string str )
+	public void setToken( string token )
 	{
-		this.token = str;
+		this.token = token;
 	}
 
 	
