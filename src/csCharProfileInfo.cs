@@ -295,13 +295,13 @@ public class csCharProfileInfo
 			foreach(ThiefSideMasterData data in resultData){
 				// Entries are matched by StageId. If several saved entries share a StageId, only
 				// the first one found is merged.
-				ThiefSideMasterData d = sideStatusList.Find( (ThiefSideMasterData x) => {
+				ThiefSideMasterData savedStatus = sideStatusList.Find( (ThiefSideMasterData x) => {
 					return x.StageId.Equals(data.StageId);
 				});
 				
 				// Master entries with no saved counterpart keep their master values.
-				if(d != null){
-					data.mergeSideStatus(d);
+				if(savedStatus != null){
+					data.mergeSideStatus(savedStatus);
 				}
 			}
 		}
