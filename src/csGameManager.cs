@@ -140,9 +140,9 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
         // kept across scene loads.
         _loading = csLoading.GetLoading(loadingObj).GetComponent<csLoading>();
 
-        GameObject obj = new GameObject("buycoin");
-        obj.transform.parent = this.transform;
-        _buyCoin = obj.AddComponent<csBuyCoin2>();
+        GameObject buyCoinObj = new GameObject("buycoin");
+        buyCoinObj.transform.parent = this.transform;
+        _buyCoin = buyCoinObj.AddComponent<csBuyCoin2>();
 
         if (_gameInfo == null)
             _gameInfo = GetComponent<csGameInfo>();
@@ -1178,16 +1178,16 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
     {
         if (_stringManager == null)
         {
-            GameObject obj = new GameObject("Strings");
-            obj.transform.parent = this.transform;
-            _stringManager = obj.AddComponent<csStringManager>();
+            GameObject stringsObj = new GameObject("Strings");
+            stringsObj.transform.parent = this.transform;
+            _stringManager = stringsObj.AddComponent<csStringManager>();
         }
     }
 
     public static string GetString(string str)
     {
         csGameManager GM = csGameManager.getInstance;
-        return GM._stringManager.GetStringFromXML(str); ;
+        return GM._stringManager.GetStringFromXML(str);
     }
 
     public string GetLocalStringFromXML(string str)
@@ -1397,14 +1397,14 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
             
             // Both coin values are split into hundreds and remainder for the message. FreeCoin
             // 1234 gives "12" for @d1 and "34" for @d2, and ChargeCoin 1234 gives "12" for @d3.
-            int num1 = C.GM().GameInfo.StatusInfo.ChargeCoin / 100;
-            oldCoin = num1.ToString();
+            int chargeHundreds = C.GM().GameInfo.StatusInfo.ChargeCoin / 100;
+            oldCoin = chargeHundreds.ToString();
 
-            int num2 = C.GM().GameInfo.StatusInfo.FreeCoin / 100;
-            freeOldCoin = num2.ToString();
+            int freeHundreds = C.GM().GameInfo.StatusInfo.FreeCoin / 100;
+            freeOldCoin = freeHundreds.ToString();
 
-            int num3 = C.GM().GameInfo.StatusInfo.FreeCoin % 100;
-            freeNewCoin = num3.ToString();
+            int freeRemainder = C.GM().GameInfo.StatusInfo.FreeCoin % 100;
+            freeNewCoin = freeRemainder.ToString();
 
             message = message.Replace("@d1", freeOldCoin);
             message = message.Replace("@d2", freeNewCoin);
@@ -1633,26 +1633,26 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
         else if (C.kPROJECT == C.PROJECT.DETECT)
         {
             int pt = jsoUtil.jsoIntRead(jso, "res_data", "pt");
-            int level2 = jsoUtil.jsoIntRead(jso, "res_data", "level");
+            int userLevel = jsoUtil.jsoIntRead(jso, "res_data", "level");
 
             GM.GameInfo.StatusInfo.KitaPoint = pt;
-            GM.GameInfo.StatusInfo.Level = level2;
+            GM.GameInfo.StatusInfo.Level = userLevel;
         }
         else if (C.kPROJECT == C.PROJECT.DETECT2)
         {
             int pt = jsoUtil.jsoIntRead(jso, "res_data", "pt");
-            int level2 = jsoUtil.jsoIntRead(jso, "res_data", "level");
+            int userLevel = jsoUtil.jsoIntRead(jso, "res_data", "level");
 
             GM.GameInfo.StatusInfo.KitaPoint = pt;
-            GM.GameInfo.StatusInfo.Level = level2;
+            GM.GameInfo.StatusInfo.Level = userLevel;
         }
         else if (C.kPROJECT == C.PROJECT.SUMATORI)
         {
             int pt = jsoUtil.jsoIntRead(jso, "res_data", "pt");
-            int level2 = jsoUtil.jsoIntRead(jso, "res_data", "level");
+            int userLevel = jsoUtil.jsoIntRead(jso, "res_data", "level");
 
             GM.GameInfo.StatusInfo.KitaPoint = pt;
-            GM.GameInfo.StatusInfo.Level = level2;
+            GM.GameInfo.StatusInfo.Level = userLevel;
         }
         else if (C.kPROJECT == C.PROJECT.MONEY)
         {
