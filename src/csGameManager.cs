@@ -26,7 +26,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
     [HideInInspector]
     public SceneState eSceneState = SceneState.NONE;
-    private Dictionary<SceneState, string> dic = new Dictionary<SceneState, string>();
+    private Dictionary<SceneState, string> _sceneNames = new Dictionary<SceneState, string>();
 
     private csGameInfo _gameInfo;
     private csNetManager _netmanager;
@@ -189,10 +189,10 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
             _viewStaks.Clear();
             _viewStaks = null;
         }
-        if (dic != null)
+        if (_sceneNames != null)
         {
-            dic.Clear();
-            dic = null;
+            _sceneNames.Clear();
+            _sceneNames = null;
         }
     }
 
@@ -209,36 +209,36 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
 
     private void InitDic()
     {
-        dic.Add(SceneState.LANNELIA, "01Lannelia");
-        dic.Add(SceneState.OPENING, "Opening");
-        dic.Add(SceneState.LOGIN, "Login");
-        dic.Add(SceneState.TITLE, "Title");
-        dic.Add(SceneState.TOPPAGE, "Toppage");
-        dic.Add(SceneState.REGIST, "Regist");
-        dic.Add(SceneState.RESOURCE_DOWNLOAD, "ResourcesDownload");
-        dic.Add(SceneState.LOAD_STORY, "LoadStory");
-        dic.Add(SceneState.READY_STORY, "ReadyStory");
-        dic.Add(SceneState.STORY, "Story");
-        dic.Add(SceneState.STORY_RESULT, "StoryResult");
-        dic.Add(SceneState.STORY_MAP, "StoryMap");
-        dic.Add(SceneState.SIDE_STORY_MAP, "AnotherStory");
-        dic.Add(SceneState.HELP, "Help");
-        dic.Add(SceneState.STAFF_ROLL, "StaffRoll");
+        _sceneNames.Add(SceneState.LANNELIA, "01Lannelia");
+        _sceneNames.Add(SceneState.OPENING, "Opening");
+        _sceneNames.Add(SceneState.LOGIN, "Login");
+        _sceneNames.Add(SceneState.TITLE, "Title");
+        _sceneNames.Add(SceneState.TOPPAGE, "Toppage");
+        _sceneNames.Add(SceneState.REGIST, "Regist");
+        _sceneNames.Add(SceneState.RESOURCE_DOWNLOAD, "ResourcesDownload");
+        _sceneNames.Add(SceneState.LOAD_STORY, "LoadStory");
+        _sceneNames.Add(SceneState.READY_STORY, "ReadyStory");
+        _sceneNames.Add(SceneState.STORY, "Story");
+        _sceneNames.Add(SceneState.STORY_RESULT, "StoryResult");
+        _sceneNames.Add(SceneState.STORY_MAP, "StoryMap");
+        _sceneNames.Add(SceneState.SIDE_STORY_MAP, "AnotherStory");
+        _sceneNames.Add(SceneState.HELP, "Help");
+        _sceneNames.Add(SceneState.STAFF_ROLL, "StaffRoll");
 
-        dic.Add(SceneState.SHOP, "Shop");
-        dic.Add(SceneState.GACHA, "Gacha");
-        dic.Add(SceneState.MISSION, "Mission");
-        dic.Add(SceneState.TEST_SOUND, "testSound");
-        dic.Add(SceneState.TEST_3DRoom, "test3DRoom");
-        dic.Add(SceneState.TEST_SS, "testSS");
-        dic.Add(SceneState.TEST_DOUBT_ANIMATION, "testDoubtAnimation");
-        dic.Add(SceneState.TEST_Light, "testAnimation");
-        dic.Add(SceneState.TEST_BLUR_STORY, "testStoryBlur");
-        dic.Add(SceneState.TEST_BLUR_STORY2, "testStoryBlur2");
-        dic.Add(SceneState.TEST_STORY_POSTEST_MOVE, "testStoryPosTestMove");
-        dic.Add(SceneState.TEST_DATAUPDATE, "testDataUpdate");
-        dic.Add(SceneState.TEST_MOCK, "MockToppage");
-        dic.Add(SceneState.TEST_DEPTH2, "testDepth2");
+        _sceneNames.Add(SceneState.SHOP, "Shop");
+        _sceneNames.Add(SceneState.GACHA, "Gacha");
+        _sceneNames.Add(SceneState.MISSION, "Mission");
+        _sceneNames.Add(SceneState.TEST_SOUND, "testSound");
+        _sceneNames.Add(SceneState.TEST_3DRoom, "test3DRoom");
+        _sceneNames.Add(SceneState.TEST_SS, "testSS");
+        _sceneNames.Add(SceneState.TEST_DOUBT_ANIMATION, "testDoubtAnimation");
+        _sceneNames.Add(SceneState.TEST_Light, "testAnimation");
+        _sceneNames.Add(SceneState.TEST_BLUR_STORY, "testStoryBlur");
+        _sceneNames.Add(SceneState.TEST_BLUR_STORY2, "testStoryBlur2");
+        _sceneNames.Add(SceneState.TEST_STORY_POSTEST_MOVE, "testStoryPosTestMove");
+        _sceneNames.Add(SceneState.TEST_DATAUPDATE, "testDataUpdate");
+        _sceneNames.Add(SceneState.TEST_MOCK, "MockToppage");
+        _sceneNames.Add(SceneState.TEST_DEPTH2, "testDepth2");
 
 		if (bDebugMode || C.isDEBUGMODE)
 			GAManager.SendEvent("GameSystem-Debug", "StartGame", null);
@@ -249,8 +249,8 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
     public string sceneName(SceneState sceneState)
     {
         // An unmapped state gives an empty string instead of throwing.
-        if (dic.ContainsKey(sceneState))
-            return dic[sceneState];
+        if (_sceneNames.ContainsKey(sceneState))
+            return _sceneNames[sceneState];
         return string.Empty;
     }
 
@@ -1031,9 +1031,9 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
             sceneId = GameInfo.CurrentStoryInfo.SceMasterId;
         }
 
-        // The state must be mapped in dic, filled in Start. The indexer throws
+        // The state must be mapped in _sceneNames, filled in Start. The indexer throws
         // KeyNotFoundException for an unmapped state such as NONE.
-        string scene = dic[state];
+        string scene = _sceneNames[state];
         AsyncOperation async = Application.LoadLevelAsync(scene);
 
         yield return async;
@@ -1082,7 +1082,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
     {
         yield return null;
 
-        string scene = dic[state];
+        string scene = _sceneNames[state];
 
         if (!String.IsNullOrEmpty(scene))
         {
@@ -1096,7 +1096,7 @@ public class csGameManager : SingletonMonoBehaviour<csGameManager> {
         if (C.IsShowGMProcessDebugLog)
             MyDebug.Log("LoadLevelWithProgress = " + state);
 
-        string scene = dic[state];
+        string scene = _sceneNames[state];
         if (!String.IsNullOrEmpty(scene))
         {
             // When a check is needed, the load continues from receiveData or receiveDataError once
