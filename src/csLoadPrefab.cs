@@ -9,7 +9,7 @@ public class csLoadPrefab : MonoBehaviour
 	void Awake()
 	{
 		if( _prefab != null ) {
-			GameObject go = (GameObject)Instantiate( _prefab );
+			GameObject go = Instantiate( _prefab );
 			if( go != null ) {
 				go.transform.parent = this.gameObject.transform;
 				go.transform.localPosition = Vector3.zero;
