@@ -54,8 +54,8 @@ public class csListItemAddEvent : UIWidgetContainer {
 
 	private void check(bool horizontal, bool vertical)
 	{
-		Bounds b = _scroll.bounds;
-		Vector3 constraintOffset = _panel.CalculateConstrainOffset(b.min, b.max);
+		Bounds bounds = _scroll.bounds;
+		Vector3 constraintOffset = _panel.CalculateConstrainOffset(bounds.min, bounds.max);
 		
 		bool isDrag = false;
 		// Positive x offset means content is pulled past its right end; negative y means past its
