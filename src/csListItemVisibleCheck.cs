@@ -7,8 +7,8 @@ public class csListItemVisibleCheck : MonoBehaviour
 {
 	[SerializeField] GameObject _objContent;
 
-	public void setActive(bool flag)
+	public void setActive(bool visible)
 	{
-		NGUITools.SetActive (_objContent, flag);
+		NGUITools.SetActive (_objContent, visible);
 	}
 }
