@@ -341,9 +341,8 @@ public class csSumatoriMapPage : csFullSCComponentBase
     /// ファイル一覧取得
     void sendGetFileList()
     {
-        string[] strArray = new string[0];
         // The file list request takes no parameters, and the response arrives in receiveData.
-        C.GM().NetMgr.SendPacket(strArray, csNetManager.Url_Type.MyGetFileList, this.gameObject, new Func<csNetManager.Url_Type, string, bool>(this.receiveData));
+        C.GM().NetMgr.SendPacket(new string[0], csNetManager.Url_Type.MyGetFileList, this.gameObject, this.receiveData);
     }
     
     // レスポンスデータを解析して設定
@@ -359,26 +358,24 @@ public class csSumatoriMapPage : csFullSCComponentBase
             JSONObject jso = new JSONObject(jsonStr);
             if (jsoUtil.jsoResultCheck(jso))
             {
-                csNetManager.Url_Type num = type;
-                if (num == csNetManager.Url_Type.MyGetFileList)
+                if (type == csNetManager.Url_Type.MyGetFileList)
                 {
                     // 日付情報クリア
                     C.GM().GameInfo.StatusInfo.ClearLastPlayDates();
                     
                     StoryInfoDetect info = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
                     
-                    string str = jsoUtil.jsoStringRead(jso, "res_data", "bought_free_stage_id");
-                    info.BoughtFreeStageId = str;
-                    Dictionary<string, object> dictionary = MiniJSON.Json.Deserialize(jsonStr) as Dictionary<string, object>;
-                    Dictionary<string, object> dictionary2 = dictionary["res_data"] as Dictionary<string, object>;
-                    List<object> list = dictionary2["file_list"] as List<object>;
+                    info.BoughtFreeStageId = jsoUtil.jsoStringRead(jso, "res_data", "bought_free_stage_id");
+                    Dictionary<string, object> response = MiniJSON.Json.Deserialize(jsonStr) as Dictionary<string, object>;
+                    Dictionary<string, object> resData = response["res_data"] as Dictionary<string, object>;
+                    List<object> fileList = resData["file_list"] as List<object>;
 
                     info.FileDataList = new List<DetectFileData>();
 
                     List<string> unreadAsTitleList = new List<string>();
-                    for (int i = 0; i < list.Count; i++)
+                    for (int i = 0; i < fileList.Count; i++)
                     {
-                        Dictionary<string, object> tmpdata = list[i] as Dictionary<string, object>;
+                        Dictionary<string, object> tmpdata = fileList[i] as Dictionary<string, object>;
                         DetectFileData fileData = new DetectFileData();
                         fileData.SceStageId = (tmpdata["sce_stage_id"] as string);
                         fileData.StageTitle = (tmpdata["stage_title"] as string);
