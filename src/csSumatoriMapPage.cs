@@ -54,7 +54,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
         foreach(Transform childTransform in _transformBackgroundimage)
         {
             var childSprite = childTransform.GetComponent<UISprite>();
-            bgtotalwidth += (float)childSprite.width;
+            bgtotalwidth += childSprite.width;
         }
         // This is negative when the background sprites are narrower than the panel, and then the
         // background moves right as the view scrolls.
@@ -276,7 +276,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
         PlayerPrefs.SetString("stageIdUserWatchedLast", fileData.SceStageId );
         PlayerPrefs.Save();
         csMoveSceneAnimation.FadeOutAlpha( anim => {
-            csSumatoriFilePage.Show( null, data, fileData, new Action( OnClosedFileDetailPage ), evPlayStart);
+            csSumatoriFilePage.Show( null, data, fileData, OnClosedFileDetailPage, evPlayStart);
             // The map is hidden while the file page is open, and evShowPage makes it visible
             // again.
             GetComponent<UIWidget>().alpha = 0;
@@ -439,7 +439,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
                     }
                     // The list from getDetectStageList is the page's own copy, cleared and refilled
                     // in place; the stages in it are the master's, so setNextType above shows there.
-                    sortedList.Sort(new Comparison<DetectStageData>( csSceStageParser.SortBySortNumber ));
+                    sortedList.Sort(csSceStageParser.SortBySortNumber);
                     _stageDataList.Clear();
                     _stageDataList.AddRange(sortedList);
 
@@ -546,7 +546,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
                     csStoryMapDetectSwapData prologueSwapData = new csStoryMapDetectSwapData(csGameManager.SceneState.STORY_MAP, 15, 0);
                     prologueSwapData.setData("00_01_02");
                     
-                    csSumatoriFilePage.Show(prologueSwapData, GetStageData("00_01_02"), info.GetFileData("00_01_02"), new Action( OnClosedFileDetailPage ), evPlayStart);
+                    csSumatoriFilePage.Show(prologueSwapData, GetStageData("00_01_02"), info.GetFileData("00_01_02"), OnClosedFileDetailPage, evPlayStart);
                 }
                 else
                 {
@@ -614,7 +614,7 @@ public class csSumatoriMapPage : csFullSCComponentBase
             StoryInfoDetect info = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
 
             // swapData is cleared after use so that a later file list refresh does not jump again.
-            csSumatoriFilePage.Show(swapData, GetStageData(swapData.JumpSceneId), info.GetFileData(swapData.JumpSceneId), new Action( OnClosedFileDetailPage ), evPlayStart);
+            csSumatoriFilePage.Show(swapData, GetStageData(swapData.JumpSceneId), info.GetFileData(swapData.JumpSceneId), OnClosedFileDetailPage, evPlayStart);
             swapData = null;
             
             return true;
