@@ -465,8 +465,8 @@ public class csSumatoriMapPage : csFullSCComponentBase
                     // 1アイテムでもあるなら、背景のスクロールなど動的定期更新を走らせる
                     if ( _grid.transform.childCount > 0 )
                     {
-                        Transform FirstOrLastChild = _grid.transform.GetChild( _grid.transform.childCount - 1 );
-                        _scrolltotalwidth = FirstOrLastChild.localPosition.x;
+                        Transform lastChild = _grid.transform.GetChild( _grid.transform.childCount - 1 );
+                        _scrolltotalwidth = lastChild.localPosition.x;
                         _scrollInitialized = true;
                     }
 
@@ -599,7 +599,6 @@ public class csSumatoriMapPage : csFullSCComponentBase
 
     bool CheckMoveNextSceneIfThereIsAnySwapData()
     {
-        StoryInfoDetect info = C.GM().GameInfo.getCurrentStoryInfo<StoryInfoDetect>();
         if (swapData != null && !string.IsNullOrEmpty(swapData.JumpSceneId))
         {
             return true;
@@ -670,10 +669,10 @@ public class csSumatoriMapPage : csFullSCComponentBase
         // Tutorials are checked only when swap data exists, and never for init type 15.
         if ( swapData != null && swapData.SceneInitType != 15 )
         {
-            isTutorial = csTutorialManager.CheckTutorial(csTutorialMasterInfo.StartType.SumatoriShowMap, string.Empty, (info2) => {
-                csSumatoriFilePage pageType = csSumatoriFilePage.Instance;
+            isTutorial = csTutorialManager.CheckTutorial(csTutorialMasterInfo.StartType.SumatoriShowMap, string.Empty, (tutorialInfo) => {
+                csSumatoriFilePage filePage = csSumatoriFilePage.Instance;
                 
-                evPlayStart(pageType.stageData, pageType.fileData, pageType.scenarioData);
+                evPlayStart(filePage.stageData, filePage.fileData, filePage.scenarioData);
             });
 
             if ( ( prologueEndScenarioData.SceStatus.Equals("Z") || prologueAnotherEndScenarioData.SceStatus.Equals("Z") ) && !isTutorial )
