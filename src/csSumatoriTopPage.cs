@@ -57,11 +57,11 @@ public class csSumatoriTopPage : csTopProjectTopPage {
 		{
 			if( GUI.Button( new Rect( 0f,   0f, 100f, 80f), "XML" ) )
 			{
-				csTestDataUpdate	t	= base.gameObject.AddComponent<csTestDataUpdate>();
+				csTestDataUpdate	xmlUpdate	= base.gameObject.AddComponent<csTestDataUpdate>();
 				
-				t.InitSetOtherScene();
+				xmlUpdate.InitSetOtherScene();
 				
-				t.evFinishedUpdate	= () =>
+				xmlUpdate.evFinishedUpdate	= () =>
 				{
 					csPopup.showPopup( ePOPUP_TYPE.OK, "SUCCESS", string.Empty );
 
@@ -81,9 +81,9 @@ public class csSumatoriTopPage : csTopProjectTopPage {
 			if( GUI.Button( new Rect( 0f,  80f, 100f, 80f), "X_IKE" ) )
 			{
 				GM.bCheckResourceMode	= false;
-				int i = 0;
-				GM.GameInfo._debugLastPlayIdx	= i.ToString();
-				csLoadStorySwapData		swapData	= new csLoadStorySwapData( csGameManager.SceneState.TOPPAGE, 5, 0, i.ToString() );
+				int playIdx = 0;
+				GM.GameInfo._debugLastPlayIdx	= playIdx.ToString();
+				csLoadStorySwapData		swapData	= new csLoadStorySwapData( csGameManager.SceneState.TOPPAGE, 5, 0, playIdx.ToString() );
 				
 				GM.MoveScene( csGameManager.SceneState.LOAD_STORY, swapData );
 			}

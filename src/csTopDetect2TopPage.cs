@@ -91,9 +91,9 @@ public class csTopDetect2TopPage : csTopProjectTopPage
                 GM.bCheckResourceMode = false;
                 int playidx = 0;
                 GM.GameInfo._debugLastPlayIdx = playidx.ToString();
-                csLoadStorySwapData tolsd = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 5, 0, playidx.ToString());
+                csLoadStorySwapData swapData = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 5, 0, playidx.ToString());
 
-                GM.MoveScene(csGameManager.SceneState.LOAD_STORY, tolsd);
+                GM.MoveScene(csGameManager.SceneState.LOAD_STORY, swapData);
             }
 
             if (GUI.Button(new Rect(0, 160, 100, 80), "banner"))
@@ -161,9 +161,9 @@ public class csTopDetect2TopPage : csTopProjectTopPage
 
         if (_topPageAnimations != null)
         {
-            foreach (csStoryTranslate del in _topPageAnimations)
+            foreach (csStoryTranslate animation in _topPageAnimations)
             {
-                del.Play();
+                animation.Play();
             }
         }
     }
@@ -231,7 +231,7 @@ public class csTopDetect2TopPage : csTopProjectTopPage
         (
             delegate(csMoveSceneAnimation anim)
             {
-                csWebInquiry inquiryInstance = csWebInquiry.createInstanceFromPrefab();
+                csWebInquiry.createInstanceFromPrefab();
                 csMoveSceneAnimation.FadeInAlpha(null);
                 if (anim != null)
                 {
@@ -243,7 +243,7 @@ public class csTopDetect2TopPage : csTopProjectTopPage
 
     public void OnCategoryPopup()
     {
-        csCategoryPopup popup = csCategoryPopup.createInstanceFromPrefab();
+        csCategoryPopup.createInstanceFromPrefab();
     }
     #endregion
 }

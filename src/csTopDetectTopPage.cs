@@ -87,9 +87,9 @@ public class csTopDetectTopPage : csTopProjectTopPage
                 GM.bCheckResourceMode = false;
                 int playidx = 0;
                 GM.GameInfo._debugLastPlayIdx = playidx.ToString();
-                csLoadStorySwapData tolsd = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 5, 0, playidx.ToString());
+                csLoadStorySwapData swapData = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 5, 0, playidx.ToString());
 
-                GM.MoveScene(csGameManager.SceneState.LOAD_STORY, tolsd);
+                GM.MoveScene(csGameManager.SceneState.LOAD_STORY, swapData);
             }
 
             if (GUI.Button(new Rect(0, 200, 100, 100), "banner"))
@@ -114,17 +114,17 @@ public class csTopDetectTopPage : csTopProjectTopPage
                 (
                     delegate(csMoveSceneAnimation anim)
                     {
-                        StoryInfo si = GM.GameInfo.CurrentStoryInfo;
+                        StoryInfo storyInfo = GM.GameInfo.CurrentStoryInfo;
 
-                        csReadyStorySwapData csmd = new csReadyStorySwapData(csGameManager.SceneState.STORY_MAP, 0, 5);
-                        csmd.MoneyData.setData(si.SceMasterId, si.NeedHPTicket, si.StageTitle, si.StageSubTitle, si.SceneSubTitle
-                            , si.SceneThumbnail, si.SceneThumbnailUrl, si.SceneThumbnailVer);
-                        csmd.MoneyData.setReadyType(true);
+                        csReadyStorySwapData readySwapData = new csReadyStorySwapData(csGameManager.SceneState.STORY_MAP, 0, 5);
+                        readySwapData.MoneyData.setData(storyInfo.SceMasterId, storyInfo.NeedHPTicket, storyInfo.StageTitle, storyInfo.StageSubTitle, storyInfo.SceneSubTitle
+                            , storyInfo.SceneThumbnail, storyInfo.SceneThumbnailUrl, storyInfo.SceneThumbnailVer);
+                        readySwapData.MoneyData.setReadyType(true);
                         GameHandlerMoney.moveNextStory(csGameManager.SceneState.STORY_MAP,
                             StoryType.MAINSTORY,
-                            si.SceMasterId,
-                            csmd,
-                            si.NeedHPTicket);
+                            storyInfo.SceMasterId,
+                            readySwapData,
+                            storyInfo.NeedHPTicket);
                     }
                 );
             };
@@ -148,9 +148,9 @@ public class csTopDetectTopPage : csTopProjectTopPage
 
         if (_topPageAnimations != null)
         {
-            foreach (csStoryTranslate del in _topPageAnimations)
+            foreach (csStoryTranslate animation in _topPageAnimations)
             {
-                del.Play();
+                animation.Play();
             }
         }
     }
@@ -227,7 +227,7 @@ public class csTopDetectTopPage : csTopProjectTopPage
         (
             delegate(csMoveSceneAnimation anim)
             {
-                csWebInquiry inquiryInstance = csWebInquiry.createInstanceFromPrefab();
+                csWebInquiry.createInstanceFromPrefab();
                 csMoveSceneAnimation.FadeInAlpha(null);
                 if (anim != null)
                 {
