@@ -70,7 +70,7 @@ public class csTitlePage : csFullSCComponentBase
     #region MemberFunction
     public void OnMoveShop()
     {
-        GM.MoveScene(csGameManager.SceneState.SHOP, new csSceneSwapData(csGameManager.SceneState.TITLE, (byte)0, (byte)0));
+        GM.MoveScene(csGameManager.SceneState.SHOP, new csSceneSwapData(csGameManager.SceneState.TITLE, 0, 0));
     }
 
     public void OnMoveAlbum()
@@ -86,12 +86,12 @@ public class csTitlePage : csFullSCComponentBase
     public void OnMoveStory()
     {
         string masterId = GM.GameInfo.CurrentStoryInfo.SceMasterId;
-        csLoadStorySwapData tolsd = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 1, 0, masterId);
+        csLoadStorySwapData swapData = new csLoadStorySwapData(csGameManager.SceneState.TOPPAGE, 1, 0, masterId);
         if (C.kPROJECT == C.PROJECT.THIEF)
         {
-            tolsd.setData(false, false);
+            swapData.setData(false, false);
         }
-        GM.MoveScene(csGameManager.SceneState.LOAD_STORY, tolsd);
+        GM.MoveScene(csGameManager.SceneState.LOAD_STORY, swapData);
     }
     #endregion
 }
