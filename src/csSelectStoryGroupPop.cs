@@ -20,9 +20,7 @@ public class csSelectStoryGroupPop : csPopupComponentBase
         int addNumber = 100; 
 
         // "as" gives null when the loaded object lacks this component, so callers can get null.
-        System.Object comp = getComponentFromPrefab(path, parent, addNumber) as csSelectStoryGroupPop;
-
-        return (csSelectStoryGroupPop)comp;
+        return getComponentFromPrefab(path, parent, addNumber) as csSelectStoryGroupPop;
     }
     #endregion
 
@@ -75,27 +73,26 @@ public class csSelectStoryGroupPop : csPopupComponentBase
         GameObject item = csAssistFunc.LoadResObj(this.gameObject, path);
 
         _grid.AddChild(item.transform, false);
-        csStoryGroupItem comp = item.GetComponent<csStoryGroupItem>();
+        csStoryGroupItem groupItem = item.GetComponent<csStoryGroupItem>();
         // Items are children of this popup, so the handler goes away with it.
-        comp.evTouchItem += this.evTouchSioriItem;
-        comp.Init(groupInfo);
+        groupItem.evTouchItem += this.evTouchGroupItem;
+        groupItem.Init(groupInfo);
     }
 
     #endregion
 
 
     #region Event Callback
-    void evTouchSioriItem(StoryInfoDetect.SceneGroupInfo data)
+    void evTouchGroupItem(StoryInfoDetect.SceneGroupInfo data)
     {
         string title = data.Title;
-        string message = title;
         
 
         csReadyStorySwapData swapData = new csReadyStorySwapData(csGameManager.SceneState.TOPPAGE, 0, 0);
         swapData.DetectData.setData(data.GroupId, title);
 
         // Only "yes" has a callback. "No" just closes the popup.
-        csPopup.showPopupYESNO(string.Empty, string.Empty, message
+        csPopup.showPopupYESNO(string.Empty, string.Empty, title
             , delegate(string key)
             {
                 GM.MoveScene(csGameManager.SceneState.READY_STORY, swapData);
