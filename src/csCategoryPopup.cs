@@ -14,20 +14,18 @@ public class csCategoryPopup : csPopupComponentBase {
 
 	public static csCategoryPopup createInstanceFromPrefab()
 	{
-		csCategoryPopup popup = csAssistFunc.LoadTargetProjectPrefab<csCategoryPopup>( C.MAINROOT(), "Common", "CategoryPopup" );
-
-		return popup;
+		return csAssistFunc.LoadTargetProjectPrefab<csCategoryPopup>( C.MAINROOT(), "Common", "CategoryPopup" );
 	}
 
 	protected override void Awake()
 	{
 		base.Awake();
 
-		Dictionary<string, Dictionary<string, string>> list = GM.StrMgr.CategoryPopup.Dic;
+		Dictionary<string, Dictionary<string, string>> categories = GM.StrMgr.CategoryPopup.Dic;
 
-		foreach( string sce_id in list.Keys )
+		foreach( string sce_id in categories.Keys )
 		{
-			Dictionary<string, string> data = list[sce_id];
+			Dictionary<string, string> data = categories[sce_id];
 
 			// Each entry must have texture_path, texture_btn_path and link keys or the lookup
 			// throws.
