@@ -85,8 +85,8 @@ public class csStoryMapThiefItem : MonoBehaviour {
     /// and target detaches the one added here.
     /// </summary>
     void Awake() {
-        _btnSingleStage._evTouchStageButton += new csStoryMapThiefItemBtnTriple.TouchStageButton(evTouchStageBtn);
-        _btnTripleStage._evTouchStageButton += new csStoryMapThiefItemBtnTriple.TouchStageButton(evTouchStageBtn);
+        _btnSingleStage._evTouchStageButton += evTouchStageBtn;
+        _btnTripleStage._evTouchStageButton += evTouchStageBtn;
     }
 
     void Start() {
@@ -192,7 +192,7 @@ public class csStoryMapThiefItem : MonoBehaviour {
     }
 
     /// <summary>
-    /// Empty handler with no caller in the code shown.
+    /// Empty handler with no caller.
     /// </summary>
     private void evtou(int index) {
         
@@ -210,8 +210,8 @@ public class csStoryMapThiefItem : MonoBehaviour {
     }
 
     void OnDestroy() {
-        _btnTripleStage._evTouchStageButton -= new csStoryMapThiefItemBtnTriple.TouchStageButton(evTouchStageBtn);
-        _btnSingleStage._evTouchStageButton -= new csStoryMapThiefItemBtnTriple.TouchStageButton(evTouchStageBtn);
+        _btnTripleStage._evTouchStageButton -= evTouchStageBtn;
+        _btnSingleStage._evTouchStageButton -= evTouchStageBtn;
     }
 
     void ShowAnimation() {
@@ -252,8 +252,8 @@ public class csStoryMapThiefItem : MonoBehaviour {
                 float totalStageCount = _data.StageList.Count;
                 float playCountStageCount = 0f;
 
-                foreach(ThiefStageData writeData in _data.StageList) {
-                    if(writeData.PlayCount > 0) {
+                foreach(ThiefStageData stageData in _data.StageList) {
+                    if(stageData.PlayCount > 0) {
                         playCountStageCount++;
                     }
                 }
@@ -376,7 +376,7 @@ public class csStoryMapThiefItem : MonoBehaviour {
             }
         },
         delegate {
-            csSceneSwapData swapData = new csSceneSwapData(csGameManager.SceneState.STORY_MAP, (byte)18, (byte)0);
+            csSceneSwapData swapData = new csSceneSwapData(csGameManager.SceneState.STORY_MAP, 18, 0);
             C.GM().MoveSceneNoStack(csGameManager.SceneState.STORY_MAP, swapData);
         }, false);
     }
@@ -422,7 +422,7 @@ public class csStoryMapThiefItem : MonoBehaviour {
     private void addItem(ThiefSideMasterData data) {
         csStoryMapThiefMainSideItem item = csAssistFunc.LoadProjectPrefab<csStoryMapThiefMainSideItem>("StoryMap", "StoryMapThiefMainSideItem");
         item.setData(data);
-        item.evTouchSideItem += new csStoryMapThiefMainSideItem.TouchSideItem(evTouchSideItem);
+        item.evTouchSideItem += evTouchSideItem;
         _grid.AddChild(item.transform);
         item.transform.localScale = new Vector3(1f, 1f, 1f);
     }
@@ -492,7 +492,7 @@ public class csStoryMapThiefItem : MonoBehaviour {
                     _selectPopup = null;
                 }
 
-                csSceneSwapData swapData = new csSceneSwapData(csGameManager.SceneState.STORY_MAP, (byte)18, (byte)0);
+                csSceneSwapData swapData = new csSceneSwapData(csGameManager.SceneState.STORY_MAP, 18, 0);
                 C.GM().MoveSceneNoStack(csGameManager.SceneState.STORY_MAP, swapData);
             }, false);
     }
