@@ -45,8 +45,7 @@ public class csRecommandCoinMoneyPopup : csRecommandCoinPopup
 
     public static csRecommandCoinMoneyPopup createInstanceFromPrefab()
     {
-        csRecommandCoinMoneyPopup bp = csAssistFunc.LoadTargetProjectPrefab<csRecommandCoinMoneyPopup>(C.MAINROOT(), "Common", "RecommandCoinPopup");
-        return bp;
+        return csAssistFunc.LoadTargetProjectPrefab<csRecommandCoinMoneyPopup>(C.MAINROOT(), "Common", "RecommandCoinPopup");
     }
 
 

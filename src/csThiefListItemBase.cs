@@ -98,9 +98,7 @@ public class csThiefListItemBase : MonoBehaviour {
 		if( null != this._widgetMoveInTarget )
 		{
 			// animation
-			float	anim_alpha	= prog;
-			
-			this._widgetMoveInTarget.alpha	= anim_alpha;
+			this._widgetMoveInTarget.alpha	= prog;
 			
 			// The widget starts MoveInWidth to the right and slides to the start position; with
 			// width 20 and progress 0.5 it sits 10 to the right.
